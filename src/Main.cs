@@ -37,6 +37,8 @@ public class Main : IgnoreTimeScale
     public static _L4iz _8kry = new _L4iz();
 
     public static Main instance;
+    public Dradenia.Network.RPCContext m_Context = new Dradenia.Network.RPCContext();
+    public List<string> mHorseLightMsgs = new List<string>();
 
     private static bool isSTC = false;
     private static bool mbSoundMute = false;
@@ -61,6 +63,9 @@ public class Main : IgnoreTimeScale
     public static float reConnectTime = 5f;
 
     public static bool inShowTimeOut = false;
+    public static bool _isSwiching = false;
+    public static bool _LDyc = false;
+    public const int SERVER_COUNT_PER_PAGE = 10;
 
     public static List<AudioSource> mAudioSources = new List<AudioSource>();
     public static Dictionary<string, AudioSource> mAudioLoopSources = new Dictionary<string, AudioSource>();
@@ -250,9 +255,9 @@ public class Main : IgnoreTimeScale
             ForTestScript.Init();
             StartCoroutine( _dtns() );
             _8kry.Initialize();
-            _siYG._caIm();
-            _ltur._caIm();
-            SGChat_Client._caIm();
+            RPCBase_LoginService_S.RegisterRpcHashes();
+            AccServantDpy_Client.RegisterRpcHashes();
+            SGChat_Client.RegisterRpcHashes();
             ResourceManager.Init();
             BratavanSDK.Init();
             Logger.LogWarning( "systemMemorySize=" + SystemInfo.systemMemorySize.ToString() );
@@ -503,7 +508,7 @@ public class Main : IgnoreTimeScale
 
     public static void _BJOj( float waitTime = 10f, bool showContent = true )
     {
-        PanelWait.vt = waitTime;
+        PanelWait.mLimitTime = waitTime;
         if ( goWaitting == null )
         {
             goWaitting = (GameObject)Object.Instantiate( Resources.Load( "Static/Prefab/PanelWait" ) as GameObject, new Vector3( 0f, 0f, -5f ), Quaternion.identity );
@@ -516,7 +521,7 @@ public class Main : IgnoreTimeScale
     {
         if ( clear )
         {
-            _ltur.Clear();
+            AccServantDpy_Client.Clear();
         }
 
         if ( goWaitting != null )
@@ -730,7 +735,7 @@ public class Main : IgnoreTimeScale
         }
 
         Dradenia.Network._CTcn.ReSendOldQueue();
-        _8kry._AzBj._imUF();
+        _8kry._AzBj.ResendLastComman();
         waittingConnectLoginSuccess = false;
         isClickBackToLogin = false;
 
@@ -791,7 +796,7 @@ public class Main : IgnoreTimeScale
 
         if ( reConnectInterval > 0f && waittingConnectTime >= reConnectInterval )
         {
-            _8kry._AzBj._zzB7();
+            _8kry._AzBj.Heartbeat();
             StartCoroutine( "_zYxA" );
         }
         

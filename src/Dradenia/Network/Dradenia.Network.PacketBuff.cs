@@ -246,7 +246,7 @@ namespace Dradenia.Network
             m_Header.m_Reserved = 0;
             m_Header.m_RPCID = rpcID;
             Write(m_Header);
-            Write(Main.Instance.m_Context);
+            Write(Main.instance.m_Context);
         }
 
         public void WritePackSize()
