@@ -5,28 +5,28 @@ using UnityEngine;
 
 // ReSharper disable all InconsistentNaming
 
-public class NetObject
+public class _QM4u
 {
     public int ClassId;
     private Hashtable data;
 
     public string NetId = "0,0";
 
-    public NetObject()
+    public _QM4u()
     {
         this.data = new Hashtable();
     }
 
-    public NetObject(Hashtable source)
+    public _QM4u(Hashtable source)
     {
         this.NetId = (string) source["RPCNetID"];
         this.ClassId = Convert.ToInt32(source["ClassID"]);
         this.data = source;
     }
 
-    private static Dictionary<string, NetObject> cache = new Dictionary<string, NetObject>();
+    private static Dictionary<string, _QM4u> cache = new Dictionary<string, _QM4u>();
 
-    public string GetString(string key, string defaultValue = "")
+    public string _nRWe(string key, string defaultValue = "")
     {
         key = KeyFormat.StringKey(key);
 
@@ -63,7 +63,7 @@ public class NetObject
         return defaultValue;
     }
 
-    public DateTime GetDateTime(string key)
+    public DateTime _nyb6(string key)
     {
         if (this.data.ContainsKey(key))
         {
@@ -75,7 +75,7 @@ public class NetObject
         return DateTime.Now;
     }
 
-    public int GetInt(string key, int defaultValue = 0)
+    public int _KQ0G(string key, int defaultValue = 0)
     {
         key = KeyFormat.IntKey(key);
         if (this.data.ContainsKey(key))
@@ -377,9 +377,9 @@ public class NetObject
         return false;
     }
 
-    public NetObject Clone()
+    public _QM4u Clone()
     {
-        NetObject copy = new NetObject();
+        _QM4u copy = new _QM4u();
         copy.ClassId = this.ClassId;
         // The clone gets a fixed id and is never put in the cache.
         copy.NetId = "clone";
@@ -401,7 +401,7 @@ public class NetObject
         Logger.LogInfo(text);
     }
 
-    public static NetObject GetOrCreate(Hashtable source)
+    public static _QM4u GetOrCreate(Hashtable source)
     {
         string netId = (string) source["RPCNetID"];
         // Data without an id is neither cached nor turned into an object.
@@ -412,7 +412,7 @@ public class NetObject
 
         if (cache.ContainsKey(netId))
         {
-            NetObject existing = cache[netId];
+            _QM4u existing = cache[netId];
             if (existing == null)
                 return null;
 
@@ -423,7 +423,7 @@ public class NetObject
                 cache.Remove(netId);
                 // This constructor stores the source table itself, not a copy, so later changes on
                 // either side are visible to both.
-                existing = new NetObject(source);
+                existing = new _QM4u(source);
                 cache.Add(netId, existing);
             }
             else
@@ -435,18 +435,18 @@ public class NetObject
             return existing;
         }
 
-        NetObject created = new NetObject(source);
+        _QM4u created = new _QM4u(source);
         cache.Add(netId, created);
 
         return created;
     }
 
-    public static void ClearCache()
+    public static void _LxRZ()
     {
         cache.Clear();
     }
 
-    public static void Delete(NetObject netObject)
+    public static void Delete(_QM4u netObject)
     {
         if (cache.ContainsKey(netObject.NetId))
             cache.Remove(netObject.NetId);
@@ -455,23 +455,23 @@ public class NetObject
         netObject = null;
     }
 
-    private static int CompareByName(NetObject first, NetObject second)
+    private static int CompareByName(_QM4u first, _QM4u second)
     {
         // A missing sort name reads as the default string, so these objects sort together.
-        return string.Compare(first.GetString(("SortName")), second.GetString(("SortName")));
+        return string.Compare(first._nRWe(("SortName")), second._nRWe(("SortName")));
     }
 
-    private static int CompareByNameDescending(NetObject first, NetObject second)
+    private static int CompareByNameDescending(_QM4u first, _QM4u second)
     {
-        return string.Compare(second.GetString(("SortName")), first.GetString(("SortName")));
+        return string.Compare(second._nRWe(("SortName")), first._nRWe(("SortName")));
     }
 
-    public static void SortByName(List<NetObject> list)
+    public static void SortByName(List<_QM4u> list)
     {
         list.Sort(CompareByName);
     }
 
-    public static void SortByNameDescending(List<NetObject> list)
+    public static void SortByNameDescending(List<_QM4u> list)
     {
         list.Sort(CompareByNameDescending);
     }
@@ -480,7 +480,7 @@ public class NetObject
 /// <summary>
 /// Storage class used for arbitrary server data.
 /// </summary>
-public class DynamicObject
+public class _hx4i
 { 
     #region Member Variables
     private Dictionary<string, int> intValues;
@@ -491,10 +491,10 @@ public class DynamicObject
   
     #region Constructors
     /// <summary>
-    /// Creates a new DynamicObject instance with the specified types. Combine the enum options to add the types.
+    /// Creates a new _hx4i instance with the specified types. Combine the enum options to add the types.
     /// </summary>
     /// <param name="types">The data types to store.</param>
-    public DynamicObject(DynObjectDataType types = DynObjectDataType.DT_ALL)
+    public _hx4i(DynObjectDataType types = DynObjectDataType.DT_ALL)
     {
         // OR with a flag is nonzero whenever that flag is nonzero, so these tests hold for every
         // argument, and every dictionary is allocated whatever types are passed.
@@ -517,19 +517,19 @@ public class DynamicObject
     }
 
     /// <summary>
-    /// Creates a new DynamicObject instance with the specified types. Combine the enum options to add the types.
+    /// Creates a new _hx4i instance with the specified types. Combine the enum options to add the types.
     /// </summary>
     /// <param name="types">The data types to store.</param>
-    /// <returns>a DynamicObject</returns>
-    public static DynamicObject NewInstance(DynObjectDataType types = DynObjectDataType.DT_ALL)
+    /// <returns>a _hx4i</returns>
+    public static _hx4i NewInstance(DynObjectDataType types = DynObjectDataType.DT_ALL)
     {
-        return new DynamicObject(types);
+        return new _hx4i(types);
     }
   
     /// <summary>
     /// Creates a clone of the object.
     /// </summary>
-    public DynamicObject Clone()
+    public _hx4i Clone()
     {
         // The type set is rebuilt from which dictionaries exist, so the copy has the same stores
         // as the source.
@@ -550,7 +550,7 @@ public class DynamicObject
         {
             types |= DynObjectDataType.DT_FLOAT;
         }
-        DynamicObject newone = new DynamicObject(types);
+        _hx4i newone = new _hx4i(types);
         if (this.intValues != null)
         {
             foreach (KeyValuePair<string, int> integer in this.intValues)
