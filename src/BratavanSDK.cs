@@ -57,7 +57,7 @@ public class BratavanSDK : MonoBehaviour
     /// </summary>
     public static void _4N1d()
     {
-        Main._8kry._OKh5._4N1d(
+        Main._8kry._OKh5.Login(
             0u, loginName, loginPassword, false, Main._8kry._0dnq, Main._8kry._0IoU,
             _L4iz._jZRl(1000000, 200000000)); 
     }
@@ -174,7 +174,7 @@ public class BratavanSDK : MonoBehaviour
         if (result.CompareTo("success") == 0)
         {
             Main._IRna("MSG_PAY_SUCCESS");
-            Main._8kry._AzBj._Rw0G(
+            Main._8kry._AzBj.SendComman(
                 "{\"func\":88888,\"money\":"
                 + _L4iz._jZRl(1, 10000) + "}");
         }
@@ -191,7 +191,7 @@ public class BratavanSDK : MonoBehaviour
         }
         else
         {
-            Main._8kry._AzBj._Rw0G(
+            Main._8kry._AzBj.SendComman(
                 "{\"func\":88888,\"money\":"
                 + _L4iz._jZRl(1, 10000) + "}");
         }
@@ -199,7 +199,7 @@ public class BratavanSDK : MonoBehaviour
     
     public void OnNotifyPaySuccess()
     {
-        Main._8kry._AzBj._Rw0G(
+        Main._8kry._AzBj.SendComman(
             "{\"func\":88888,\"money\":"
             + _L4iz._jZRl(1, 10000) + "}");
     }

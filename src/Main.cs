@@ -121,6 +121,11 @@ public class Main : IgnoreTimeScale
         return System.DateTime.Now.Add( timeSpan );
     }
 
+    public static bool NoConnection()
+    {
+        return Application.internetReachability == NetworkReachability.NotReachable;
+    }
+
     void Awake()
     {
         if ( instance != null )
@@ -214,13 +219,13 @@ public class Main : IgnoreTimeScale
             string str = DecodeBytes( ResourceManager._dUEo(www.bytes) );
             if (!string.IsNullOrEmpty(str))
             {
-                ForTestScript.gGo.SendMessage( "_zUH3", str);
-                while (!ForTestScript._xiYf)
+                ForTestScript.gGo.SendMessage( "testClass", str);
+                while (!ForTestScript.compileDone)
                 {
                     yield return new WaitForSeconds(0.1f);
                 }
 
-                ForTestScript._xiYf = false;
+                ForTestScript.compileDone = false;
 
                 DynScirptBehaviour._6bpG( "TestBgMap", gameObject.transform.parent );
             }
@@ -540,7 +545,7 @@ public class Main : IgnoreTimeScale
             value = -value;
         }
 
-        if ( value > 1000000 )
+        if ( value >= 1000000 )
         {
             result = result + _8kry._mIjp( "MSG_CN_NUM1" ) + _8kry._mIjp( "MSG_CN_NUM100" ) + _8kry._mIjp( "MSG_CN_NUM10000" );
         }
@@ -1138,6 +1143,15 @@ public class Main : IgnoreTimeScale
                 {
                     source.clip = ac;
                     source.Play();
+                    foreach ( var pair in mAudioLoopSources )
+                    {
+                        if ( pair.Value == source )
+                        {
+                            mAudioLoopSources.Remove( pair.Key );
+                            break;
+                        }
+                    }
+                    mAudioLoopSources.Add( sndname, source );
                     return;
                 }
             }

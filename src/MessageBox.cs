@@ -23,7 +23,7 @@ public class MessageBox : MonoBehaviour
 
 	void Start()
 	{
-		AudioManager.PlayUISfx("TS_SE06_Warning");
+		Main._S5zZ("TS_SE06_Warning");
 	}
 
 	/// <summary>
@@ -33,7 +33,7 @@ public class MessageBox : MonoBehaviour
 	public void SetupMessageBox(string t, string s, string confirm, OnPopupConfirm del)
 	{
 		if(s.Contains("MSG_") || s.IndexOf("_") == 0)
-			this.labelContent.text = StrDictionary.GetFormatStr(s);
+			this.labelContent.text = Main._8kry._mIjp(s);
 		else 
 			this.labelContent.text = s;
 		
@@ -49,14 +49,14 @@ public class MessageBox : MonoBehaviour
 		} 
 		else if(confirm.Contains("MSG_") || confirm.IndexOf("_") == 0) 
 		{
-			this.labelConfirmButton.text = StrDictionary.GetFormatStr(confirm);
+			this.labelConfirmButton.text = Main._8kry._mIjp(confirm);
 		} 
 		else 
 		{
 			this.labelConfirmButton.text = confirm;
 		}
 		if(t.Contains("MSG_") || t.IndexOf("_") == 0)
-			this.labelTitle.text = StrDictionary.GetFormatStr(t);
+			this.labelTitle.text = Main._8kry._mIjp(t);
 		else 
 			this.labelTitle.text = t;
 	}
@@ -68,7 +68,7 @@ public class MessageBox : MonoBehaviour
 	public void SetupMessageBox(string t, string s, string confirm, string onConfirm, DynScirptBehaviour dynSB)
 	{
 		if(s.Contains("MSG_") || s.IndexOf("_") == 0)
-			this.labelContent.text = StrDictionary.GetFormatStr(s);
+			this.labelContent.text = Main._8kry._mIjp(s);
 		else 
 			this.labelContent.text = s;
 		
@@ -82,14 +82,14 @@ public class MessageBox : MonoBehaviour
 		} 
 		else if(confirm.Contains("MSG_") || confirm.IndexOf("_") == 0) 
 		{
-			this.labelConfirmButton.text = StrDictionary.GetFormatStr(confirm);
+			this.labelConfirmButton.text = Main._8kry._mIjp(confirm);
 		} 
 		else 
 		{
 			this.labelConfirmButton.text = confirm;
 		}
 		if(t.Contains("MSG_") || t.IndexOf("_") == 0)
-			this.labelTitle.text = StrDictionary.GetFormatStr(t);
+			this.labelTitle.text = Main._8kry._mIjp(t);
 		else 
 			this.labelTitle.text = t;
 	}
@@ -107,9 +107,9 @@ public class MessageBox : MonoBehaviour
         }
         else if (null != onConfirmDynSB && !string.IsNullOrEmpty(onConfirmDynSBFuncName))
         {
-            onConfirmDynSB.CallStrFunction(onConfirmDynSBFuncName);
+            onConfirmDynSB._NLSW(onConfirmDynSBFuncName);
         }
         // The box is removed after the callback, even when neither callback is set.
-        UIManager.RemoveMessageBox();
+        Main._GMZ3();
     }
 }

@@ -32,7 +32,7 @@ public class MessageBox2 : MonoBehaviour
 	
 	void Start()
 	{
-		AudioManager.PlayUISfx("TS_SE06_Warning");
+		Main._S5zZ("TS_SE06_Warning");
 	}
 
 	/// <summary>
@@ -43,7 +43,7 @@ public class MessageBox2 : MonoBehaviour
 	{
 		if(content.Contains("MSG_") || content.IndexOf("_") == 0)
 		{
-			this.labelContent.text = StrDictionary.GetFormatStr(content);
+			this.labelContent.text = Main._8kry._mIjp(content);
 		}
 		else 
 		{
@@ -63,7 +63,7 @@ public class MessageBox2 : MonoBehaviour
 		} 
 		else if(confirm.Contains("MSG_") || confirm.IndexOf("_") == 0) 
 		{
-			this.labelConfirmButton.text = StrDictionary.GetFormatStr(confirm);
+			this.labelConfirmButton.text = Main._8kry._mIjp(confirm);
 		} 
 		else 
 		{
@@ -77,7 +77,7 @@ public class MessageBox2 : MonoBehaviour
 		} 
 		else if(cancel.Contains("MSG_") || cancel.IndexOf("_") == 0) 
 		{
-			this.labelCancelButton.text = StrDictionary.GetFormatStr(cancel);
+			this.labelCancelButton.text = Main._8kry._mIjp(cancel);
 		} 
 		else 
 		{
@@ -88,7 +88,7 @@ public class MessageBox2 : MonoBehaviour
 		// shown as a sprite.
 		if(title.Contains("MSG_") || title.IndexOf("_") == 0)
 		{
-			this.labelTitle.text = StrDictionary.GetFormatStr(title);
+			this.labelTitle.text = Main._8kry._mIjp(title);
 		}
 		else if(title.Contains(".png"))
 		{
@@ -124,7 +124,7 @@ public class MessageBox2 : MonoBehaviour
 	{
 		if(s.Contains("MSG_") || s.IndexOf("_") == 0)
 		{
-			this.labelContent.text = StrDictionary.GetFormatStr(s);
+			this.labelContent.text = Main._8kry._mIjp(s);
 		}
 		else 
 		{
@@ -142,7 +142,7 @@ public class MessageBox2 : MonoBehaviour
 		} 
 		else if(confirm.Contains("MSG_") || confirm.IndexOf("_") == 0) 
 		{
-			this.labelConfirmButton.text = StrDictionary.GetFormatStr(confirm);
+			this.labelConfirmButton.text = Main._8kry._mIjp(confirm);
 		} 
 		else 
 		{
@@ -155,7 +155,7 @@ public class MessageBox2 : MonoBehaviour
 		} 
 		else if(cancel.Contains("MSG_") || cancel.IndexOf("_") == 0) 
 		{
-			this.labelCancelButton.text = StrDictionary.GetFormatStr(cancel);
+			this.labelCancelButton.text = Main._8kry._mIjp(cancel);
 		} 
 		else 
 		{
@@ -164,7 +164,7 @@ public class MessageBox2 : MonoBehaviour
 		
 		if(t.Contains("MSG_") || t.IndexOf("_") == 0)
 		{
-			this.labelTitle.text = StrDictionary.GetFormatStr(t);
+			this.labelTitle.text = Main._8kry._mIjp(t);
 		}
 		else if(t.Contains(".png"))
 		{
@@ -189,10 +189,10 @@ public class MessageBox2 : MonoBehaviour
 		}
 		else if (null != onConfirmDynSB && !string.IsNullOrEmpty(onConfirmDynSBFuncName))
 		{
-			onConfirmDynSB.CallStrFunction(onConfirmDynSBFuncName);
+			onConfirmDynSB._NLSW(onConfirmDynSBFuncName);
 		}
 		
-		UIManager.RemoveMessageBox();
+		Main._GMZ3();
 	}
 	
 	[Obfuscation(Exclude = true)]
@@ -206,10 +206,10 @@ public class MessageBox2 : MonoBehaviour
 		}
 		else if (null != onConfirmDynSB && !string.IsNullOrEmpty(onCancelDynSBFuncName))
 		{
-			onConfirmDynSB.CallStrFunction(onCancelDynSBFuncName);
+			onConfirmDynSB._NLSW(onCancelDynSBFuncName);
 		}
 		
-		UIManager.RemoveMessageBox();
+		Main._GMZ3();
 	}
 	
 	/// <summary>

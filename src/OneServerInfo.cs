@@ -49,8 +49,8 @@ public class OneServerInfo : MonoBehaviour {
                 // first; id 5 gives "OneServerInfo2147483642".
                 name = "OneServerInfo" + (int.MaxValue - _serverList.id).ToString();
                 spriteStateIcon.spriteName = "stateLight" + _serverList.state;
-                labelId.text = _serverList.id.ToString() + Main.config.GetText("MSG_LOGIN_SERVER_AREA");
-                labelName.text = _serverList.serverName;
+                labelId.text = _serverList.id.ToString() + Main._8kry._mIjp("MSG_LOGIN_SERVER_AREA");
+                labelName.text = _serverList._DawR;
                 // Only servers where this account already has a character get the level, head,
                 // frame and star block.
                 if(UserSystem.loginedAccountLvAndHeadicon.ContainsKey(_serverList.id))

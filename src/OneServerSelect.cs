@@ -31,12 +31,12 @@ public class OneServerSelect : MonoBehaviour {
                 if(_serverIndex == -2)
                 {
                     name = "OneServerSelect_0";
-                    labelName.text = Main.config.GetText("MSG_RECOMMENT_SERVER");
+                    labelName.text = Main._8kry._mIjp("MSG_RECOMMENT_SERVER");
                 }
                 else if(_serverIndex == -1)
                 {
                     name = "OneServerSelect_1";
-                    labelName.text = Main.config.GetText("MSG_MY_SERVER");
+                    labelName.text = Main._8kry._mIjp("MSG_MY_SERVER");
                 }
                 else
                 {
@@ -48,7 +48,7 @@ public class OneServerSelect : MonoBehaviour {
                     int end = _serverIndex * 10 + 9;
                     if(start == 0)
                         start = 1;
-                    labelName.text = start.ToString() + "-" + end + Main.config.GetText("MSG_LOGIN_SERVER_AREA");
+                    labelName.text = start.ToString() + "-" + end + Main._8kry._mIjp("MSG_LOGIN_SERVER_AREA");
                 }
             }
         }

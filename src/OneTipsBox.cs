@@ -22,7 +22,7 @@ public class OneTipsBox : MonoBehaviour {
 			// Text containing "MSG_" or starting with "_" is treated as a string key and replaced
 			// by its localized value.
 			if(_s.Contains("MSG_") || _s.IndexOf("_")==0){
-				_s = Main.instance.GetString(_s);
+				_s = Main._8kry._mIjp(_s);
 			}
 			comp.labelTips.text = _s;
 		}else{

@@ -14,7 +14,7 @@ public class PanelConfrimUpdate : MonoBehaviour
     [System.Reflection.ObfuscationAttribute(Exclude = true)]
     public void Init(float downloadSize)
     {
-        labelTips.text = string.Format(Main.config.GetText("MSG_LOGIN_DOWNLOAD_CONFRIM_CONTENT"), downloadSize);
+        labelTips.text = string.Format(Main._8kry._mIjp("MSG_LOGIN_DOWNLOAD_CONFRIM_CONTENT"), downloadSize);
         gameObject.SetActive(true);
     }
 

@@ -21,8 +21,9 @@ public class PanelCurrent : MonoBehaviour {
 			return;
 		}
 		if (removeOldPanel && panelList.Count > 0) {
-			// Deactivating an old panel fires its OnDisable, which removes it from the list.
-			foreach(GameObject go in panelList){
+			// Deactivating an old panel fires its OnDisable, which removes it from the list, so a
+			// copy is walked.
+			foreach(GameObject go in panelList.ToArray()){
 				NGUITools.SetActive(go,false);
 			}
 			panelList.Clear();

@@ -133,7 +133,7 @@ public partial class PanelDownloadAndLoading : MonoBehaviour
     /// </summary>
     private byte[] MD5(byte[] In)
     {
-        byte[] md5 = System.Text.Encoding.UTF8.GetBytes(Main.config.GetInt("Num", 407345363).ToString()); 
+        byte[] md5 = System.Text.Encoding.UTF8.GetBytes(Main._8kry._KQ0G("Num", 407345363).ToString()); 
         int dataLen = In.Length;
         int md5Len = md5.Length;
         byte[] ret = new byte[dataLen];
@@ -152,7 +152,7 @@ public partial class PanelDownloadAndLoading : MonoBehaviour
             _fRandom = _fRandomRate;
             // Tip keys run from MSG_LOADING_TIPS0 to MSG_LOADING_TIPS18, because Range with ints
             // excludes the upper bound.
-            tips.text = Main.config.GetText("MSG_LOADING_TIPS" + UnityEngine.Random.Range(0,19));
+            tips.text = Main._8kry._mIjp("MSG_LOADING_TIPS" + UnityEngine.Random.Range(0,19));
         }
         switch (_eState)
         {
@@ -161,7 +161,7 @@ public partial class PanelDownloadAndLoading : MonoBehaviour
                 {
                     // Bytes of finished files plus the fraction of the current one, turned into MB
                     // for display.
-                    float cela = ((downloaded + _w.progress*_myContent.lenght)/1048576f);
+                    float cela = ((downloaded + _w.progress*_myContent.size)/1048576f);
                     float cela2 = downloadSize/1048576f;
                     float progress = Mathf.Clamp01(cela / cela2);
                     percent = progress;
@@ -205,10 +205,10 @@ public partial class PanelDownloadAndLoading : MonoBehaviour
                     downloadOrLoading.text = (progress * 100f).ToString("F1") + "%";
                     // The main scene script runs once, and only after the scene is loaded and the
                     // server data flag is set.
-                    if ((_aloadLevel.isDone) && !sentFinal && Main.config.GetInt("KaiFuDataInitFinish", 0) > 0)
+                    if ((_aloadLevel.isDone) && !sentFinal && Main._8kry._KQ0G("KaiFuDataInitFinish", 0) > 0)
                     {
                         sentFinal = true;
-                        DynScirptBehaviour.instance.CallScript("OnEnterMainSence");
+                        DynScirptBehaviour._intF._NLSW("OnEnterMainSence");
                     }
                 }
                 break;
@@ -219,7 +219,7 @@ public partial class PanelDownloadAndLoading : MonoBehaviour
                                                   (Time.deltaTime < _fSpeedRateLoading) ? Time.deltaTime * _fSpeedRateLoading * 10f : _fSpeedRateLoading * 10f);
                     // Moving to AllDone needs progress near full, a stored account, an active map
                     // texture and the server data flag.
-                    if(_currentProgress >= 0.985f && Main.config.GetString("Account", null) != null && UIManager.instance != null && UIManager.instance.texMap != null && UIManager.instance.texMap.gameObject.activeSelf && Main.config.GetInt("KaiFuDataInitFinish", 0)>0)
+                    if(_currentProgress >= 0.985f && Main._8kry._401g("Account", null) != null && UIManager.instance != null && UIManager.instance.texMap != null && UIManager.instance.texMap.gameObject.activeSelf && Main._8kry._KQ0G("KaiFuDataInitFinish", 0)>0)
                     {
                         Logger.LogWarning("loading alldone");
                         _eState = State.AllDone;
@@ -233,7 +233,7 @@ public partial class PanelDownloadAndLoading : MonoBehaviour
                         if ((_aloadLevel.isDone) && !sentFinal)
                         {
                             sentFinal = true;
-                            DynScirptBehaviour.instance.CallScriptWithArg("OnEnterMainSence", _fSpeedRate);
+                            DynScirptBehaviour._intF._NLSW("OnEnterMainSence", _fSpeedRate);
                         }
                     }
                     else
@@ -259,8 +259,8 @@ public partial class PanelDownloadAndLoading : MonoBehaviour
                     GameObject.Destroy(goBg);
                 }
                 Main.panelSGLogin = null;
-                Main.config.SetInt("noZhiYin", 0);
-                DynScirptBehaviour.instance.CallScript("OnEnterMainSenceFinal");
+                Main._8kry._asYv("noZhiYin", 0);
+                DynScirptBehaviour._intF._NLSW("OnEnterMainSenceFinal");
                 break;
         }
 

@@ -28,10 +28,10 @@ public class PanelLoginName : MonoBehaviour {
 
     void Start()
     {
-        labelButtonLogin.text = Main.config.GetText("MSG_LOGIN_BUTTON_LOGIN_HEAD");
-        labelButtonLoginYJ.text = Main.config.GetText("MSG_LOGIN_BUTTON_LOGIN_YJ_HEAD");
-        labelLoginNameHead.text = Main.config.GetText("MSG_LOGIN_NAME_HEAD");
-        labelLoginPassHead.text = Main.config.GetText("MSG_LOGIN_PWD_HEAD");
-        labelTitle.text = Main.config.GetText("MSG_LOGIN_TITLE");
+        labelButtonLogin.text = Main._8kry._mIjp("MSG_LOGIN_BUTTON_LOGIN_HEAD");
+        labelButtonLoginYJ.text = Main._8kry._mIjp("MSG_LOGIN_BUTTON_LOGIN_YJ_HEAD");
+        labelLoginNameHead.text = Main._8kry._mIjp("MSG_LOGIN_NAME_HEAD");
+        labelLoginPassHead.text = Main._8kry._mIjp("MSG_LOGIN_PWD_HEAD");
+        labelTitle.text = Main._8kry._mIjp("MSG_LOGIN_TITLE");
     }
 }

@@ -176,7 +176,7 @@ public class PanelSGHorseLight : MonoBehaviour
         // restarts only when the queue was empty.
         isLight = false;
         PlayOneHorseLight();
-        if (!isLight && Main.mInstance.mHorseLightMsgs.Count > 0)
+        if (!isLight && Main.instance.mHorseLightMsgs.Count > 0)
         {
             StopCoroutine("Test");
             StartCoroutine("Test");
@@ -192,9 +192,9 @@ public class PanelSGHorseLight : MonoBehaviour
     {
         // After 60 seconds, one random default message is queued if any exist.
         yield return new WaitForSeconds(60);
-        if (Main.mInstance.mHorseLightMsgs.Count > 0)
+        if (Main.instance.mHorseLightMsgs.Count > 0)
         {
-            AddHorseLight(Main.mInstance.mHorseLightMsgs[UnityEngine.Random.Range(0,Main.mInstance.mHorseLightMsgs.Count)]);
+            AddHorseLight(Main.instance.mHorseLightMsgs[UnityEngine.Random.Range(0,Main.instance.mHorseLightMsgs.Count)]);
         }
     }
 }

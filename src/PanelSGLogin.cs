@@ -56,27 +56,26 @@ public partial class PanelSGLogin : MonoBehaviour
                 _selectedServer = value;
                 if (_selectedServer != null)
                 {
-                    Main.ServerName	= _selectedServer.name;
+                    Main.ServerName	= _selectedServer._DawR;
                     PlayerPrefs.SetString ("sgLastLoginServer", Main.ServerName);
-                    // This stores Main.ServerId as it stood before this setter ran; the setter
-                    // writes serverId but never Main.ServerId.
+                    Main.ServerId = _selectedServer.id;
                     PlayerPrefs.SetInt ("sgLastLoginServerId", Main.ServerId);
-                    Main.m_dicConstData.SetValue("ServerID", _selectedServer.id);
+                    Main._8kry._asYv("ServerID", _selectedServer.id);
                     PlayerPrefs.SetInt ("sgLoginServerId", _selectedServer.id);
                     PlayerPrefs.Save ();
 
-                    selectServerName.text = _selectedServer.name;
-                    selectServerPrefixName.text = _selectedServer.id + Main.m_dicConstData.DoGetString("MSG_LOGIN_SERVER_AREA");
-                    selectServerState.text = Main.m_dicConstData.DoGetString("MSG_LOGIN_SERVER_STATE" + _selectedServer.state);
+                    selectServerName.text = _selectedServer._DawR;
+                    selectServerPrefixName.text = _selectedServer.id + Main._8kry._mIjp("MSG_LOGIN_SERVER_AREA");
+                    selectServerState.text = Main._8kry._mIjp("MSG_LOGIN_SERVER_STATE" + _selectedServer.state);
                     selectServerStateIcon.spriteName = "stateLight" + _selectedServer.state;
-                    Main.m_dicConstData.serverIP = _selectedServer.ip;
-                    Main.m_dicConstData.serverId = _selectedServer.id;
+                    Main._8kry.serverIP = _selectedServer.IP;
+                    Main._8kry._0IoU = _selectedServer.id;
 
                     // A random entry among the ports spreads clients over them; with an empty
                     // array the previous serverPort stays in effect.
                     if(_selectedServer.ports.Length > 0)
                     {
-                        Main.m_dicConstData.serverPort = _selectedServer.ports[Random.Range(0,_selectedServer.ports.Length)];
+                        Main._8kry.serverPort = _selectedServer.ports[Random.Range(0,_selectedServer.ports.Length)];
                     }
                 }
                 else
@@ -84,8 +83,8 @@ public partial class PanelSGLogin : MonoBehaviour
                     selectServerName.text = string.Empty;
                     selectServerPrefixName.text = string.Empty;
                     selectServerState.text = string.Empty;
-                    Main.m_dicConstData.serverIP = "127.0.0.1";
-                    Main.m_dicConstData.serverPort = 9000;
+                    Main._8kry.serverIP = "127.0.0.1";
+                    Main._8kry.serverPort = 9000;
                 }
             }
         }
@@ -174,7 +173,7 @@ public partial class PanelSGLogin : MonoBehaviour
     [ObfuscationAttribute(Exclude = true)]
     IEnumerator PlayStartAnimotion()
     {
-        Main.Play("St_kaiju");
+        Main._S5zZ("St_kaiju");
         // The short wait gives the opening sound a frame before the main panel and notice appear.
         yield return new WaitForSeconds(0.05f);
         panelMainGo.SetActive(true);
@@ -186,7 +185,7 @@ public partial class PanelSGLogin : MonoBehaviour
     [ObfuscationAttribute(Exclude = true)]
     protected IEnumerator ChangeAccountAnimotion()
     {
-        Main.Play("St_kaiju");
+        Main._S5zZ("St_kaiju");
         yield return new WaitForSeconds(0.05f);
         panelMainGo.SetActive(true);
         noticeGo.SetActive(true);
@@ -204,7 +203,7 @@ public partial class PanelSGLogin : MonoBehaviour
 
         // With no server state URL the state check is skipped and the flow goes straight to
         // DoSwitch.
-        if (string.IsNullOrEmpty(Main.m_dicConstData.serverStateURL))
+        if (string.IsNullOrEmpty(Main._8kry.serverStateURL))
         {
             DoSwitch();
         }
@@ -216,7 +215,7 @@ public partial class PanelSGLogin : MonoBehaviour
 
     void DoSwitch()
     {
-        Dradenia.Network.TcpManager.ClearSendQueue();
+        Dradenia.Network._CTcn.ClearSendQueue();
         
         Main.isClickBackToLogin = false;
 
@@ -224,11 +223,11 @@ public partial class PanelSGLogin : MonoBehaviour
 
         // A positive needUpdate means only a new installer will do; both choices then quit the
         // game.
-        if (Main.m_dicConstData.GetInt("needUpdate", 0) > 0)
+        if (Main._8kry._KQ0G("needUpdate", 0) > 0)
         {
             Logger.LogInfo("version not match,need download and reinstall");
-            Main.DoShowMessageBox(Main.m_dicConstData.DoGetString("MSG_TIPS"), Main.m_dicConstData.DoGetString("MSG_LOGIN_UPDATE_CONFRIM_CONTENT"),
-                Main.m_dicConstData.DoGetString("MSG_LOGIN_UPDATE_CONFRIM_OK"), Main.m_dicConstData.DoGetString("MSG_LOGIN_UPDATE_CONFRIM_CANCEL"),
+            Main._W_TH(Main._8kry._mIjp("MSG_TIPS"), Main._8kry._mIjp("MSG_LOGIN_UPDATE_CONFRIM_CONTENT"),
+                Main._8kry._mIjp("MSG_LOGIN_UPDATE_CONFRIM_OK"), Main._8kry._mIjp("MSG_LOGIN_UPDATE_CONFRIM_CANCEL"),
                 OnDownloadConfrimOK, OnDownloadConfrimCancel);
             // The box is pushed forward to z -200 so it draws in front of the login panels.
             Main.messageBoxGo.transform.localPosition = new Vector3(0, 0, -200);
@@ -252,7 +251,7 @@ public partial class PanelSGLogin : MonoBehaviour
 
             // Integer MB check: 3,000,000 bytes gives 2 MB, so a threshold of 3 lets it through.
             // With the default of 0 any download at all brings up the prompt.
-            if (assetTotalSize > 0 && (assetTotalSize / (1024 * 1024)) >= Main.m_dicConstData.GetInt("needRemindDownloadSize", 0))
+            if (assetTotalSize > 0 && (assetTotalSize / (1024 * 1024)) >= Main._8kry._KQ0G("needRemindDownloadSize", 0))
             {
                 // The prompt receives fractional megabytes, such as 2.86 for 3,000,000 bytes.
                 confrimUpdate.Init(assetTotalSize / (1024 * 1024.0f));
@@ -272,7 +271,7 @@ public partial class PanelSGLogin : MonoBehaviour
     {
         _bIsSwitchAccount = false;
 
-        if (string.IsNullOrEmpty(Main.m_dicConstData.serverStateURL))
+        if (string.IsNullOrEmpty(Main._8kry.serverStateURL))
         {
             DoSwitch();
         }
@@ -303,7 +302,7 @@ public partial class PanelSGLogin : MonoBehaviour
     {
         Logger.LogInfo("OnDownloadConfrimOK");
         // With no LatestInstaller value an empty URL is opened, and the game quits either way.
-        Application.OpenURL(Main.m_dicConstData.GetString("LatestInstaller", string.Empty));
+        Application.OpenURL(Main._8kry._nRWe("LatestInstaller", string.Empty));
         Main.instance.QuitGame();
     }
 
@@ -318,7 +317,7 @@ public partial class PanelSGLogin : MonoBehaviour
 
     public void GetServerInfo()
     {
-        Main.DoSetProgress(-1, true);
+        Main._BJOj(-1, true);
         StartCoroutine(CorGetServerInfo());
     }
 
@@ -425,7 +424,7 @@ public partial class PanelSGLogin : MonoBehaviour
     {
         // The key is the decimal text of the configured integer, so each output byte is the input
         // byte plus one of those digit characters, wrapping modulo 256.
-        byte[] key = System.Text.Encoding.UTF8.GetBytes(Main.m_dicConstData.GetInt("Num", 407345363).ToString());
+        byte[] key = System.Text.Encoding.UTF8.GetBytes(Main._8kry._KQ0G("Num", 407345363).ToString());
         int byteLen = bytes.Length;
         int keyLen = key.Length;
         byte[] secured = new byte[byteLen];

@@ -36,21 +36,21 @@ public class PanelServerList : MonoBehaviour
     protected void OnEnable()
     {
         instance = this;
-        foreach (ServerList serverList in Main.mInstance.gServerList.Values)
+        foreach (ServerList serverList in Main._8kry.gServerList.Values)
         {
             // The "recent" tab (index -1) is added only when at least one listed server has saved
             // level and avatar data on this device.
-            if (UserSystem.loginedAccountLvAndHeadicon.ContainsKey(serverList.sid))
+            if (UserSystem.loginedAccountLvAndHeadicon.ContainsKey(serverList.id))
             {
                 OneServerSelect.NewInstance(gridServerSelect.gameObject, -1);
                 break;
             }
         }
 
-        foreach (ServerList serverList in Main.mInstance.gServerList.Values)
+        foreach (ServerList serverList in Main._8kry.gServerList.Values)
         {
             // Tabs group servers by sid / 10. For example, sids 20 to 29 give tab 2.
-            int index = serverList.sid / 10;
+            int index = serverList.id / 10;
             if (!mAllServerSelects.ContainsKey(index))
             {             
                 OneServerSelect oneServerSelect = OneServerSelect.NewInstance(gridServerSelect.gameObject, index);//添加服务器类型
@@ -60,7 +60,7 @@ public class PanelServerList : MonoBehaviour
         }
 
         // 添加推荐服务器
-        foreach (ServerList serverList in Main.mInstance.gServerList.Values)
+        foreach (ServerList serverList in Main._8kry.gServerList.Values)
         {
             if (serverList.recommend == 1)
             {
@@ -84,7 +84,7 @@ public class PanelServerList : MonoBehaviour
         gridServerSelect.repositionNow = true;
 
         Tools.ClearChildren(gridServerInfo.transform);
-        gridServerSelect.repositionNow = true;
+        gridServerInfo.repositionNow = true;
 
         mAllServerSelects.Clear();
     }
@@ -115,7 +115,7 @@ public class PanelServerList : MonoBehaviour
         // 记录所有的待定list
         Dictionary<int, List<OneServerInfo>> gServerListScroll = new Dictionary<int, List<OneServerInfo>>();
 
-        foreach (ServerList serverList in Main.mInstance.gServerList.Values)
+        foreach (ServerList serverList in Main._8kry.gServerList.Values)
         {
             if (!gServerListScroll.ContainsKey(serverList.scroll))
             {
@@ -129,7 +129,7 @@ public class PanelServerList : MonoBehaviour
                 gServerListScroll[serverList.scroll].Add(oneServerInfo);
                 oneServerInfo.gameObject.SetActive(false);
             }
-            else if (UserSystem.loginedAccountLvAndHeadicon.ContainsKey(serverList.sid) && index == -1)
+            else if (UserSystem.loginedAccountLvAndHeadicon.ContainsKey(serverList.id) && index == -1)
             {
                 // 最近登陆
                 OneServerInfo oneServerInfo = OneServerInfo.NewInstance(gridServerInfo.gameObject, serverList);                
@@ -142,7 +142,7 @@ public class PanelServerList : MonoBehaviour
                 // SERVER_COUNT_PER_PAGE). This uses a different divisor from the sid / 10 used for
                 // the tabs.
                 int idTemp = index * Main.SERVER_COUNT_PER_PAGE;
-                if (serverList.sid >= idTemp && serverList.sid < idTemp + Main.SERVER_COUNT_PER_PAGE)
+                if (serverList.id >= idTemp && serverList.id < idTemp + Main.SERVER_COUNT_PER_PAGE)
                 {
                     OneServerInfo oneServerInfo = OneServerInfo.NewInstance(gridServerInfo.gameObject, serverList);
                     gServerListScroll[serverList.scroll].Add(oneServerInfo);

@@ -66,20 +66,20 @@ public class PanelUser : MonoBehaviour
 
     protected void Start()
     {
-        ipLoginAccount.defaultText = Main.mInstance.GetStringById("MSG_ACCOUNT_TIPS");
-        ipLoginPassword.defaultText = Main.mInstance.GetStringById("MSG_PASSWORD_TIPS");
+        ipLoginAccount.defaultText = Main._8kry._mIjp("MSG_ACCOUNT_TIPS");
+        ipLoginPassword.defaultText = Main._8kry._mIjp("MSG_PASSWORD_TIPS");
         // A guest account has no password, so the password hint is swapped for a guest notice.
-        if (ipLoginAccount.text.Contains(Main.mInstance.GetStringById("MSG_GUEST")))
+        if (ipLoginAccount.text.Contains(Main._8kry._mIjp("MSG_GUEST")))
         {
-            ipLoginPassword.defaultText = Main.mInstance.GetStringById("MSG_GUEST_NO_PASSWORD");
+            ipLoginPassword.defaultText = Main._8kry._mIjp("MSG_GUEST_NO_PASSWORD");
         }
         else
         {
-            ipLoginPassword.defaultText = Main.mInstance.GetStringById("MSG_PASSWORD_TIPS");
+            ipLoginPassword.defaultText = Main._8kry._mIjp("MSG_PASSWORD_TIPS");
         }
         ipLoginPassword.CheckIsEmpty();
         // The panel starts hidden after its input hints are set up.
-        Tools.SetActive(gameObject, false);
+        NGUITools.SetActive(gameObject, false);
     }
 
     protected void OnEnable()
@@ -158,14 +158,14 @@ public class PanelUser : MonoBehaviour
     {
         if (string.IsNullOrEmpty(ipLoginAccount.text))
         {
-            Main.SendHint("MSG_USER_LOGIN_ACCOUNT_EMPTY");
+            Main._IRna("MSG_USER_LOGIN_ACCOUNT_EMPTY");
             return;
         }
 
         // Guest accounts have no password, so changing it is refused.
-        if (ipLoginAccount.text.Contains(Main.mInstance.GetStringById("MSG_GUEST")))
+        if (ipLoginAccount.text.Contains(Main._8kry._mIjp("MSG_GUEST")))
         {
-            Main.SendHint("MSG_USER_LOGIN_PASSWORD_ACCOUNT_AUTO");
+            Main._IRna("MSG_USER_LOGIN_PASSWORD_ACCOUNT_AUTO");
             return;
         }
 
@@ -226,18 +226,18 @@ public class PanelUser : MonoBehaviour
         // Account and password must each be 6 to 16 characters, inclusive.
         if (ipRegisterAccount.text.Length < 6 || ipRegisterAccount.text.Length > 16)
         {
-            Main.SendHint("MSG_USER_LOGIN_ACCOUNT_LENGTH");
+            Main._IRna("MSG_USER_LOGIN_ACCOUNT_LENGTH");
             return;
         }
         if (ipRegisterPW1.text.Length < 6 || ipRegisterPW1.text.Length > 16)
         {
-            Main.SendHint("MSG_USER_LOGIN_PASSWORD_LENGTH");
+            Main._IRna("MSG_USER_LOGIN_PASSWORD_LENGTH");
             return;
         }
         // An ordinal compare, so the two passwords must match exactly, including case.
         if (ipRegisterPW1.text.CompareTo(ipRegisterPW2.text) != 0)
         {
-            Main.SendHint("MSG_USER_REGISTER_PASSWORD_NOT_MATCH");
+            Main._IRna("MSG_USER_REGISTER_PASSWORD_NOT_MATCH");
             return;
         }
     }
@@ -258,22 +258,22 @@ public class PanelUser : MonoBehaviour
 
         if (string.IsNullOrEmpty(ipPasswordAccount.text))
         {
-            Main.SendHint("MSG_USER_LOGIN_ACCOUNT_EMPTY");
+            Main._IRna("MSG_USER_LOGIN_ACCOUNT_EMPTY");
             return;
         }
         if (ipPasswordOld.text.Length < 6 || ipPasswordOld.text.Length > 16)
         {
-            Main.SendHint("MSG_USER_LOGIN_PASSWORD_LENGTH");
+            Main._IRna("MSG_USER_LOGIN_PASSWORD_LENGTH");
             return;
         }
         if (ipPasswordNew1.text.Length < 6 || ipPasswordNew1.text.Length > 16)
         {
-            Main.SendHint("MSG_USER_LOGIN_PASSWORD_LENGTH");
+            Main._IRna("MSG_USER_LOGIN_PASSWORD_LENGTH");
             return;
         }
         if (ipPasswordNew1.text.CompareTo(ipPasswordNew2.text) != 0)
         {
-            Main.SendHint("MSG_USER_REGISTER_PASSWORD_NOT_MATCH");
+            Main._IRna("MSG_USER_REGISTER_PASSWORD_NOT_MATCH");
             return;
         }
     }

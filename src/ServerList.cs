@@ -3,7 +3,7 @@ using System.Reflection;
 
 public class ServerList
 {
-    public int[] players;
+    public int[] ports;
     [Obfuscation(Exclude = true)]
     public string _JLhp
     {
@@ -18,4 +18,6 @@ public class ServerList
     public string IP = "127.0.0.1";
     public string _DawR = "testServer";
     public int state;
+    public int recommend;
+    public int scroll;
 }

@@ -32,7 +32,7 @@ public class ShowClickEffect : MonoBehaviour
             Object.Destroy(go);
         }
 
-        GameObject twg = GameObject.Find("ProcessNetwork(_JgU4)");
+        GameObject twg = GameObject.Find("ProcessNetwork(Clone)");
         if (twg != null)
         {
             twg.GetComponent<DynScirptBehaviour>()._NLSW("ShowClickEffectOnClick");

@@ -37,12 +37,12 @@ public class UserSystem : MonoBehaviour
     /// </summary>
     public static void SetLoginedAccountLvAndHeadicon(int lv, int back, int sex, int head)
     {
-        if (loginedAccountLvAndHeadicon.ContainsKey(Main.mInstance.curSelectServerID))
+        if (loginedAccountLvAndHeadicon.ContainsKey(Main._8kry._0IoU))
         {
-            loginedAccountLvAndHeadicon.Remove(Main.mInstance.curSelectServerID);
+            loginedAccountLvAndHeadicon.Remove(Main._8kry._0IoU);
         }
 
-        loginedAccountLvAndHeadicon.Add(Main.mInstance.curSelectServerID, lv.ToString() + ":" + back.ToString() + ":" + sex.ToString() + ":" + head.ToString());
+        loginedAccountLvAndHeadicon.Add(Main._8kry._0IoU, lv.ToString() + ":" + back.ToString() + ":" + sex.ToString() + ":" + head.ToString());
 
         string ss = string.Empty;
         foreach (KeyValuePair<int, string> kvp in loginedAccountLvAndHeadicon)
