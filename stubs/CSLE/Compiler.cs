@@ -32,7 +32,18 @@ namespace CSLE
         static readonly CSharpParseOptions parseOptions = new CSharpParseOptions(LanguageVersion.Latest);
         static readonly CSharpCompilationOptions options = new CSharpCompilationOptions(OutputKind.DynamicallyLinkedLibrary,
             optimizationLevel: OptimizationLevel.Release, allowUnsafe: true, nullableContextOptions: NullableContextOptions.Disable);
+        static readonly Dictionary<string, Assembly> loaded = new Dictionary<string, Assembly>();
         static int serial;
+
+        // Assemblies loaded from bytes are not found by name, so a script using an earlier one needs this.
+        static ScriptCompiler()
+        {
+            AppDomain.CurrentDomain.AssemblyResolve += (s, e) =>
+            {
+                Assembly a;
+                lock (loaded) return loaded.TryGetValue(new AssemblyName(e.Name).Name, out a) ? a : null;
+            };
+        }
 
         internal static void CompileClasses(CLS_Environment env, List<KeyValuePair<string, string>> files)
         {
@@ -175,7 +186,8 @@ namespace CSLE
 
         internal static ScriptImage Emit(CLS_Environment env, IEnumerable<SyntaxTree> trees, out string errors)
         {
-            var comp = CSharpCompilation.Create("CSLEScript" + Interlocked.Increment(ref serial), trees, References(env), options);
+            string name = "CSLEScript" + Interlocked.Increment(ref serial);
+            var comp = CSharpCompilation.Create(name, trees, References(env), options);
             using (var ms = new MemoryStream())
             {
                 var result = comp.Emit(ms);
@@ -186,7 +198,9 @@ namespace CSLE
                 }
                 errors = null;
                 byte[] bytes = ms.ToArray();
-                return new ScriptImage { assembly = Assembly.Load(bytes), reference = MetadataReference.CreateFromImage(bytes) };
+                Assembly asm = Assembly.Load(bytes);
+                lock (loaded) loaded[name] = asm;
+                return new ScriptImage { assembly = asm, reference = MetadataReference.CreateFromImage(bytes) };
             }
         }
     }
@@ -226,11 +240,11 @@ namespace CSLE
                 args.Add(TypeFunction.ConvertTo(v, t));
             }
             string sig = string.Join(";", names.Select((n, i) => n + ":" + types[i].AssemblyQualifiedName));
-            MethodInfo run;
-            if (!compiled.TryGetValue(sig, out run)) compiled[sig] = run = Compile(names, types);
             object[] a = args.ToArray();
             return content.Track("expression: " + code, () =>
             {
+                MethodInfo run;
+                if (!compiled.TryGetValue(sig, out run)) compiled[sig] = run = Compile(names, types);
                 object r;
                 try { r = run.Invoke(null, new object[] { a }); }
                 catch (TargetInvocationException e) when (e.InnerException != null)

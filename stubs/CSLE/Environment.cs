@@ -25,7 +25,7 @@ namespace CSLE
         public void RegType(ICLS_Type type)
         {
             if (type == null || type.keyword == null) return;
-            byKeyword[type.keyword] = type;
+            lock (byKeyword) byKeyword[type.keyword] = type;
             if (!tokenParser.types.Contains(type.keyword)) tokenParser.types.Add(type.keyword);
         }
 

@@ -188,14 +188,23 @@ namespace CSLE
     // A class compiled from script source; it is its own ICLS_Type.
     public class SType : TypeFunction, ICLS_Type
     {
+        CLType cltype;
         internal SType(Type t) : base(t) { }
         public string Name { get { return csType.Name; } }
-        public string Namespace { get { return csType.Namespace; } }
+        // The compiler's wrapping namespace is left out: a top-level script class has none.
+        public string Namespace
+        {
+            get
+            {
+                string ns = csType.Namespace;
+                return ns == "CSLEScript" ? null : ns != null && ns.StartsWith("CSLEScript.") ? ns.Substring(11) : ns;
+            }
+        }
         public Type CsType { get { return csType; } }
-        public override string ToString() { return csType.FullName; }
+        public override string ToString() { return Namespace == null ? Name : Namespace + "." + Name; }
 
         public string keyword { get { return csType.Name; } }
-        public CLType type { get { return this; } }
+        public CLType type { get { return cltype ?? (cltype = this); } }
         public ICLS_TypeFunction function { get { return this; } }
 
         protected override CLS_Content.Value Wrap(object o) { return new CLS_Content.Value(this, new SInstance(this, o)); }
