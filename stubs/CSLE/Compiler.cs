@@ -108,7 +108,7 @@ namespace CSLE
                 Type t = f != null ? f.csType : (Type)p.Value.type;
                 if (p.Value is SType || t == null || declared.Contains(k) || k == Ns) continue;
                 if (!SyntaxFacts.IsValidIdentifier(k) || SyntaxFacts.GetKeywordKind(k) != SyntaxKind.None || SyntaxFacts.GetContextualKeywordKind(k) != SyntaxKind.None) continue;
-                if (!t.IsVisible || t.IsGenericType || t.ContainsGenericParameters || t.IsArray || t.IsPointer || t.IsByRef) continue;
+                if (!t.IsVisible || t.IsGenericType || t.ContainsGenericParameters || t.IsArray || t.IsPointer || t.IsByRef || t == typeof(void)) continue;
                 if (t.Assembly.IsDynamic || string.IsNullOrEmpty(t.Assembly.Location)) continue;
                 sb.Append("using ").Append(k).Append(" = ").Append(CsName(t)).Append("; ");
             }
