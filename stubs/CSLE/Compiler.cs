@@ -14,11 +14,7 @@ using Microsoft.CodeAnalysis.CSharp.Syntax;
 
 namespace CSLE
 {
-    class ScriptImage
-    {
-        public Assembly assembly;
-        public MetadataReference reference;
-    }
+    class ScriptImage { public Assembly assembly; public MetadataReference reference; }
 
     static class ScriptCompiler
     {
@@ -55,7 +51,7 @@ namespace CSLE
             ScriptImage image = Emit(env, trees, out errors);
             if (image == null)
             {
-                foreach (string e in errors.Split('\n')) if (env.logger != null) env.logger.Log_Error(e);
+                if (env.logger != null) foreach (string e in errors.Split('\n')) env.logger.Log_Error(e);
                 return;
             }
             lock (env.images) env.images.Add(image);
@@ -139,7 +135,6 @@ namespace CSLE
         static bool NamespaceExists(string ns)
         {
             lock (gate)
-            {
                 foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
                 {
                     if (a.IsDynamic || string.IsNullOrEmpty(a.Location)) continue;
@@ -152,8 +147,7 @@ namespace CSLE
                     }
                     if (set.Contains(ns)) return true;
                 }
-                return false;
-            }
+            return false;
         }
 
         // Every loaded assembly with a file, the platform's System.* facades, and earlier scripts of this environment.
@@ -268,12 +262,11 @@ namespace CSLE
             for (int i = 0; i < names.Count; i++)
             {
                 string tn = ScriptCompiler.CsName(types[i]);
-                sb.Append(tn).Append(" @").Append(names[i]).Append(" = args[").Append(i).Append("] is ").Append(tn).Append(" ? (").Append(tn).Append(")args[").Append(i).Append("] : default(").Append(tn).Append(");\n");
+                sb.Append($"{tn} @{names[i]} = args[{i}] is {tn} ? ({tn})args[{i}] : default({tn});\n");
             }
-            sb.Append("try {\n");
-            sb.Append(isExpression ? "return W(() => " + code + ");" : code).Append("\n} finally {");
-            for (int i = 0; i < names.Count; i++) sb.Append(" args[").Append(i).Append("] = @").Append(names[i]).Append(';');
-            sb.Append(" }\n").Append(isExpression ? "" : "return null;\n").Append("} } }");
+            sb.Append("try {\n").Append(isExpression ? "return W(() => " + code + ");" : code).Append("\n} finally {");
+            for (int i = 0; i < names.Count; i++) sb.Append($" args[{i}] = @{names[i]};");
+            sb.Append(isExpression ? " }\n} } }" : " }\nreturn null;\n} } }");
             string errors;
             var image = ScriptCompiler.Emit(env, new[] { CSharpSyntaxTree.ParseText(sb.ToString(), path: "expression") }, out errors);
             if (image == null) throw new InvalidOperationException("expression does not compile: " + code + "\n" + errors);

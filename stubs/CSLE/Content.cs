@@ -14,7 +14,6 @@ namespace CSLE
         public TokenType type;
         public int pos;
         public int line;
-        public override string ToString() { return text; }
     }
 
     public interface ICLS_Logger
@@ -47,7 +46,6 @@ namespace CSLE
     public interface ICLS_TypeFunction
     {
         CLS_Content.Value New(CLS_Content content, IList<CLS_Content.Value> _params);
-        CLS_Content.Value StaticCall(CLS_Content content, string function, IList<CLS_Content.Value> _params);
         CLS_Content.Value MemberCall(CLS_Content content, object object_this, string function, IList<CLS_Content.Value> _params);
         bool hasMemberCall(string function);
     }

@@ -35,7 +35,7 @@ namespace CSLE
 
         public bool hasMemberCall(string function) { return function != null && Methods.ContainsKey(function); }
 
-        public virtual CLS_Content.Value New(CLS_Content content, IList<CLS_Content.Value> _params)
+        public CLS_Content.Value New(CLS_Content content, IList<CLS_Content.Value> _params)
         {
             object[] args = Args(_params);
             object o;
@@ -161,17 +161,6 @@ namespace CSLE
         protected RegHelper_Type(Type type, string keyword) : base(type) { this.keyword = keyword; }
 
         public static ICLS_Type MakeType(Type type, string keyword) { return new RegHelper_Type(type, keyword); }
-
-        public override CLS_Content.Value New(CLS_Content content, IList<CLS_Content.Value> _params)
-        {
-            if (csType.ContainsGenericParameters || (csType.IsAbstract && csType.IsSealed)) throw new NotSupportedException("cannot create " + keyword);
-            if (csType.IsArray)
-            {
-                var lengths = (_params ?? new CLS_Content.Value[0]).Select(v => Convert.ToInt32(v.value)).ToArray();
-                return new CLS_Content.Value(csType, Array.CreateInstance(csType.GetElementType(), lengths));
-            }
-            return base.New(content, _params);
-        }
     }
 
     // Delegate types: registered by keyword like any other type; scripts build delegates in C#.
@@ -241,8 +230,6 @@ namespace CSLE
             readonly SInstance owner;
             readonly Dictionary<string, CLS_Content.Value> cache = new Dictionary<string, CLS_Content.Value>();
             internal Members(SInstance owner) { this.owner = owner; }
-
-            public bool ContainsKey(string name) { return cache.ContainsKey(name) || owner.type.FindMember(name) != null; }
 
             public CLS_Content.Value this[string name]
             {
