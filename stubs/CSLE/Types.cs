@@ -39,10 +39,10 @@ namespace CSLE
         {
             object[] args = Args(_params);
             object o;
-            if (args.Length == 0) o = Activator.CreateInstance(csType, true);
+            if (args.Length == 0) o = Invoke(() => Activator.CreateInstance(csType, true));
             else
             {
-                var ctor = (ConstructorInfo)Pick(csType.GetConstructors(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance), args, true);
+                var ctor = (ConstructorInfo)Pick(csType.GetConstructors(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance), args);
                 if (ctor == null) throw new MissingMethodException(csType.FullName, ".ctor/" + args.Length);
                 o = Invoke(() => ctor.Invoke(Fit(ctor, args)));
             }
@@ -69,7 +69,7 @@ namespace CSLE
             object[] args = Args(_params);
             if (!Methods.TryGetValue(function, out found)) throw new MissingMethodException(csType.FullName, function);
             var candidates = target == null ? found.Where(m => m.IsStatic).ToArray() : found.OrderBy(m => m.IsStatic).ToArray();
-            var mi = (MethodInfo)Pick(candidates, args, false);
+            var mi = (MethodInfo)Pick(candidates, args);
             if (mi == null) throw new MissingMethodException(csType.FullName, function + "/" + args.Length);
             Func<CLS_Content.Value> call = () =>
             {
@@ -102,7 +102,7 @@ namespace CSLE
         }
 
         // Picks by argument count (optional parameters may be left out), then by how well the arguments fit.
-        static MethodBase Pick(IEnumerable<MethodBase> ms, object[] args, bool ctor)
+        static MethodBase Pick(IEnumerable<MethodBase> ms, object[] args)
         {
             MethodBase best = null;
             int bestScore = int.MinValue;
