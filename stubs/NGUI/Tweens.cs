@@ -1,0 +1,403 @@
+// Stand-in for NGUI 2.x: UITweener and the Tween* components (they really run over time), plus the
+// game's tween extensions as empty subclasses.
+using System;
+using UnityEngine;
+
+public abstract class UITweener : IgnoreTimeScale
+{
+    public enum Method { Linear, EaseIn, EaseOut, EaseInOut, BounceIn, BounceOut }
+    public enum Style { Once, Loop, PingPong }
+    public delegate void OnFinished(UITweener tween);
+
+    public static UITweener current;
+
+    public Method method = Method.Linear;
+    public Style style = Style.Once;
+    public bool ignoreTimeScale = true;
+    public float delay = 0f;
+    public float duration = 1f;
+    public bool steeperCurves = false;
+    public int tweenGroup = 0;
+    public OnFinished onFinished;
+    public GameObject eventReceiver;
+    public string callWhenFinished;
+
+    bool mStarted;
+    float mStartTime;
+    float mDuration;
+    float mAmountPerDelta = 1f;
+    float mFactor;
+
+    public float amountPerDelta
+    {
+        get
+        {
+            if (mDuration != duration)
+            {
+                mDuration = duration;
+                mAmountPerDelta = (mAmountPerDelta < 0f ? -1f : 1f) * (duration > 0f ? 1f / duration : 1000f);
+            }
+            return mAmountPerDelta;
+        }
+    }
+
+    public float factor { get { return mFactor; } }
+
+    public AnimationOrTween.Direction direction
+    {
+        get { return amountPerDelta < 0f ? AnimationOrTween.Direction.Reverse : AnimationOrTween.Direction.Forward; }
+    }
+
+    protected void Start() { Update(); }
+
+    protected void Update()
+    {
+        float delta = ignoreTimeScale ? UpdateRealTimeDelta() : Time.deltaTime;
+        float time = ignoreTimeScale ? realTime : Time.time;
+        if (!mStarted)
+        {
+            mStarted = true;
+            mStartTime = time + delay;
+        }
+        if (time < mStartTime) return;
+
+        mFactor += amountPerDelta * delta;
+        if (style == Style.Loop)
+        {
+            if (mFactor > 1f) mFactor -= (float)Math.Floor(mFactor);
+        }
+        else if (style == Style.PingPong)
+        {
+            if (mFactor > 1f)
+            {
+                mFactor = 1f - (mFactor - (float)Math.Floor(mFactor));
+                mAmountPerDelta = -mAmountPerDelta;
+            }
+            else if (mFactor < 0f)
+            {
+                mFactor = -mFactor;
+                mFactor -= (float)Math.Floor(mFactor);
+                mAmountPerDelta = -mAmountPerDelta;
+            }
+        }
+
+        if (style == Style.Once && (mFactor > 1f || mFactor < 0f))
+        {
+            mFactor = Math.Clamp(mFactor, 0f, 1f);
+            Sample(mFactor, true);
+            current = this;
+            if (onFinished != null) onFinished(this);
+            if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
+                eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
+            current = null;
+            if ((mFactor == 1f && mAmountPerDelta > 0f) || (mFactor == 0f && mAmountPerDelta < 0f)) enabled = false;
+        }
+        else Sample(mFactor, false);
+    }
+
+    protected void OnDisable() { mStarted = false; }
+
+    public void Sample(float factor, bool isFinished)
+    {
+        float val = Math.Clamp(factor, 0f, 1f);
+        const float pi = (float)Math.PI;
+        switch (method)
+        {
+            case Method.EaseIn:
+                val = 1f - MathF.Sin(0.5f * pi * (1f - val));
+                if (steeperCurves) val *= val;
+                break;
+            case Method.EaseOut:
+                val = MathF.Sin(0.5f * pi * val);
+                if (steeperCurves) { val = 1f - val; val = 1f - val * val; }
+                break;
+            case Method.EaseInOut:
+                val = val - MathF.Sin(val * 2f * pi) / (2f * pi);
+                if (steeperCurves)
+                {
+                    val = val * 2f - 1f;
+                    float sign = Math.Sign(val);
+                    val = 1f - Math.Abs(val);
+                    val = 1f - val * val;
+                    val = sign * val * 0.5f + 0.5f;
+                }
+                break;
+            case Method.BounceIn: val = BounceLogic(val); break;
+            case Method.BounceOut: val = 1f - BounceLogic(1f - val); break;
+        }
+        OnUpdate(val, isFinished);
+    }
+
+    static float BounceLogic(float val)
+    {
+        if (val < 0.363636f) val = 7.5685f * val * val;
+        else if (val < 0.727272f) val = 7.5625f * (val -= 0.545454f) * val + 0.75f;
+        else if (val < 0.909090f) val = 7.5625f * (val -= 0.818181f) * val + 0.9375f;
+        else val = 7.5625f * (val -= 0.9545454f) * val + 0.984375f;
+        return val;
+    }
+
+    public void Play(bool forward)
+    {
+        mAmountPerDelta = Math.Abs(amountPerDelta);
+        if (!forward) mAmountPerDelta = -mAmountPerDelta;
+        enabled = true;
+    }
+
+    public void Reset()
+    {
+        mStarted = false;
+        mFactor = mAmountPerDelta < 0f ? 1f : 0f;
+        Sample(mFactor, false);
+    }
+
+    public void Toggle()
+    {
+        mAmountPerDelta = mFactor > 0f ? -amountPerDelta : Math.Abs(amountPerDelta);
+        enabled = true;
+    }
+
+    protected abstract void OnUpdate(float factor, bool isFinished);
+
+    public static T Begin<T>(GameObject go, float duration) where T : UITweener
+    {
+        T comp = go.GetComponent<T>();
+        if (comp == null) comp = go.AddComponent<T>();
+        comp.mStarted = false;
+        comp.duration = duration;
+        comp.mFactor = 0f;
+        comp.mAmountPerDelta = Math.Abs(comp.mAmountPerDelta);
+        comp.style = Style.Once;
+        comp.eventReceiver = null;
+        comp.callWhenFinished = null;
+        comp.onFinished = null;
+        comp.enabled = true;
+        return comp;
+    }
+
+    // Begin's ending for a zero duration: jump to the end at once.
+    protected static T Finish<T>(T comp, float duration) where T : UITweener
+    {
+        if (duration <= 0f)
+        {
+            comp.Sample(1f, true);
+            comp.enabled = false;
+        }
+        return comp;
+    }
+}
+
+public class TweenAlpha : UITweener
+{
+    public float from = 1f;
+    public float to = 1f;
+
+    public float alpha
+    {
+        get
+        {
+            UIPanel p = GetComponent<UIPanel>();
+            if (p != null) return p.alpha;
+            UIWidget w = GetComponentInChildren<UIWidget>();
+            return w != null ? w.alpha : 0f;
+        }
+        set
+        {
+            UIPanel p = GetComponent<UIPanel>();
+            if (p != null) { p.alpha = value; return; }
+            UIWidget w = GetComponentInChildren<UIWidget>();
+            if (w != null) w.alpha = value;
+        }
+    }
+
+    protected override void OnUpdate(float factor, bool isFinished) { alpha = from + (to - from) * Math.Clamp(factor, 0f, 1f); }
+
+    public static TweenAlpha Begin(GameObject go, float duration, float alpha)
+    {
+        TweenAlpha comp = Begin<TweenAlpha>(go, duration);
+        comp.from = comp.alpha;
+        comp.to = alpha;
+        return Finish(comp, duration);
+    }
+}
+
+public class TweenPosition : UITweener
+{
+    public Vector3 from;
+    public Vector3 to;
+
+    public Vector3 position { get { return transform.localPosition; } set { transform.localPosition = value; } }
+
+    protected override void OnUpdate(float factor, bool isFinished) { position = from * (1f - factor) + to * factor; }
+
+    public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
+    {
+        TweenPosition comp = Begin<TweenPosition>(go, duration);
+        comp.from = comp.position;
+        comp.to = pos;
+        return Finish(comp, duration);
+    }
+}
+
+public class TweenScale : UITweener
+{
+    public Vector3 from = Vector3.one;
+    public Vector3 to = Vector3.one;
+    public bool updateTable = false;
+
+    public Vector3 scale { get { return transform.localScale; } set { transform.localScale = value; } }
+
+    protected override void OnUpdate(float factor, bool isFinished) { scale = from * (1f - factor) + to * factor; }
+
+    public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
+    {
+        TweenScale comp = Begin<TweenScale>(go, duration);
+        comp.from = comp.scale;
+        comp.to = scale;
+        return Finish(comp, duration);
+    }
+}
+
+public class TweenRotation : UITweener
+{
+    public Vector3 from;
+    public Vector3 to;
+
+    public Quaternion rotation { get { return transform.localRotation; } set { transform.localRotation = value; } }
+
+    protected override void OnUpdate(float factor, bool isFinished)
+    {
+        rotation = Quaternion.Slerp(Quaternion.Euler(from), Quaternion.Euler(to), factor);
+    }
+
+    public static TweenRotation Begin(GameObject go, float duration, Quaternion rot)
+    {
+        TweenRotation comp = Begin<TweenRotation>(go, duration);
+        comp.from = comp.rotation.eulerAngles;
+        comp.to = rot.eulerAngles;
+        return Finish(comp, duration);
+    }
+}
+
+public class TweenColor : UITweener
+{
+    public Color from = Color.white;
+    public Color to = Color.white;
+
+    public Color color
+    {
+        get { UIWidget w = GetComponentInChildren<UIWidget>(); return w != null ? w.color : Color.black; }
+        set { UIWidget w = GetComponentInChildren<UIWidget>(); if (w != null) w.color = value; }
+    }
+
+    protected override void OnUpdate(float factor, bool isFinished) { color = Color.Lerp(from, to, factor); }
+
+    public static TweenColor Begin(GameObject go, float duration, Color color)
+    {
+        TweenColor comp = Begin<TweenColor>(go, duration);
+        comp.from = comp.color;
+        comp.to = color;
+        return Finish(comp, duration);
+    }
+}
+
+public class TweenTransform : UITweener
+{
+    public Transform from;
+    public Transform to;
+
+    protected override void OnUpdate(float factor, bool isFinished)
+    {
+        if (from == null || to == null) return;
+        transform.position = from.position * (1f - factor) + to.position * factor;
+        transform.localScale = from.localScale * (1f - factor) + to.localScale * factor;
+        transform.rotation = Quaternion.Slerp(from.rotation, to.rotation, factor);
+    }
+
+    public static TweenTransform Begin(GameObject go, float duration, Transform to) { return Begin(go, duration, null, to); }
+
+    public static TweenTransform Begin(GameObject go, float duration, Transform from, Transform to)
+    {
+        TweenTransform comp = Begin<TweenTransform>(go, duration);
+        comp.from = from != null ? from : go.transform;
+        comp.to = to;
+        return Finish(comp, duration);
+    }
+}
+
+public class TweenVolume : UITweener
+{
+    public float from = 0f;
+    public float to = 1f;
+
+    public AudioSource audioSource { get { return GetComponent<AudioSource>(); } }
+
+    public float volume
+    {
+        get { AudioSource s = audioSource; return s != null ? s.volume : 0f; }
+        set { AudioSource s = audioSource; if (s != null) s.volume = value; }
+    }
+
+    protected override void OnUpdate(float factor, bool isFinished) { volume = from * (1f - factor) + to * factor; }
+
+    public static TweenVolume Begin(GameObject go, float duration, float targetVolume)
+    {
+        TweenVolume comp = Begin<TweenVolume>(go, duration);
+        comp.from = comp.volume;
+        comp.to = targetVolume;
+        return Finish(comp, duration);
+    }
+}
+
+public class TweenFOV : UITweener
+{
+    public float from = 45f;
+    public float to = 45f;
+
+    public float fov
+    {
+        get { Camera c = GetComponent<Camera>(); return c != null ? c.fieldOfView : 0f; }
+        set { Camera c = GetComponent<Camera>(); if (c != null) c.fieldOfView = value; }
+    }
+
+    protected override void OnUpdate(float factor, bool isFinished) { fov = from * (1f - factor) + to * factor; }
+
+    public static TweenFOV Begin(GameObject go, float duration, float to)
+    {
+        TweenFOV comp = Begin<TweenFOV>(go, duration);
+        comp.from = comp.fov;
+        comp.to = to;
+        return Finish(comp, duration);
+    }
+}
+
+public class TweenOrthoSize : UITweener
+{
+    public float from;
+    public float to;
+
+    public float orthoSize
+    {
+        get { Camera c = GetComponent<Camera>(); return c != null ? c.orthographicSize : 0f; }
+        set { Camera c = GetComponent<Camera>(); if (c != null) c.orthographicSize = value; }
+    }
+
+    protected override void OnUpdate(float factor, bool isFinished) { orthoSize = from * (1f - factor) + to * factor; }
+
+    public static TweenOrthoSize Begin(GameObject go, float duration, float to)
+    {
+        TweenOrthoSize comp = Begin<TweenOrthoSize>(go, duration);
+        comp.from = comp.orthoSize;
+        comp.to = to;
+        return Finish(comp, duration);
+    }
+}
+
+// The game's own tween extensions: registered for scripts only.
+public class TweenActorAlpha : UITweener { protected override void OnUpdate(float factor, bool isFinished) { } }
+public class TweenCirclePosition : UITweener { protected override void OnUpdate(float factor, bool isFinished) { } }
+public class TweenEulerAngle : UITweener { protected override void OnUpdate(float factor, bool isFinished) { } }
+public class TweenFillAmount : UITweener { protected override void OnUpdate(float factor, bool isFinished) { } }
+public class TweenNumber : UITweener { protected override void OnUpdate(float factor, bool isFinished) { } }
+public class TweenNumberSprite : UITweener { protected override void OnUpdate(float factor, bool isFinished) { } }
+public class TweenScrollBar : UITweener { protected override void OnUpdate(float factor, bool isFinished) { } }

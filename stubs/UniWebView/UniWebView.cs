@@ -1,0 +1,98 @@
+// Stand-in for the UniWebView plug-in: a web view that loads nothing. Every load reports itself
+// complete at once (and shows the view when autoShowWhenLoadComplete); scripts evaluate to "".
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UniWebView : MonoBehaviour
+{
+    public delegate void LoadCompleteDelegate(UniWebView webView, bool success, string errorMessage);
+    public delegate void ReceivedMessageDelegate(UniWebView webView, UniWebViewMessage message);
+    public delegate void EvalJavaScriptFinishedDelegate(UniWebView webView, string result);
+    public delegate void ReceivedKeyCodeDelegate(UniWebView webView, int keyCode);
+    public delegate bool WebViewShouldCloseDelegate(UniWebView webView);
+
+    public event LoadCompleteDelegate OnLoadComplete;
+    public event ReceivedMessageDelegate OnReceivedMessage;
+    public event EvalJavaScriptFinishedDelegate OnEvalJavaScriptFinished;
+    public event ReceivedKeyCodeDelegate OnReceivedKeyCode;
+    public event WebViewShouldCloseDelegate OnWebViewShouldClose;
+
+    public string url;
+    public bool loadOnStart;
+    public bool autoShowWhenLoadComplete;
+    public UniWebViewEdgeInsets insets = new UniWebViewEdgeInsets(0, 0, 0, 0);
+
+    readonly List<string> mHistory = new List<string>();
+
+    public bool visible { get; private set; }
+    public bool toolBarShown { get; private set; }
+    public string currentUrl { get { return mHistory.Count > 0 ? mHistory[mHistory.Count - 1] : null; } }
+
+    void Start() { if (loadOnStart) Load(); }
+
+    public void Load() { Load(url); }
+
+    public void Load(string aUrl)
+    {
+        url = aUrl;
+        mHistory.Add(aUrl);
+        if (OnLoadComplete != null) OnLoadComplete(this, true, null);
+        if (autoShowWhenLoadComplete) Show();
+    }
+
+    public void Show() { visible = true; }
+    public void Hide() { visible = false; }
+    public void ShowToolBar(bool animate) { toolBarShown = true; }
+    public void HideToolBar(bool animate) { toolBarShown = false; }
+
+    // Nothing is loaded, so going back returns to the first page.
+    public bool CanGoBack() { return mHistory.Count > 1; }
+    public void GoBack() { if (mHistory.Count > 1) mHistory.RemoveRange(1, mHistory.Count - 1); }
+
+    public void CleanCache() { }
+    public void CleanCookie(string key) { }
+
+    public void EvaluatingJavaScript(string javaScript)
+    {
+        if (OnEvalJavaScriptFinished != null) OnEvalJavaScriptFinished(this, "");
+    }
+}
+
+public class UniWebViewEdgeInsets
+{
+    public int top, left, bottom, right;
+
+    public UniWebViewEdgeInsets(int aTop, int aLeft, int aBottom, int aRight)
+    {
+        top = aTop;
+        left = aLeft;
+        bottom = aBottom;
+        right = aRight;
+    }
+}
+
+// A message from the page, "scheme://path?key=value&...".
+public struct UniWebViewMessage
+{
+    public string rawMessage;
+    public string scheme;
+    public string path;
+    public Dictionary<string, string> args;
+
+    public UniWebViewMessage(string rawMessage)
+    {
+        this.rawMessage = rawMessage;
+        args = new Dictionary<string, string>();
+        int s = rawMessage.IndexOf("://");
+        scheme = s >= 0 ? rawMessage.Substring(0, s) : "";
+        string rest = s >= 0 ? rawMessage.Substring(s + 3) : rawMessage;
+        int q = rest.IndexOf('?');
+        path = System.Uri.UnescapeDataString(q >= 0 ? rest.Substring(0, q) : rest);
+        if (q < 0) return;
+        foreach (string pair in rest.Substring(q + 1).Split('&'))
+        {
+            int e = pair.IndexOf('=');
+            if (e > 0) args[System.Uri.UnescapeDataString(pair.Substring(0, e))] = System.Uri.UnescapeDataString(pair.Substring(e + 1));
+        }
+    }
+}
