@@ -26,7 +26,6 @@ public class UniWebView : MonoBehaviour
 
     public bool visible { get; private set; }
     public bool toolBarShown { get; private set; }
-    public string currentUrl { get { return mHistory.Count > 0 ? mHistory[mHistory.Count - 1] : null; } }
 
     void Start() { if (loadOnStart) Load(); }
 
