@@ -16,7 +16,7 @@ abstract public partial class AccServantDpy_Client : NetObject
 	
 	private static string mLastJson      = null;
 	public AccServantDpy_Client() {
-		rb = 35000;
+		m_ClassID = 35000;
 	}
 	
 	public static int RegisterRpcHashes()
@@ -39,7 +39,7 @@ abstract public partial class AccServantDpy_Client : NetObject
 		{
 			case RPC_Player_Enum.RPC_Player_CB_SendComman: 
 			{
-				Main._izti=0;
+				Main.waittingConnectTime=0;
 				string strJson = string.Empty;
 				packetBuff.Read(ref strJson);
 				
@@ -48,7 +48,7 @@ abstract public partial class AccServantDpy_Client : NetObject
 			break;
 			case RPC_Player_Enum.RPC_Player_CB_Heartbeat: 
 			{
-				Main._izti=0;
+				Main.waittingConnectTime=0;
 				CB_Heartbeat(); 
 			}
 			break;
@@ -64,12 +64,12 @@ abstract public partial class AccServantDpy_Client : NetObject
 	{
 		PacketBuff packetBuff = PacketBuff.CreateInstance();
 		packetBuff.WritePackHeader((ushort)RPC_Player_Enum.RPC_Player_SC_SendComman);
-		packetBuff.Write<RPCNetID>(rc);
+		packetBuff.Write<RPCNetID>(m_Instance);
 		packetBuff.Write(strJson);
 		packetBuff.WritePackSize();
-		Main._8kry.ࡠ._FNTG(packetBuff,true);
+		Main._8kry._oJkZ._FNTG(packetBuff,true);
 		
-		Main._izti = 0;
+		Main.waittingConnectTime = 0;
 		
 		if(Main.goWaitting!=null)
 		{
@@ -98,12 +98,16 @@ abstract public partial class AccServantDpy_Client : NetObject
 	{
 		PacketBuff packetBuff = PacketBuff.CreateInstance();
 		packetBuff.WritePackHeader((ushort)RPC_Player_Enum.RPC_Player_SC_Heartbeat);
-		packetBuff.Write<RPCNetID>(rc);
+		packetBuff.Write<RPCNetID>(m_Instance);
 		packetBuff.WritePackSize();
-		Main._8kry.ࡠ._FNTG(packetBuff,true);
+		Main._8kry._oJkZ._FNTG(packetBuff,true);
 		
 
 		
-		Main._izti = 0;
+		Main.waittingConnectTime = 0;
+	}
+
+	struct _fields
+	{
 	}
 }

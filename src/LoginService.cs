@@ -15,13 +15,13 @@ public class LoginService : RPCBase_LoginService_S
 				Main._jl3e(true);
 				Main._dOPq(Main._8kry._mIjp("MSG_CHAR_LOGIN_FAIL"), new MessageBox.OnPopupConfirm(Main._oNor));
 				Main.isClickBackToLogin = true;
-				Main._8kry.ࡠ.__rN5();
+				Main._8kry._oJkZ.__rN5();
 				break;
 			case LoginResultEnum.LOGIN_SUCCESSED_NEED_KICK:
 				Main._jl3e(true);
 				Main._dOPq(Main._8kry._mIjp("MSG_CHAR_LOGIN_KICK"), new MessageBox.OnPopupConfirm(Main._oNor));
 				Main.isClickBackToLogin = true;
-				Main._8kry.ࡠ.__rN5();
+				Main._8kry._oJkZ.__rN5();
 				break;
 			case LoginResultEnum.LOGIN_SUCCESSED:
 				_L4iz.ࠉ = DateTime.Now;
@@ -34,13 +34,13 @@ public class LoginService : RPCBase_LoginService_S
 				return;
 			case LoginResultEnum.LOGIN_OLD_SESSION:
 				Dradenia.Network._CTcn.ClearSendQueue();
-				Main._8kry.ࡠ._qQQO();
+				Main._qQQO();
 				return;
 			case LoginResultEnum.LOGIN_FAILED_BANNED:
 				Main._jl3e(true);
 				Main._dOPq(Main._8kry._mIjp("MSG_LOGIN_ACCOUNT_BANNED"), new MessageBox.OnPopupConfirm(Main._oNor));
 				Main.isClickBackToLogin = true;
-				Main._8kry.ࡠ.__rN5();
+				Main._8kry._oJkZ.__rN5();
 				break;
 			default:
 				Logger.LogInfo("CB_LoginResult:" + loginResult);
@@ -75,7 +75,7 @@ public class LoginService : RPCBase_LoginService_S
 	public override void CB_Logout(bool bLogout)
 	{
 		Logger.LogWarning("CB_Logout...");
-		Main._UMww = true;
+		Main.inShowTimeOut = true;
 		Main._dOPq(Main._8kry._mIjp("MSG_RELOGIN_KICK"), new MessageBox.OnPopupConfirm(Main.instance.QuitGame));
 	}
 

@@ -47,7 +47,7 @@ abstract public class RPCBase_LoginService_S
 			case RPC_MessageService_Enum.RPC_MessageService_CB_LoginResult: 
 			{
 				ushort loginResult = new ushort();
-				packetBuff.Read<ushort>(ref loginResult);
+				packetBuff.Read(ref loginResult);
 				CB_LoginResult(loginResult); 
 			}			
 			break;
@@ -59,7 +59,7 @@ abstract public class RPCBase_LoginService_S
 				packetBuff.Read(ref player);
 
 				uint iServerTime = new uint();
-				packetBuff.Read<uint>(ref iServerTime);
+				packetBuff.Read(ref iServerTime);
 
 				CB_SynPlayer(player,iServerTime);	
 			}			
@@ -77,14 +77,14 @@ abstract public class RPCBase_LoginService_S
 			case RPC_MessageService_Enum.RPC_MessageService_CB_Logout: 
 			{
 				bool bLogout = new bool();
-				packetBuff.Read<bool>(ref bLogout);
+				packetBuff.Read(ref bLogout);
 				CB_Logout(bLogout); 
 			}			
 			break;
 			case RPC_MessageService_Enum.RPC_MessageService_CB_GetServiceTime: 
 			{
 				uint serviceTime = new uint();
-				packetBuff.Read<uint>(ref serviceTime);
+				packetBuff.Read(ref serviceTime);
 				CB_GetServiceTime(serviceTime); 
 			}			
 			break;
@@ -110,7 +110,7 @@ abstract public class RPCBase_LoginService_S
         packetBuff.Write(serverID);
         packetBuff.Write(dump);
 		packetBuff.WritePackSize();
-		Main._8kry.ࡠ._FNTG(packetBuff,true);
+		Main._8kry._oJkZ._FNTG(packetBuff,true);
 	}
 
 	public void Reconnect(string loginName, string password,int acctType, int serverID, int dump)
@@ -123,7 +123,7 @@ abstract public class RPCBase_LoginService_S
         packetBuff.Write(serverID);
         packetBuff.Write(dump);	
 		packetBuff.WritePackSize();
-        Main._8kry.ࡠ._FNTG(packetBuff, true);
+        Main._8kry._oJkZ._FNTG(packetBuff, true);
 	}
 
 	public void GetServiceTime()
@@ -131,6 +131,6 @@ abstract public class RPCBase_LoginService_S
 		PacketBuff packetBuff = PacketBuff.CreateInstance();
 		packetBuff.WritePackHeader((ushort)RPC_MessageService_Enum.RPC_MessageService_SC_GetServiceTime);
 		packetBuff.WritePackSize();
-		Main._8kry.ࡠ._FNTG(packetBuff,true);
+		Main._8kry._oJkZ._FNTG(packetBuff,true);
 	}
 }

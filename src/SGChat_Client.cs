@@ -20,7 +20,7 @@ abstract public class SGChat_Client : NetObject
 	}
 	
 	public SGChat_Client() {
-		rb = 40900;
+		m_ClassID = 40900;
 	}
 	
 	public static int RegisterRpcHashes()
@@ -46,7 +46,7 @@ abstract public class SGChat_Client : NetObject
 
 	public override void UpdateAttribute(PacketBuff packetBuff)
 	{
-	    if (!ࡢ.IsUpdated(2))
+	    if (!m_InitMask.IsUpdated(2))
 	    {
 	        return;
 	    }

@@ -29,17 +29,17 @@ namespace Dradenia.Network
             buff.Read<RPCNetID>(ref m_Instance);
             if (m_Instance.IsValid())
             {
-                NetObject ins = RPCNetMgr.GetInstance().FindObject(m_Instance);
+                NetObject ins = _p2dJ.GetInstance().FindObject(m_Instance);
 
                 if (ins == null)
                 {
-                    RPCNetMgr.GetInstance().AddObject(this, m_Instance);
+                    _p2dJ.GetInstance().AddObject(this, m_Instance);
                 }
                 else if (ins.m_ClassID != m_ClassID || ins != this)
                 {
                     //如果同一个ID，但是包内的对象和管理器里的类型不匹配
-                    RPCNetMgr.GetInstance().DestoryObject(ins);
-                    RPCNetMgr.GetInstance().AddObject(this, m_Instance);
+                    _p2dJ.GetInstance().DestoryObject(ins);
+                    _p2dJ.GetInstance().AddObject(this, m_Instance);
                 }
             }
 
@@ -62,7 +62,7 @@ namespace Dradenia.Network
             {
 
                 case 35000:
-                    retObj = new NetManagedObject();
+                    retObj = new AccServantDpy();
                     break;
 
                 case 40900:

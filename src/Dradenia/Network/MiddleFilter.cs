@@ -90,7 +90,7 @@ namespace Dradenia.Network
 			ushort destSize = (ushort)(BitConverter.ToInt16(packetBuff.GetData(),PREFIX_SIZE));
 			if ( destSize < PREFIX_SIZE || packetBuff.GetSize() < 10 )
 			{
-				throw new System.Exception("Warning R0004:Decode failed,RPCID="+packetBuff.rg.rn);
+				throw new System.Exception("Warning R0004:Decode failed,RPCID="+packetBuff.m_Header.m_RPCID);
 			}
 			byte[] destData;
 			if ( destSize < 61440 )
@@ -113,7 +113,7 @@ namespace Dradenia.Network
 			bool ret = huffmanD_small_type_j.Decode(bZipData,(ushort)srcSize,ref bData, ref decodedSize);
 			if ( !ret || decodedSize+PREFIX_SIZE != destSize)
 			{
-				throw new System.Exception("Warning R0004:Decode failed,RPCID="+packetBuff.rg.rn);
+				throw new System.Exception("Warning R0004:Decode failed,RPCID="+packetBuff.m_Header.m_RPCID);
 			}
 			bData.CopyTo(destData,PREFIX_SIZE);
 			packetBuff.SetData(destData,destSize,(ushort)destData.Length);
@@ -124,9 +124,9 @@ namespace Dradenia.Network
 		public static void UpdateCRC(ref PacketBuff packetBuff)
 		{
 			int iOffset = PREFIX_SIZE-2;
-			packetBuff.rg.rm = Dradenia.Math.CRC.CRC32(
+			packetBuff.m_Header.m_Reserved = Dradenia.Math.CRC.CRC32(
 				packetBuff.GetData(), iOffset, packetBuff.GetSize());
-			byte[] bTemp = BitConverter.GetBytes(packetBuff.rg.rm);
+			byte[] bTemp = BitConverter.GetBytes(packetBuff.m_Header.m_Reserved);
 			packetBuff.GetData()[2] = bTemp[0];
 			packetBuff.GetData()[3] = bTemp[1];
 			packetBuff.GetData()[4] = bTemp[2];
@@ -137,7 +137,7 @@ namespace Dradenia.Network
 		{
 			int iOffset = PREFIX_SIZE-2;
 			uint CRC = Dradenia.Math.CRC.CRC32(packetBuff.GetData(), iOffset, packetBuff.GetSize());
-			if ( packetBuff.rg.rm ==  CRC )
+			if ( packetBuff.m_Header.m_Reserved ==  CRC )
 			{
 				return true;
 			}
