@@ -35,6 +35,8 @@ namespace GameServerStub
 		public readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
 		// The JSON of the last SC_SendComman, for a look from tests or the console.
 		public string LastCommand;
+		// False leaves SC_Heartbeat unanswered, so the client's heartbeat timeout can be tried.
+		public bool AnswerHeartbeat = true;
 
 		private TcpListener listener;
 		private readonly List<Session> sessions = new List<Session>();
@@ -312,6 +314,10 @@ namespace GameServerStub
 				{
 					RPCNetID target = new RPCNetID();
 					pb.Read<RPCNetID>( ref target );
+					if ( !AnswerHeartbeat )
+					{
+						break;
+					}
 					PacketBuff beat = Begin( RPC_Player_Enum.RPC_Player_CB_Heartbeat );
 					beat.Write<RPCNetID>( target );
 					Send( s, beat );
