@@ -1,0 +1,217 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using Dradenia.Math;
+using Dradenia.Network;
+using GameServerStub;
+using Xunit;
+
+[Collection("Engine")]
+public class NetworkTests
+{
+	// A packet as the wire has it: header and an empty context, body written by the caller.
+	static PacketBuff Packet(ushort rpcId, Action<PacketBuff> body = null)
+	{
+		PacketBuff pb = new PacketBuff();
+		pb.SetSize(2);
+		pb.SetCursor(2);
+		pb.m_Header.m_RPCID = rpcId;
+		pb.Write<RPCHeader>(pb.m_Header);
+		pb.Write<RPCContext>(new RPCContext());
+		if (body != null) body(pb);
+		pb.WritePackSize();
+		return pb;
+	}
+
+	// The packet sealed (encrypt, CRC) and copied into a buffer of its size, as _CTcn reads it.
+	static PacketBuff Received(PacketBuff sent, uint key = 0, bool seal = true)
+	{
+		if (seal) _CTcn.Seal(sent, key);
+		PacketBuff pb = new PacketBuff(sent.GetSize());
+		pb.SetData(sent.GetData(), sent.GetSize(), sent.GetSize());
+		return pb;
+	}
+
+	[Fact]
+	public void PacketBuffReadsBackEveryType()
+	{
+		PacketBuff pb = Packet(1, b =>
+		{
+			b.Write(true); b.Write((byte)7); b.Write((ushort)65000); b.Write(123456789u); b.Write((short)-3);
+			b.Write(-70000); b.Write(-5L); b.Write(1.5f); b.Write(2.25); b.Write("héllo");
+			b.Write(new List<string> { "a", "bc" }); b.Write(new List<ushort> { 1, 2 }); b.Write(new List<bool> { true, false });
+			b.Write(new Dictionary<uint, int> { { 4, -4 } }); b.Write(new Dictionary<uint, string> { { 9, "nine" } });
+			b.Write(new byte[] { 1, 2, 3 }); b.Write<RPCNetID>(new RPCNetID(3, 44)); b.Write<RPCMask>(new RPCMask(6));
+			b.Write(new List<RPCNetID> { new RPCNetID(1, 2) });
+		});
+		PacketBuff r = Received(pb);
+		Assert.True(_p2dJ.Open(r, 0));
+		bool bo = false; byte by = 0; ushort us = 0; uint ui = 0; short sh = 0; int i = 0; long l = 0; float f = 0; double d = 0; string s = null;
+		r.Read(ref bo); r.Read(ref by); r.Read(ref us); r.Read(ref ui); r.Read(ref sh); r.Read(ref i); r.Read(ref l); r.Read(ref f); r.Read(ref d); r.Read(ref s);
+		Assert.Equal((true, (byte)7, (ushort)65000, 123456789u, (short)-3, -70000, -5L, 1.5f, 2.25, "héllo"), (bo, by, us, ui, sh, i, l, f, d, s));
+		List<string> ls = new List<string>(); List<ushort> lu = new List<ushort>(); List<bool> lb = new List<bool>();
+		Dictionary<uint, int> di = new Dictionary<uint, int>(); Dictionary<uint, string> ds = new Dictionary<uint, string>();
+		r.Read(ref ls); r.Read(ref lu); r.Read(ref lb); r.Read(ref di); r.Read(ref ds);
+		Assert.Equal(new[] { "a", "bc" }, ls); Assert.Equal(new ushort[] { 1, 2 }, lu); Assert.Equal(new[] { true, false }, lb);
+		Assert.Equal(-4, di[4]); Assert.Equal("nine", ds[9]);
+		byte[] bytes; r.Read(out bytes);
+		RPCNetID id = new RPCNetID(); RPCMask mask = new RPCMask(); List<RPCNetID> ids = new List<RPCNetID>();
+		r.Read<RPCNetID>(ref id); r.Read<RPCMask>(ref mask); r.Read<RPCNetID>(ref ids);
+		Assert.Equal(new byte[] { 1, 2, 3 }, bytes);
+		Assert.Equal(new RPCNetID(3, 44), id);
+		Assert.True(mask.IsUpdated(2) && mask.IsUpdated(4) && !mask.IsUpdated(1));
+		Assert.Equal(new RPCNetID(1, 2), Assert.Single(ids));
+	}
+
+	[Fact]
+	public void CountReadFromAShortPacketFails()
+	{
+		PacketBuff r = Received(Packet(1, b => b.Write(1000u)));
+		Assert.True(_p2dJ.Open(r, 0));
+		List<int> list = new List<int>();
+		Assert.Throws<ArgumentOutOfRangeException>(() => r.Read(ref list));
+	}
+
+	[Fact]
+	public void CrcDetectsAChangedByte()
+	{
+		PacketBuff r = Received(Packet(2902, b => b.Write((ushort)0)));
+		Assert.True(_p2dJ.Open(r, 0));
+		r.GetData()[r.GetSize() - 1] ^= 0x10;
+		Assert.False(_p2dJ.Open(r, 0));
+		Assert.Equal(0xCBF43926u, CRC.CRC32(System.Text.Encoding.ASCII.GetBytes("123456789"), 0, 9));
+	}
+
+	[Theory]
+	[InlineData(0u)]
+	[InlineData(0x12345678u)]
+	public void EncryptAndDecryptRoundTrip(uint key)
+	{
+		PacketBuff pb = Packet(2566, b => b.Write("account name and password"));
+		byte[] plain = (byte[])pb.GetData().Clone();
+		PacketBuff r = Received(pb, key);
+		Assert.Equal(key == 0, plain.AsSpan(8, pb.GetSize() - 8).SequenceEqual(r.GetData().AsSpan(8, pb.GetSize() - 8)));
+		Assert.True(_p2dJ.Open(r, key));
+		string s = null;
+		r.Read(ref s);
+		Assert.Equal("account name and password", s);
+	}
+
+	[Fact]
+	public void CompressAndDecompressRoundTrip()
+	{
+		MiddleFilter.huffmanC_small_type_j = new AHuffman();
+		MiddleFilter.huffmanD_small_type_j = new AHuffman();
+		try
+		{
+			string text = new string('a', 300) + "bcd" + new string('e', 200);
+			PacketBuff pb = Packet(2328, b => b.Write(text));
+			ushort size = pb.GetSize();
+			MiddleFilter.Compress(ref pb);
+			Assert.True(pb.GetSize() < size);
+			MiddleFilter.Decompress(ref pb);
+			Assert.Equal(size, pb.GetSize());
+			pb.SetCursor(22);
+			string back = null;
+			pb.Read(ref back);
+			Assert.Equal(text, back);
+		}
+		finally
+		{
+			MiddleFilter.huffmanC_small_type_j = null;
+			MiddleFilter.huffmanD_small_type_j = null;
+		}
+	}
+
+	[Theory]
+	[InlineData(0, 0)]
+	[InlineData(1, 1)]
+	[InlineData(5000, 256)]
+	[InlineData(40000, 3)]
+	public void HuffmanDecodeInvertsEncode(int n, int symbols)
+	{
+		Random random = new Random(n);
+		byte[] src = new byte[n];
+		for (int i = 0; i < n; i++) src[i] = (byte)random.Next(symbols);
+		AHuffman huffman = new AHuffman();
+		Assert.Equal(61440, huffman.te.Length);
+		byte[] code = new byte[n + 2 + 512]; ushort codeLen = (ushort)code.Length;
+		huffman.Encode(src, (ushort)n, ref code, ref codeLen);
+		byte[] back = new byte[n]; ushort backLen = (ushort)n;
+		Assert.True(huffman.Decode(code, codeLen, ref back, ref backLen));
+		Assert.Equal(src, back.AsSpan(0, backLen).ToArray());
+		if (n > 3)
+		{
+			Assert.False(huffman.Decode(code, (ushort)(codeLen / 2), ref back, ref backLen));
+		}
+	}
+
+	[Fact]
+	public void NetGroupReadsItsChildren()
+	{
+		PacketBuff pb = Packet(2328, b =>
+		{
+			b.Write((ushort)40900); b.Write<RPCNetID>(new RPCNetID(3, 1)); b.Write<RPCMask>(new RPCMask()); b.Write((ushort)2);
+			foreach (uint n in new uint[] { 71, 72 })
+			{
+				SGChat chat = new SGChat();
+				chat.m_Instance = new RPCNetID(2, n);
+				chat.m_InitMask = new RPCMask(2);
+				chat.Write(b);
+				b.Write("{\"n\":" + n + "}");
+			}
+		});
+		PacketBuff r = Received(pb);
+		Assert.True(_p2dJ.Open(r, 0));
+		NetGroup group = new NetGroup();
+		r.Read<NetGroup>(ref group);
+		Assert.Equal(2, group.GetCount());
+		Assert.Equal("{\"n\":72}", group.GetChild<SGChat>(1).json);
+		Assert.Same(group.GetChild(0), _p2dJ.GetInstance().FindObject(new RPCNetID(2, 71)));
+		_p2dJ.GetInstance().DestoryObject(group.GetChild(0));
+		Assert.Null(_p2dJ.GetInstance().FindObject(new RPCNetID(2, 71)));
+	}
+
+	[Theory]
+	[InlineData("{\"func\":12}", "{\"ret\":0,\"func\":12}")]
+	[InlineData("{\"func\":-4}", "{\"ret\":-4,\"func\":-4}")]
+	[InlineData("{\"func\":3,\"fail\":-7}", "{\"ret\":-7,\"func\":3}")]
+	[InlineData("{\"func\":3,\"fail\":true}", "{\"ret\":-1,\"func\":3}")]
+	[InlineData("not json", "{\"ret\":-1}")]
+	public void ServerAnswersCommands(string request, string answer)
+	{
+		Assert.Equal(answer, TcpGameServer.Answer(request));
+	}
+
+	[Theory]
+	[InlineData("dev_test", "test123", TcpGameServer.LoginResult.Success)]
+	[InlineData("dev_test", "wrong", TcpGameServer.LoginResult.WrongPassword)]
+	[InlineData("nobody", "test123", TcpGameServer.LoginResult.NoAccount)]
+	[InlineData("dev_banned", "test123", TcpGameServer.LoginResult.Banned)]
+	public void ServerChecksAccountsFile(string name, string password, TcpGameServer.LoginResult result)
+	{
+		Assert.Equal(result, new TcpGameServer(System.IO.Path.Combine(AppContext.BaseDirectory, "data")).CheckLogin(name, password));
+	}
+
+	[Theory]
+	[InlineData(new byte[] { 3, 0 })]
+	[InlineData(new byte[] { 0xFF, 0xFF })]
+	[InlineData(new byte[] { 30, 0, 1, 2 })]
+	public void ReadPacketRejectsBadFrames(byte[] bytes)
+	{
+		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		using (Socket client = new Socket(SocketType.Stream, ProtocolType.Tcp))
+		{
+			client.Connect(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port);
+			using (Socket server = listener.AcceptSocket())
+			{
+				client.Send(bytes);
+				client.Shutdown(SocketShutdown.Send);
+				Assert.ThrowsAny<Exception>(() => _CTcn.ReadPacket(server));
+			}
+		}
+		listener.Stop();
+	}
+}
