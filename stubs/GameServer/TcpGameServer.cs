@@ -35,6 +35,8 @@ namespace GameServerStub
 		public readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
 		// The JSON of the last SC_SendComman, for a look from tests or the console.
 		public string LastCommand;
+		// Every valid request's RPC id, in arrival order.
+		public readonly System.Collections.Concurrent.ConcurrentQueue<ushort> Received = new System.Collections.Concurrent.ConcurrentQueue<ushort>();
 		// False leaves SC_Heartbeat unanswered, so the client's heartbeat timeout can be tried.
 		public bool AnswerHeartbeat = true;
 
@@ -240,6 +242,7 @@ namespace GameServerStub
 						Log( "CRC error, RPCID=" + pb.m_Header.m_RPCID );
 						continue;
 					}
+					Received.Enqueue( pb.m_Header.m_RPCID );
 					if ( !s.kicked )
 					{
 						Handle( s, pb.m_Header.m_RPCID, pb );

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using Dradenia.Math;
 using Dradenia.Network;
 using GameServerStub;
@@ -213,5 +214,96 @@ public class NetworkTests
 			}
 		}
 		listener.Stop();
+	}
+
+	class Probe : NetObject
+	{
+		public List<ushort> calls = new List<ushort>();
+		public override void Process(ushort rpc_id, PacketBuff rpc)
+		{
+			calls.Add(rpc_id);
+			string json = null;
+			rpc.Read(ref json);
+			if (json == "throw") throw new InvalidOperationException("handler fault");
+		}
+	}
+
+	static PacketBuff ToProbe(RPCNetID id, string json)
+	{
+		return Received(Packet((ushort)RPC_Player_Enum.RPC_Player_CB_SendComman, b => { b.Write<RPCNetID>(id); b.Write(json); }));
+	}
+
+	[Fact]
+	public void DispatchDropsBadCrcAndGoesOnAfterAFaultyHandler()
+	{
+		_p2dJ pump = _p2dJ.GetInstance();
+		pump.ClearIncoming();
+		Probe probe = new Probe();
+		RPCNetID id = new RPCNetID(9, 1);
+		pump.AddObject(probe, id);
+		id.objId = 2;
+		Assert.Same(probe, pump.FindObject(new RPCNetID(9, 1)));
+		PacketBuff bad = ToProbe(new RPCNetID(9, 1), "bad");
+		bad.GetData()[bad.GetSize() - 1] ^= 1;
+		pump.Enqueue(null, bad);
+		pump.Enqueue(null, ToProbe(new RPCNetID(9, 1), "throw"));
+		pump.Enqueue(null, ToProbe(new RPCNetID(9, 5), "nobody"));
+		pump.Enqueue(null, ToProbe(new RPCNetID(9, 1), "ok"));
+		pump._m4x0();
+		Assert.Equal(2, probe.calls.Count);
+		pump.DestoryObject(probe);
+	}
+
+	[Fact]
+	public void ConnectionClosedByUsIsQuietAndDropIsReported()
+	{
+		_p2dJ pump = _p2dJ.GetInstance();
+		Main.flagBackToLogin = false;
+		Probe probe = new Probe();
+		pump.AddObject(probe, new RPCNetID(9, 3));
+		_CTcn closed = new _CTcn();
+		closed.SendToService();
+		closed.__rN5();
+		closed.__rN5();
+		pump.Enqueue(closed, ToProbe(new RPCNetID(9, 3), "late"));
+		pump.Enqueue(closed, null);
+		pump._m4x0();
+		Assert.Empty(probe.calls);
+		Assert.False(Main.flagBackToLogin);
+		pump.Enqueue(new _CTcn(), null);
+		pump._m4x0();
+		Assert.True(Main.flagBackToLogin);
+		Main.flagBackToLogin = false;
+		pump.DestoryObject(probe);
+	}
+
+	[Fact]
+	public void PacketsLeftFromAClosedConnectionGoAfterTheNewLogin()
+	{
+		TcpGameServer server = new TcpGameServer();
+		Main._8kry.serverPort = server.Start(0);
+		_p2dJ.GetInstance().isRunning = true;
+		_CTcn.ClearSendQueue();
+		_CTcn conn = new _CTcn();
+		try
+		{
+			conn._FNTG(Packet((ushort)RPC_Player_Enum.RPC_Player_SC_Heartbeat, b => b.Write<RPCNetID>(new RPCNetID(1, 1))), true);
+			conn.SendToService();
+			conn._amTa();
+			Assert.True(SpinWait.SpinUntil(() => conn.ro, 5000));
+			conn._FNTG(Packet((ushort)RPC_MessageService_Enum.RPC_MessageService_SC_GetServiceTime), true);
+			conn.SendToService();
+			_CTcn.ReSendOldQueue();
+			conn.SendToService();
+			Assert.True(SpinWait.SpinUntil(() => server.Received.Count == 2, 5000));
+			Assert.Equal(new ushort[] { (ushort)RPC_MessageService_Enum.RPC_MessageService_SC_GetServiceTime, (ushort)RPC_Player_Enum.RPC_Player_SC_Heartbeat }, server.Received.ToArray());
+			Assert.Equal(0, _CTcn.QueuedCount);
+		}
+		finally
+		{
+			conn.__rN5();
+			server.Stop();
+			_p2dJ.GetInstance().ClearIncoming();
+		}
 	}
 }
