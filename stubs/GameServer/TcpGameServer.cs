@@ -42,7 +42,9 @@ namespace GameServerStub
 
 		private TcpListener listener;
 		private readonly List<Session> sessions = new List<Session>();
-		private uint nextPlayer, nextChat;
+		// Each account keeps its player RPCNetID {1, n} across logins.
+		private readonly Dictionary<string, uint> playerIds = new Dictionary<string, uint>();
+		private uint nextChat;
 		private volatile bool running;
 
 		public TcpGameServer(string dataDir = null)
@@ -300,9 +302,15 @@ namespace GameServerStub
 					PacketBuff time = Begin( RPC_MessageService_Enum.RPC_MessageService_CB_GetServiceTime );
 					time.Write( now );
 					Send( s, time );
-					if ( s.player == null )
+					lock ( playerIds )
 					{
-						s.player = new RPCNetID( 1, Interlocked.Increment( ref nextPlayer ) );
+						uint objId;
+						if ( !playerIds.TryGetValue( s.account, out objId ) )
+						{
+							objId = (uint)playerIds.Count + 1;
+							playerIds[s.account] = objId;
+						}
+						s.player = new RPCNetID( 1, objId );
 					}
 					AccServantDpy player = new AccServantDpy();
 					player.m_Instance = s.player;
