@@ -60,6 +60,7 @@ public class ForTestScript : MonoBehaviour
 			envs.Add(env);
 			
 		}
+		Logger.LogInfo("script environments=" + envs.Count);
 	}
 
 	

@@ -45,7 +45,7 @@ public class MessageBox : MonoBehaviour
 		// An empty or null confirm text falls back to the localised default button label.
 		if (string.IsNullOrEmpty (confirm)) 
 		{
-			this.labelConfirmButton.text = StrDictionary.GetFormatStr ("MSG_BUTTON_CONFIRM");
+			this.labelConfirmButton.text = Main._8kry._mIjp ("MSG_BUTTON_CONFIRM");
 		} 
 		else if(confirm.Contains("MSG_") || confirm.IndexOf("_") == 0) 
 		{
@@ -78,7 +78,7 @@ public class MessageBox : MonoBehaviour
 		this.onPopupConfirm = null;
 		if (string.IsNullOrEmpty (confirm)) 
 		{
-			this.labelConfirmButton.text = StrDictionary.GetFormatStr ("MSG_BUTTON_CONFIRM");
+			this.labelConfirmButton.text = Main._8kry._mIjp ("MSG_BUTTON_CONFIRM");
 		} 
 		else if(confirm.Contains("MSG_") || confirm.IndexOf("_") == 0) 
 		{

@@ -59,7 +59,7 @@ public class MessageBox2 : MonoBehaviour
 		this.onPopupCancel = null;
 		if (string.IsNullOrEmpty (confirm)) 
 		{
-			this.labelConfirmButton.text = StrDictionary.GetFormatStr ("MSG_BUTTON_CONFIRM");
+			this.labelConfirmButton.text = Main._8kry._mIjp ("MSG_BUTTON_CONFIRM");
 		} 
 		else if(confirm.Contains("MSG_") || confirm.IndexOf("_") == 0) 
 		{
@@ -73,7 +73,7 @@ public class MessageBox2 : MonoBehaviour
 		// An empty cancel text falls back to the localised default cancel label.
 		if (string.IsNullOrEmpty (cancel)) 
 		{
-			this.labelCancelButton.text = StrDictionary.GetFormatStr ("MSG_BUTTON_CANCEL");
+			this.labelCancelButton.text = Main._8kry._mIjp ("MSG_BUTTON_CANCEL");
 		} 
 		else if(cancel.Contains("MSG_") || cancel.IndexOf("_") == 0) 
 		{
@@ -138,7 +138,7 @@ public class MessageBox2 : MonoBehaviour
 		this.onPopupCancel = cancelCallback;
 		if (string.IsNullOrEmpty (confirm)) 
 		{
-			this.labelConfirmButton.text = StrDictionary.GetFormatStr ("MSG_BUTTON_CONFIRM");
+			this.labelConfirmButton.text = Main._8kry._mIjp ("MSG_BUTTON_CONFIRM");
 		} 
 		else if(confirm.Contains("MSG_") || confirm.IndexOf("_") == 0) 
 		{
@@ -151,7 +151,7 @@ public class MessageBox2 : MonoBehaviour
 		
 		if (string.IsNullOrEmpty (cancel)) 
 		{
-			this.labelCancelButton.text = StrDictionary.GetFormatStr ("MSG_BUTTON_CANCEL");
+			this.labelCancelButton.text = Main._8kry._mIjp ("MSG_BUTTON_CANCEL");
 		} 
 		else if(cancel.Contains("MSG_") || cancel.IndexOf("_") == 0) 
 		{

@@ -28,6 +28,7 @@ public class ResourceManager
     public static void Init()
     {
         sounds.Clear();
+        Logger.LogInfo( "ResourceManager init" );
     }
 
     /// <summary>No bundle is loaded on this client.</summary>
