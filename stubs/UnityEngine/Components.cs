@@ -178,3 +178,27 @@ namespace UnityEngine
     public enum ParticleRenderMode { Billboard = 0, Stretch = 3, SortedBillboard = 2, HorizontalBillboard = 4, VerticalBillboard = 5 }
     public class ParticleRenderer : Renderer { public ParticleRenderMode particleRenderMode; public float lengthScale, velocityScale, maxParticleSize = 0.25f; }
 }
+
+namespace UnityEngine
+{
+    public struct LayerMask
+    {
+        public int value;
+        public static implicit operator int(LayerMask m) { return m.value; }
+        public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
+        public static int NameToLayer(string layerName) { return layerName == "Default" ? 0 : layerName == "UI" ? 5 : -1; }
+        public static string LayerToName(int layer) { return layer == 0 ? "Default" : layer == 5 ? "UI" : ""; }
+    }
+    // Nothing collides: raycasts hit nothing.
+    public static class Physics
+    {
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { hitInfo = new RaycastHit(); return false; }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { hitInfo = new RaycastHit(); return false; }
+        public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask) { return new RaycastHit[0]; }
+    }
+    public class Font : Object
+    {
+        public Material material { get; set; }
+        public static Font CreateDynamicFontFromOSFont(string fontname, int size) { return new Font { m_name = fontname }; }
+    }
+}
