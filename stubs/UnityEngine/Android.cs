@@ -6,111 +6,110 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+// Settings of the sign-in SDK stand-in. The account comes from sdk-account.json beside the program
+// ({ "uid": "test", "password": "test123", "channel": "dev", "acctType": 1 }); tests may replace it.
+public static class SignInSdk
 {
-    // Settings of the sign-in SDK stand-in. The account comes from sdk-account.json beside the program
-    // ({ "uid": "test", "password": "test123", "channel": "dev", "acctType": 1 }); tests may replace it.
-    public static class SignInSdk
+    static bool s_loaded;
+    static string s_uid, s_password, s_channel;
+    static int s_acctType;
+    // Only a test may set this: Pay then answers paid ("success"); otherwise it answers unpaid ("faild").
+    public static bool PayAnswersPaid { get; set; }
+    public static string Clipboard { get; set; } = "";
+    public static string Uid { get { Load(); return s_uid; } }
+    public static string Password { get { Load(); return s_password; } }
+    public static string Channel { get { Load(); return s_channel; } }
+    public static int AcctType { get { Load(); return s_acctType; } }
+
+    public static void SetAccount(string uid, string password, string channel, int acctType)
     {
-        static bool s_loaded;
-        static string s_uid, s_password, s_channel;
-        static int s_acctType;
-        // Only a test may set this: Pay then answers paid ("success"); otherwise it answers unpaid ("faild").
-        public static bool PayAnswersPaid { get; set; }
-        public static string Clipboard { get; set; } = "";
-        public static string Uid { get { Load(); return s_uid; } }
-        public static string Password { get { Load(); return s_password; } }
-        public static string Channel { get { Load(); return s_channel; } }
-        public static int AcctType { get { Load(); return s_acctType; } }
+        s_loaded = true; s_uid = uid; s_password = password; s_channel = channel; s_acctType = acctType;
+    }
 
-        public static void SetAccount(string uid, string password, string channel, int acctType)
+    static void Load()
+    {
+        if (s_loaded) return;
+        s_loaded = true;
+        s_uid = ""; s_password = ""; s_channel = ""; s_acctType = 0;
+        string file = Path.Combine(AppContext.BaseDirectory, "sdk-account.json");
+        try
         {
-            s_loaded = true; s_uid = uid; s_password = password; s_channel = channel; s_acctType = acctType;
-        }
-
-        static void Load()
-        {
-            if (s_loaded) return;
-            s_loaded = true;
-            s_uid = ""; s_password = ""; s_channel = ""; s_acctType = 0;
-            string file = Path.Combine(AppContext.BaseDirectory, "sdk-account.json");
-            try
+            using (var doc = JsonDocument.Parse(File.ReadAllText(file)))
             {
-                using (var doc = JsonDocument.Parse(File.ReadAllText(file)))
-                {
-                    var r = doc.RootElement;
-                    if (r.TryGetProperty("uid", out var u)) s_uid = u.GetString();
-                    if (r.TryGetProperty("password", out var p)) s_password = p.GetString();
-                    if (r.TryGetProperty("channel", out var c)) s_channel = c.GetString();
-                    if (r.TryGetProperty("acctType", out var a)) s_acctType = a.GetInt32();
-                }
-            }
-            catch (Exception e) { Debug.LogWarning("SDK stand-in: cannot read " + file + ": " + e.Message); }
-        }
-
-        internal static void Reset() { s_loaded = false; PayAnswersPaid = false; Clipboard = ""; }
-
-        static void Answer(string method, string arg)
-        {
-            Player.Post(() =>
-            {
-                var go = GameObject.Find("BratavanSDK");
-                if (go == null) { Debug.LogWarning("SDK stand-in: no active BratavanSDK object for " + method); return; }
-                go.SendMessage(method, arg, SendMessageOptions.DontRequireReceiver);
-            });
-        }
-
-        internal static object Call(string name, object[] args)
-        {
-            Debug.Log("SDK stand-in: " + name + "(" + args.Length + " args)");
-            switch (name)
-            {
-                case "Login":
-                case "Switch":
-                    Answer("OnLoginResult", Uid + "#" + Password + "#" + Channel + "#" + AcctType);
-                    return null;
-                case "Pay": Answer("OnPayResult", PayAnswersPaid ? "success" : "faild"); return null;
-                case "getQuitGame": return false;
-                case "getChannelInfo": return Channel;
-                case "getLanguage": return "zh";
-                case "_GetPackageName": return "com.bratavan.standin";
-                case "_GetVersionName": return "1.0.0";
-                case "CopyTextToClipboard": Clipboard = args.Length > 0 ? Convert.ToString(args[0]) : ""; return null;
-                case "GetTextFromClipboard": return Clipboard;
-                default: return null;
+                var r = doc.RootElement;
+                if (r.TryGetProperty("uid", out var u)) s_uid = u.GetString();
+                if (r.TryGetProperty("password", out var p)) s_password = p.GetString();
+                if (r.TryGetProperty("channel", out var c)) s_channel = c.GetString();
+                if (r.TryGetProperty("acctType", out var a)) s_acctType = a.GetInt32();
             }
         }
+        catch (Exception e) { Debug.LogWarning("SDK stand-in: cannot read " + file + ": " + e.Message); }
     }
 
-    public class AndroidJavaObject : IDisposable
+    internal static void Reset() { s_loaded = false; PayAnswersPaid = false; Clipboard = ""; }
+
+    static void Answer(string method, string arg)
     {
-        internal readonly string m_className;
-        internal bool m_isActivity;
-        public AndroidJavaObject(string className, params object[] args) { m_className = className; }
-        internal static void ResetSdk() { SignInSdk.Reset(); }
-
-        public void Call(string methodName, params object[] args) { if (m_isActivity) SignInSdk.Call(methodName, args ?? new object[0]); }
-        public ReturnType Call<ReturnType>(string methodName, params object[] args)
+        Player.Post(() =>
         {
-            object r = m_isActivity ? SignInSdk.Call(methodName, args ?? new object[0]) : null;
-            return r is ReturnType t ? t : default(ReturnType);
-        }
-        public void CallStatic(string methodName, params object[] args) { Call(methodName, args); }
-        public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { return Call<ReturnType>(methodName, args); }
-        public FieldType Get<FieldType>(string fieldName) { return default(FieldType); }
-        public void Set<FieldType>(string fieldName, FieldType val) { }
-        public FieldType GetStatic<FieldType>(string fieldName)
-        {
-            if (m_className == "com.unity3d.player.UnityPlayer" && fieldName == "currentActivity" && typeof(FieldType) == typeof(AndroidJavaObject))
-                return (FieldType)(object)new AndroidJavaObject("android.app.Activity") { m_isActivity = true };
-            return default(FieldType);
-        }
-        public void SetStatic<FieldType>(string fieldName, FieldType val) { }
-        public void Dispose() { }
+            var go = GameObject.Find("BratavanSDK");
+            if (go == null) { Debug.LogWarning("SDK stand-in: no active BratavanSDK object for " + method); return; }
+            go.SendMessage(method, arg, SendMessageOptions.DontRequireReceiver);
+        });
     }
 
-    public class AndroidJavaClass : AndroidJavaObject
+    internal static object Call(string name, object[] args)
     {
-        public AndroidJavaClass(string className) : base(className) { }
+        Debug.Log("SDK stand-in: " + name + "(" + args.Length + " args)");
+        switch (name)
+        {
+            case "Login":
+            case "Switch":
+                Answer("OnLoginResult", Uid + "#" + Password + "#" + Channel + "#" + AcctType);
+                return null;
+            case "Pay": Answer("OnPayResult", PayAnswersPaid ? "success" : "faild"); return null;
+            case "getQuitGame": return false;
+            case "getChannelInfo": return Channel;
+            case "getLanguage": return "zh";
+            case "_GetPackageName": return "com.bratavan.standin";
+            case "_GetVersionName": return "1.0.0";
+            case "CopyTextToClipboard": Clipboard = args.Length > 0 ? Convert.ToString(args[0]) : ""; return null;
+            case "GetTextFromClipboard": return Clipboard;
+            default: return null;
+        }
     }
+}
+
+public class AndroidJavaObject : IDisposable
+{
+    internal readonly string m_className;
+    internal bool m_isActivity;
+    public AndroidJavaObject(string className, params object[] args) => m_className = className;
+    internal static void ResetSdk() => SignInSdk.Reset();
+
+    public void Call(string methodName, params object[] args) { if (m_isActivity) SignInSdk.Call(methodName, args ?? new object[0]); }
+    public ReturnType Call<ReturnType>(string methodName, params object[] args)
+    {
+        object r = m_isActivity ? SignInSdk.Call(methodName, args ?? new object[0]) : null;
+        return r is ReturnType t ? t : default(ReturnType);
+    }
+    public void CallStatic(string methodName, params object[] args) => Call(methodName, args);
+    public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) => Call<ReturnType>(methodName, args);
+    public FieldType Get<FieldType>(string fieldName) => default(FieldType);
+    public void Set<FieldType>(string fieldName, FieldType val) { }
+    public FieldType GetStatic<FieldType>(string fieldName)
+    {
+        if (m_className == "com.unity3d.player.UnityPlayer" && fieldName == "currentActivity" && typeof(FieldType) == typeof(AndroidJavaObject))
+            return (FieldType)(object)new AndroidJavaObject("android.app.Activity") { m_isActivity = true };
+        return default(FieldType);
+    }
+    public void SetStatic<FieldType>(string fieldName, FieldType val) { }
+    public void Dispose() { }
+}
+
+public class AndroidJavaClass : AndroidJavaObject
+{
+    public AndroidJavaClass(string className) : base(className) { }
 }

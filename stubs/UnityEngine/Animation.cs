@@ -4,164 +4,153 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+
+public sealed class AnimationEvent
 {
-    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-    public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-    public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
-    public enum AnimationBlendMode { Blend = 0, Additive = 1 }
+    public string functionName, stringParameter;
+    public float time, floatParameter;
+    public int intParameter;
+    public Object objectReferenceParameter;
+    public AnimationState animationState { get; internal set; }
+    string function { set => functionName = value; }
+}
 
-    public sealed class AnimationEvent
+public sealed class AnimationClip : Object
+{
+    public float length { get; set; }
+    public float frameRate { get; set; } = 30f;
+    public WrapMode wrapMode { get; set; }
+    public AnimationEvent[] events { get; set; } = new AnimationEvent[0];
+    public void AddEvent(AnimationEvent e) { var l = new List<AnimationEvent>(events) { e }; events = l.ToArray(); }
+}
+
+public sealed class AnimationState
+{
+    internal Animation m_owner;
+    internal float m_eventTime = -1f;
+    float m_time;
+    public AnimationClip clip { get; internal set; }
+    public string name { get; set; }
+    public bool enabled { get; set; }
+    public float speed { get; set; } = 1f;
+    public float weight { get; set; } = 1f;
+    public int layer { get; set; }
+    public WrapMode wrapMode { get; set; }
+    public float length => clip != null ? clip.length : 0f;
+    public float time { get => m_time; set { m_time = value; if (value <= 0f) m_eventTime = -1f; } }
+    public float normalizedTime { get => length > 0 ? m_time / length : 0f; set => time = value * length; }
+}
+
+public sealed class Animation : Behaviour, IEnumerable
+{
+    [SerializeField] AnimationClip[] clips = new AnimationClip[0];
+    [SerializeField] AnimationClip m_clip;
+    [SerializeField] bool m_playAutomatically = true;
+    [SerializeField] WrapMode m_wrapMode;
+    List<AnimationState> m_states;
+
+    public AnimationClip clip { get => m_clip ?? (clips.Length > 0 ? clips[0] : null); set => m_clip = value; }
+    public bool playAutomatically { get => m_playAutomatically; set => m_playAutomatically = value; }
+    public WrapMode wrapMode { get => m_wrapMode; set { m_wrapMode = value; if (m_states != null) foreach (var s in m_states) s.wrapMode = value; } }
+
+    List<AnimationState> States
     {
-        public string functionName, stringParameter;
-        public float time, floatParameter;
-        public int intParameter;
-        public Object objectReferenceParameter;
-        public AnimationState animationState { get; internal set; }
-        string function { set { functionName = value; } }
+        get
+        {
+            if (m_states == null)
+            {
+                m_states = new List<AnimationState>();
+                foreach (var c in clips) if (c != null) AddState(c, c.name);
+                if (m_clip != null && GetState(m_clip.name) == null) AddState(m_clip, m_clip.name);
+            }
+            return m_states;
+        }
+    }
+    AnimationState AddState(AnimationClip c, string name)
+    {
+        var s = new AnimationState { m_owner = this, clip = c, name = name, wrapMode = c.wrapMode != WrapMode.Default ? c.wrapMode : m_wrapMode };
+        m_states.Add(s);
+        return s;
+    }
+    AnimationState GetState(string name) => m_states.Find(s => s.name == name);
+
+    public AnimationState this[string name] => States.Find(s => s.name == name);
+    public IEnumerator GetEnumerator() => States.ToArray().GetEnumerator();
+    public int GetClipCount() => States.Count;
+    public AnimationClip GetClip(string name) { var s = this[name]; return s != null ? s.clip : null; }
+    public void AddClip(AnimationClip c, string newName)
+    {
+        var l = States;
+        l.RemoveAll(s => s.name == newName);
+        AddState(c, newName);
+    }
+    public void RemoveClip(string name) => States.RemoveAll(s => s.name == name);
+
+    public bool isPlaying => States.Exists(s => s.enabled);
+    public bool IsPlaying(string name) { var s = this[name]; return s != null && s.enabled; }
+
+    public bool Play() { var c = clip; return c != null && Play(States.Exists(s => s.name == c.name) ? c.name : States[0].name); }
+    public bool Play(PlayMode mode) => Play();
+    public bool Play(string animation) => Play(animation, PlayMode.StopSameLayer);
+    public bool Play(string animation, PlayMode mode)
+    {
+        var st = this[animation];
+        if (st == null) { Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!"); return false; }
+        foreach (var s in States) if (s != st && s.enabled) { s.enabled = false; s.time = 0f; }
+        st.enabled = true;
+        return true;
+    }
+    public void CrossFade(string animation) => Play(animation);
+    public void Stop() { foreach (var s in States) { s.enabled = false; s.time = 0f; } }
+    public void Stop(string name) { var s = this[name]; if (s != null) { s.enabled = false; s.time = 0f; } }
+    public void Rewind() { foreach (var s in States) s.time = 0f; }
+    public void Rewind(string name) { var s = this[name]; if (s != null) s.time = 0f; }
+    public void Sample() { }
+
+    void OnEnable() { if (m_playAutomatically && clip != null && !isPlaying) Play(); }
+
+    void Update()
+    {
+        foreach (var s in States.ToArray())
+        {
+            if (!s.enabled) continue;
+            s.time = s.time + Time.deltaTime * s.speed;
+            Advance(s);
+        }
     }
 
-    public sealed class AnimationClip : Object
+    // Delivers the events between the last delivered time and the state's time, then wraps or ends the state.
+    void Advance(AnimationState s)
     {
-        public float length { get; set; }
-        public float frameRate { get; set; } = 30f;
-        public WrapMode wrapMode { get; set; }
-        public AnimationEvent[] events { get; set; } = new AnimationEvent[0];
-        public void AddEvent(AnimationEvent e) { var l = new List<AnimationEvent>(events) { e }; events = l.ToArray(); }
-        public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve) { }
+        float len = s.length;
+        bool loop = s.wrapMode == WrapMode.Loop || s.wrapMode == WrapMode.PingPong;
+        for (int guard = 0; guard < 1000 && s.enabled; guard++)
+        {
+            float upTo = Math.Min(s.time, len);
+            Fire(s, upTo);
+            if (s.time < len) return;
+            if (loop && len > 0f) { s.time = s.time - len; s.m_eventTime = -1f; continue; }
+            if (s.wrapMode == WrapMode.ClampForever) { s.time = len; return; }
+            s.enabled = false;
+            s.time = 0f;
+        }
     }
-    public sealed class AnimationCurve { }
-
-    public sealed class AnimationState
+    void Fire(AnimationState s, float upTo)
     {
-        internal Animation m_owner;
-        internal float m_eventTime = -1f;
-        float m_time;
-        public AnimationClip clip { get; internal set; }
-        public string name { get; set; }
-        public bool enabled { get; set; }
-        public float speed { get; set; } = 1f;
-        public float weight { get; set; } = 1f;
-        public int layer { get; set; }
-        public WrapMode wrapMode { get; set; }
-        public AnimationBlendMode blendMode { get; set; }
-        public float length { get { return clip != null ? clip.length : 0f; } }
-        public float time { get { return m_time; } set { m_time = value; if (value <= 0f) m_eventTime = -1f; } }
-        public float normalizedTime { get { return length > 0 ? m_time / length : 0f; } set { time = value * length; } }
-    }
-
-    public sealed class Animation : Behaviour, IEnumerable
-    {
-        [SerializeField] AnimationClip[] clips = new AnimationClip[0];
-        [SerializeField] AnimationClip m_clip;
-        [SerializeField] bool m_playAutomatically = true;
-        [SerializeField] WrapMode m_wrapMode;
-        List<AnimationState> m_states;
-
-        public AnimationClip clip { get { return m_clip ?? (clips.Length > 0 ? clips[0] : null); } set { m_clip = value; } }
-        public bool playAutomatically { get { return m_playAutomatically; } set { m_playAutomatically = value; } }
-        public WrapMode wrapMode { get { return m_wrapMode; } set { m_wrapMode = value; if (m_states != null) foreach (var s in m_states) s.wrapMode = value; } }
-        public bool animatePhysics { get; set; }
-
-        List<AnimationState> States
-        {
-            get
+        var evs = s.clip != null ? s.clip.events : null;
+        float from = s.m_eventTime;
+        s.m_eventTime = upTo;
+        if (evs == null || !gameObject) return;
+        foreach (var e in evs)
+            if (e.time > from && e.time <= upTo && !string.IsNullOrEmpty(e.functionName))
             {
-                if (m_states == null)
-                {
-                    m_states = new List<AnimationState>();
-                    foreach (var c in clips) if (c != null) AddState(c, c.name);
-                    if (m_clip != null && GetState(m_clip.name) == null) AddState(m_clip, m_clip.name);
-                }
-                return m_states;
+                e.animationState = s;
+                if (!Player.SendMessage(gameObject, e.functionName, e))
+                    Debug.LogError("AnimationEvent '" + e.functionName + "' on animation '" + s.name + "' has no receiver!");
             }
-        }
-        AnimationState AddState(AnimationClip c, string name)
-        {
-            var s = new AnimationState { m_owner = this, clip = c, name = name, wrapMode = c.wrapMode != WrapMode.Default ? c.wrapMode : m_wrapMode };
-            m_states.Add(s);
-            return s;
-        }
-        AnimationState GetState(string name) { return m_states.Find(s => s.name == name); }
-
-        public AnimationState this[string name] { get { return States.Find(s => s.name == name); } }
-        public IEnumerator GetEnumerator() { return States.ToArray().GetEnumerator(); }
-        public int GetClipCount() { return States.Count; }
-        public AnimationClip GetClip(string name) { var s = this[name]; return s != null ? s.clip : null; }
-        public void AddClip(AnimationClip c, string newName)
-        {
-            var l = States;
-            l.RemoveAll(s => s.name == newName);
-            AddState(c, newName);
-        }
-        public void RemoveClip(string name) { States.RemoveAll(s => s.name == name); }
-
-        public bool isPlaying { get { return States.Exists(s => s.enabled); } }
-        public bool IsPlaying(string name) { var s = this[name]; return s != null && s.enabled; }
-
-        public bool Play() { var c = clip; return c != null && Play(States.Exists(s => s.name == c.name) ? c.name : States[0].name); }
-        public bool Play(PlayMode mode) { return Play(); }
-        public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
-        public bool Play(string animation, PlayMode mode)
-        {
-            var st = this[animation];
-            if (st == null) { Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!"); return false; }
-            foreach (var s in States) if (s != st && s.enabled) { s.enabled = false; s.time = 0f; }
-            st.enabled = true;
-            return true;
-        }
-        public void CrossFade(string animation) { Play(animation); }
-        public void CrossFade(string animation, float fadeLength) { Play(animation); }
-        public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation); }
-        public AnimationState PlayQueued(string animation) { Play(animation); return this[animation]; }
-        public void Blend(string animation) { }
-        public void Stop() { foreach (var s in States) { s.enabled = false; s.time = 0f; } }
-        public void Stop(string name) { var s = this[name]; if (s != null) { s.enabled = false; s.time = 0f; } }
-        public void Rewind() { foreach (var s in States) s.time = 0f; }
-        public void Rewind(string name) { var s = this[name]; if (s != null) s.time = 0f; }
-        public void Sample() { }
-
-        void OnEnable() { if (m_playAutomatically && clip != null && !isPlaying) Play(); }
-
-        void Update()
-        {
-            foreach (var s in States.ToArray())
-            {
-                if (!s.enabled) continue;
-                s.time = s.time + Time.deltaTime * s.speed;
-                Advance(s);
-            }
-        }
-
-        // Delivers the events between the last delivered time and the state's time, then wraps or ends the state.
-        void Advance(AnimationState s)
-        {
-            float len = s.length;
-            bool loop = s.wrapMode == WrapMode.Loop || s.wrapMode == WrapMode.PingPong;
-            for (int guard = 0; guard < 1000 && s.enabled; guard++)
-            {
-                float upTo = Math.Min(s.time, len);
-                Fire(s, upTo);
-                if (s.time < len) return;
-                if (loop && len > 0f) { s.time = s.time - len; s.m_eventTime = -1f; continue; }
-                if (s.wrapMode == WrapMode.ClampForever) { s.time = len; return; }
-                s.enabled = false;
-                s.time = 0f;
-            }
-        }
-        void Fire(AnimationState s, float upTo)
-        {
-            var evs = s.clip != null ? s.clip.events : null;
-            float from = s.m_eventTime;
-            s.m_eventTime = upTo;
-            if (evs == null || !gameObject) return;
-            foreach (var e in evs)
-                if (e.time > from && e.time <= upTo && !string.IsNullOrEmpty(e.functionName))
-                {
-                    e.animationState = s;
-                    if (!Player.SendMessage(gameObject, e.functionName, e))
-                        Debug.LogError("AnimationEvent '" + e.functionName + "' on animation '" + s.name + "' has no receiver!");
-                }
-        }
     }
 }

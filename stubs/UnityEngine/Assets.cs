@@ -3,211 +3,173 @@ using System;
 using System.IO;
 using System.Text;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12, RGBA4444 = 13, ETC_RGB4 = 34 }
+public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
+public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
+
+public class Texture : Object
 {
-    public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12, RGBA4444 = 13, ETC_RGB4 = 34 }
-    public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
-    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
+    public virtual int width { get; set; } = 2;
+    public virtual int height { get; set; } = 2;
+    public TextureWrapMode wrapMode { get; set; }
+    public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
+}
 
-    public class Texture : Object
+public class Texture2D : Texture
+{
+    public TextureFormat format { get; private set; } = TextureFormat.RGBA32;
+    public Texture2D(int width, int height) { this.width = width; this.height = height; }
+    public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) => this.format = format;
+    public bool LoadImage(byte[] data)
     {
-        public virtual int width { get; set; } = 2;
-        public virtual int height { get; set; } = 2;
-        public TextureWrapMode wrapMode { get; set; }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-        public int anisoLevel { get; set; } = 1;
-        public Vector2 texelSize { get { return new Vector2(1f / width, 1f / height); } }
+        if (data == null || data.Length < 24) return false;
+        int w, h;
+        if (ReadSize(data, out w, out h)) { width = w; height = h; }
+        return true;
     }
-
-    public class Texture2D : Texture
+    // PNG IHDR or JPEG SOFn header.
+    internal static bool ReadSize(byte[] d, out int w, out int h)
     {
-        public TextureFormat format { get; private set; } = TextureFormat.RGBA32;
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { this.format = format; }
-        public bool LoadImage(byte[] data)
+        w = h = 0;
+        if (d.Length >= 24 && d[0] == 0x89 && d[1] == 'P' && d[2] == 'N' && d[3] == 'G')
         {
-            if (data == null || data.Length < 24) return false;
-            int w, h;
-            if (ReadSize(data, out w, out h)) { width = w; height = h; }
+            w = (d[16] << 24) | (d[17] << 16) | (d[18] << 8) | d[19];
+            h = (d[20] << 24) | (d[21] << 16) | (d[22] << 8) | d[23];
             return true;
         }
-        // PNG IHDR or JPEG SOFn header.
-        internal static bool ReadSize(byte[] d, out int w, out int h)
+        if (d.Length > 4 && d[0] == 0xFF && d[1] == 0xD8)
         {
-            w = h = 0;
-            if (d.Length >= 24 && d[0] == 0x89 && d[1] == 'P' && d[2] == 'N' && d[3] == 'G')
+            int i = 2;
+            while (i + 9 < d.Length)
             {
-                w = (d[16] << 24) | (d[17] << 16) | (d[18] << 8) | d[19];
-                h = (d[20] << 24) | (d[21] << 16) | (d[22] << 8) | d[23];
-                return true;
-            }
-            if (d.Length > 4 && d[0] == 0xFF && d[1] == 0xD8)
-            {
-                int i = 2;
-                while (i + 9 < d.Length)
+                if (d[i] != 0xFF) { i++; continue; }
+                byte marker = d[i + 1];
+                int len = (d[i + 2] << 8) | d[i + 3];
+                if (marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC)
                 {
-                    if (d[i] != 0xFF) { i++; continue; }
-                    byte marker = d[i + 1];
-                    int len = (d[i + 2] << 8) | d[i + 3];
-                    if (marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC)
-                    {
-                        h = (d[i + 5] << 8) | d[i + 6];
-                        w = (d[i + 7] << 8) | d[i + 8];
-                        return true;
-                    }
-                    i += 2 + len;
+                    h = (d[i + 5] << 8) | d[i + 6];
+                    w = (d[i + 7] << 8) | d[i + 8];
+                    return true;
                 }
-            }
-            return false;
-        }
-        public void ReadPixels(Rect source, int destX, int destY) { }
-        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
-        public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
-        public void Resize(int w, int h) { width = w; height = h; }
-        public void SetPixel(int x, int y, Color color) { }
-        public Color GetPixel(int x, int y) { return Color.white; }
-        public Color[] GetPixels() { return new Color[width * height]; }
-        public void SetPixels(Color[] colors) { }
-        public byte[] EncodeToJPG() { return new byte[0]; }
-        public byte[] EncodeToJPG(int quality) { return new byte[0]; }
-        public byte[] EncodeToPNG() { return new byte[0]; }
-        public static Texture2D whiteTexture { get { return new Texture2D(4, 4); } }
-        public static Texture2D blackTexture { get { return new Texture2D(4, 4); } }
-    }
-
-    public class RenderTexture : Texture
-    {
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
-        public static RenderTexture active { get; set; }
-        public bool Create() { return true; }
-        public void Release() { }
-    }
-    public class Texture3D : Texture { public Texture3D(int width, int height, int depth, TextureFormat format, bool mipmap) { this.width = width; this.height = height; } }
-
-    public class Shader : Object
-    {
-        public static Shader Find(string name) { return new Shader { m_name = name }; }
-        public static int PropertyToID(string name) { return name.GetHashCode(); }
-    }
-
-    public class Material : Object
-    {
-        public Material(Shader shader) { this.shader = shader; m_name = shader != null ? shader.name : ""; }
-        public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; color = source.color; m_name = source.m_name; }
-        public Shader shader { get; set; }
-        public Texture mainTexture { get; set; }
-        public Color color { get; set; } = Color.white;
-        public Vector2 mainTextureOffset { get; set; }
-        public Vector2 mainTextureScale { get; set; } = Vector2.one;
-        public int renderQueue { get; set; } = 3000;
-        public void SetTexture(string name, Texture t) { if (name == "_MainTex") mainTexture = t; }
-        public Texture GetTexture(string name) { return name == "_MainTex" ? mainTexture : null; }
-        public void SetColor(string name, Color c) { if (name == "_Color") color = c; }
-        public Color GetColor(string name) { return color; }
-        public void SetFloat(string name, float value) { }
-        public void SetVector(string name, Vector4 value) { }
-        public bool HasProperty(string name) { return name == "_MainTex" || name == "_Color"; }
-        public void CopyPropertiesFromMaterial(Material m) { mainTexture = m.mainTexture; color = m.color; }
-    }
-
-    public class Sprite : Object
-    {
-        public Rect rect { get; set; }
-        public Texture2D texture { get; set; }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect }; }
-    }
-
-    public class Mesh : Object
-    {
-        public Vector3[] vertices { get; set; } = new Vector3[0];
-        public Vector2[] uv { get; set; } = new Vector2[0];
-        public Color32[] colors32 { get; set; } = new Color32[0];
-        public Color[] colors { get; set; } = new Color[0];
-        public int[] triangles { get; set; } = new int[0];
-        public int vertexCount { get { return vertices.Length; } }
-        public void Clear() { vertices = new Vector3[0]; uv = new Vector2[0]; triangles = new int[0]; }
-        public void RecalculateBounds() { }
-        public void RecalculateNormals() { }
-        public void MarkDynamic() { }
-    }
-
-    public class TextAsset : Object
-    {
-        byte[] m_bytes;
-        public TextAsset() { m_bytes = new byte[0]; }
-        internal TextAsset(string name, byte[] data) { m_name = name; m_bytes = data; }
-        public byte[] bytes { get { return m_bytes; } }
-        public string text
-        {
-            get
-            {
-                var b = m_bytes;
-                int skip = b.Length >= 3 && b[0] == 0xEF && b[1] == 0xBB && b[2] == 0xBF ? 3 : 0;
-                return Encoding.UTF8.GetString(b, skip, b.Length - skip);
+                i += 2 + len;
             }
         }
-        public override string ToString() { return text; }
+        return false;
     }
+    public void ReadPixels(Rect source, int destX, int destY) { }
+    public void Apply() { }
+    public void Apply(bool updateMipmaps) { }
+    public void SetPixel(int x, int y, Color color) { }
+    public byte[] EncodeToJPG() => new byte[0];
+    public byte[] EncodeToJPG(int quality) => new byte[0];
+    public byte[] EncodeToPNG() => new byte[0];
+}
 
-    public class AudioClip : Object
+public class RenderTexture : Texture
+{
+    public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+    public static RenderTexture active { get; set; }
+}
+public class Texture3D : Texture { public Texture3D(int width, int height, int depth, TextureFormat format, bool mipmap) { this.width = width; this.height = height; } }
+
+public class Shader : Object
+{
+    public static Shader Find(string name) { return new Shader { m_name = name }; }
+}
+
+public class Material : Object
+{
+    public Material(Shader shader) { this.shader = shader; m_name = shader != null ? shader.name : ""; }
+    public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; color = source.color; m_name = source.m_name; }
+    public Shader shader { get; set; }
+    public Texture mainTexture { get; set; }
+    public Color color { get; set; } = Color.white;
+    public int renderQueue { get; set; } = 3000;
+}
+
+public class Sprite : Object
+{
+    public Rect rect { get; set; }
+    public Texture2D texture { get; set; }
+}
+
+public class Mesh : Object
+{
+    public Vector3[] vertices { get; set; } = new Vector3[0];
+    public Vector2[] uv { get; set; } = new Vector2[0];
+    public Color32[] colors32 { get; set; } = new Color32[0];
+    public int[] triangles { get; set; } = new int[0];
+    public void Clear() { vertices = new Vector3[0]; uv = new Vector2[0]; triangles = new int[0]; }
+    public void RecalculateBounds() { }
+}
+
+public class TextAsset : Object
+{
+    byte[] m_bytes;
+    public TextAsset() => m_bytes = new byte[0];
+    internal TextAsset(string name, byte[] data) { m_name = name; m_bytes = data; }
+    public byte[] bytes => m_bytes;
+    public string text
     {
-        public float length { get; internal set; }
-        public int samples { get; internal set; }
-        public int channels { get; internal set; } = 1;
-        public int frequency { get; internal set; } = 44100;
-        public bool isReadyToPlay { get { return true; } }
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool _3D, bool stream)
+        get
         {
-            return new AudioClip { m_name = name, samples = lengthSamples, channels = channels, frequency = frequency, length = frequency > 0 ? (float)lengthSamples / frequency : 0f };
+            var b = m_bytes;
+            int skip = b.Length >= 3 && b[0] == 0xEF && b[1] == 0xBB && b[2] == 0xBF ? 3 : 0;
+            return Encoding.UTF8.GetString(b, skip, b.Length - skip);
         }
-        // Reads the length from a RIFF/WAVE header: data size / byte rate.
-        internal static AudioClip FromWav(string name, byte[] d)
+    }
+    public override string ToString() => text;
+}
+
+public class AudioClip : Object
+{
+    public float length { get; internal set; }
+    public int samples { get; internal set; }
+    public int channels { get; internal set; } = 1;
+    public int frequency { get; internal set; } = 44100;
+    public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool _3D, bool stream)
+    {
+        return new AudioClip { m_name = name, samples = lengthSamples, channels = channels, frequency = frequency, length = frequency > 0 ? (float)lengthSamples / frequency : 0f };
+    }
+    // Reads the length from a RIFF/WAVE header: data size / byte rate.
+    internal static AudioClip FromWav(string name, byte[] d)
+    {
+        var clip = new AudioClip { m_name = name };
+        try
         {
-            var clip = new AudioClip { m_name = name };
-            try
+            int byteRate = 0, i = 12;
+            while (i + 8 <= d.Length)
             {
-                int byteRate = 0, i = 12;
-                while (i + 8 <= d.Length)
+                string id = Encoding.ASCII.GetString(d, i, 4);
+                int size = BitConverter.ToInt32(d, i + 4);
+                if (id == "fmt ")
                 {
-                    string id = Encoding.ASCII.GetString(d, i, 4);
-                    int size = BitConverter.ToInt32(d, i + 4);
-                    if (id == "fmt ")
-                    {
-                        clip.channels = BitConverter.ToInt16(d, i + 10);
-                        clip.frequency = BitConverter.ToInt32(d, i + 12);
-                        byteRate = BitConverter.ToInt32(d, i + 16);
-                    }
-                    else if (id == "data" && byteRate > 0)
-                    {
-                        size = Math.Min(size, d.Length - i - 8);
-                        clip.length = (float)size / byteRate;
-                        clip.samples = (int)(clip.length * clip.frequency);
-                        break;
-                    }
-                    i += 8 + size + (size & 1);
+                    clip.channels = BitConverter.ToInt16(d, i + 10);
+                    clip.frequency = BitConverter.ToInt32(d, i + 12);
+                    byteRate = BitConverter.ToInt32(d, i + 16);
                 }
+                else if (id == "data" && byteRate > 0)
+                {
+                    size = Math.Min(size, d.Length - i - 8);
+                    clip.length = (float)size / byteRate;
+                    clip.samples = (int)(clip.length * clip.frequency);
+                    break;
+                }
+                i += 8 + size + (size & 1);
             }
-            catch (Exception) { }
-            return clip;
         }
+        catch (Exception) { }
+        return clip;
     }
+}
 
-    public class AssetBundle : Object
-    {
-        public Object mainAsset { get { return null; } }
-        public Object Load(string name) { return null; }
-        public Object Load(string name, Type type) { return null; }
-        public Object LoadAsset(string name) { return null; }
-        public Object LoadAsset(string name, Type type) { return null; }
-        public AssetBundleRequest LoadAsync(string name, Type type) { return new AssetBundleRequest { isDone = true, progress = 1f }; }
-        public bool Contains(string name) { return false; }
-        public void Unload(bool unloadAllLoadedObjects) { }
-        public static AssetBundle CreateFromMemoryImmediate(byte[] binary) { return new AssetBundle(); }
-        public static AssetBundle CreateFromFile(string path) { return null; }
-    }
-    public class AssetBundleRequest : AsyncOperation
-    {
-        public Object asset { get { return null; } }
-    }
+public class AssetBundle : Object
+{
+    public Object mainAsset => null;
+    public Object Load(string name) => null;
+    public Object Load(string name, Type type) => null;
+    public bool Contains(string name) => false;
+    public void Unload(bool unloadAllLoadedObjects) { }
 }

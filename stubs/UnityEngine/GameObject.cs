@@ -3,161 +3,133 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public sealed class GameObject : Object
 {
-    public sealed class GameObject : Object
+    internal readonly List<Component> m_components = new();
+    internal bool m_activeSelf = true, m_isAsset, m_dontDestroy;
+    readonly Transform m_transform;
+
+    public GameObject() : this("New Game Object") { }
+    public GameObject(string name, params Type[] components)
     {
-        internal readonly List<Component> m_components = new List<Component>();
-        internal bool m_activeSelf = true, m_isAsset, m_dontDestroy;
-        readonly Transform m_transform;
-
-        public GameObject() : this("New Game Object") { }
-        public GameObject(string name, params Type[] components)
-        {
-            m_name = name;
-            m_isAsset = Player.s_assetMode;
-            m_transform = new Transform();
-            Attach(m_transform);
-            if (!m_isAsset) Player.s_scene.Add(this);
-            foreach (var t in components) AddComponent(t);
-        }
-
-        public Transform transform { get { return m_transform; } }
-        public GameObject gameObject { get { return this; } }
-        public int layer { get; set; }
-        public string tag { get; set; } = "Untagged";
-        public bool CompareTag(string t) { return tag == t; }
-        public bool activeSelf { get { return m_activeSelf; } }
-        public bool activeInHierarchy
-        {
-            get
-            {
-                for (var t = m_transform; t != null; t = t.m_parent) if (!t.m_go.m_activeSelf) return false;
-                return true;
-            }
-        }
-        [Obsolete] public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-        public bool isStatic { get; set; }
-
-        public Animation animation { get { return GetComponent<Animation>(); } }
-        public Collider collider { get { return GetComponent<Collider>(); } }
-        public Renderer renderer { get { return GetComponent<Renderer>(); } }
-        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
-        public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-
-        public void SetActive(bool value)
-        {
-            if (m_activeSelf == value) return;
-            Player.ChangeActivation(this, () => m_activeSelf = value);
-        }
-
-        internal void Attach(Component c) { c.m_go = this; m_components.Add(c); }
-
-        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-        public Component AddComponent(Type type)
-        {
-            foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (req != null && GetComponent(req) == null) AddComponent(req);
-            var c = (Component)Activator.CreateInstance(type, true);
-            Attach(c);
-            if (!m_isAsset && activeInHierarchy) Player.Awaken(c);
-            return c;
-        }
-        public Component AddComponent(string className) { return AddComponent(Player.FindComponentType(className)); }
-
-        public T GetComponent<T>()
-        {
-            foreach (var c in m_components) if (c is T t && !c.m_destroyed) return t;
-            return default(T);
-        }
-        public Component GetComponent(Type type)
-        {
-            foreach (var c in m_components) if (type.IsInstanceOfType(c) && !c.m_destroyed) return c;
-            return null;
-        }
-        public Component GetComponent(string type)
-        {
-            foreach (var c in m_components) if (c.GetType().Name == type && !c.m_destroyed) return c;
-            return null;
-        }
-        public T[] GetComponents<T>()
-        {
-            var l = new List<T>();
-            foreach (var c in m_components) if (c is T t && !c.m_destroyed) l.Add(t);
-            return l.ToArray();
-        }
-        public Component[] GetComponents(Type type)
-        {
-            var l = new List<Component>();
-            foreach (var c in m_components) if (type.IsInstanceOfType(c) && !c.m_destroyed) l.Add(c);
-            return l.ToArray();
-        }
-        internal void Collect(Type type, bool includeInactive, List<Component> into)
-        {
-            if (!includeInactive && !activeInHierarchy) return;
-            foreach (var c in m_components) if (type.IsInstanceOfType(c) && !c.m_destroyed) into.Add(c);
-            foreach (var ch in m_transform.m_children.ToArray()) ch.m_go.Collect(type, includeInactive, into);
-        }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            var l = new List<Component>();
-            Collect(type, includeInactive, l);
-            return l.ToArray();
-        }
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            var l = new List<Component>();
-            Collect(typeof(T), includeInactive, l);
-            return l.ConvertAll(c => (T)(object)c).ToArray();
-        }
-        public Component GetComponentInChildren(Type type)
-        {
-            var l = new List<Component>();
-            Collect(type, false, l);
-            return l.Count > 0 ? l[0] : null;
-        }
-        public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
-        public T GetComponentInParent<T>()
-        {
-            for (var t = m_transform; t != null; t = t.m_parent)
-            {
-                var c = t.m_go.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
-        }
-
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            if (!Player.SendMessage(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool any = false;
-            for (var t = m_transform; t != null; t = t.m_parent) any |= Player.SendMessage(t.m_go, methodName, value);
-            if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            var objs = new List<Component>();
-            Collect(typeof(Transform), false, objs);
-            bool any = false;
-            foreach (var t in objs) any |= Player.SendMessage(t.m_go, methodName, parameter);
-            if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
-
-        public static GameObject Find(string name) { return Player.Find(name); }
-        public static GameObject FindWithTag(string tag) { return Player.s_scene.Find(g => !g.m_destroyed && g.tag == tag && g.activeInHierarchy); }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-        public static GameObject[] FindGameObjectsWithTag(string tag) { return Player.s_scene.FindAll(g => !g.m_destroyed && g.tag == tag && g.activeInHierarchy).ToArray(); }
-        public static GameObject CreatePrimitive(PrimitiveType type) { return new GameObject(type.ToString()); }
+        m_name = name;
+        m_isAsset = Player.s_assetMode;
+        m_transform = new Transform();
+        Attach(m_transform);
+        if (!m_isAsset) Player.s_scene.Add(this);
+        foreach (var t in components) AddComponent(t);
     }
+
+    public Transform transform => m_transform;
+    public GameObject gameObject => this;
+    public int layer { get; set; }
+    public string tag { get; set; } = "Untagged";
+    public bool CompareTag(string t) => tag == t;
+    public bool activeSelf => m_activeSelf;
+    public bool activeInHierarchy
+    {
+        get
+        {
+            for (var t = m_transform; t != null; t = t.m_parent) if (!t.m_go.m_activeSelf) return false;
+            return true;
+        }
+    }
+    [Obsolete] public bool active { get => activeInHierarchy; set => SetActive(value); }
+    public bool isStatic { get; set; }
+
+    public Animation animation => GetComponent<Animation>();
+    public Collider collider => GetComponent<Collider>();
+    public Renderer renderer => GetComponent<Renderer>();
+    public AudioSource audio => GetComponent<AudioSource>();
+    public Camera camera => GetComponent<Camera>();
+
+    public void SetActive(bool value)
+    {
+        if (m_activeSelf == value) return;
+        Player.ChangeActivation(this, () => m_activeSelf = value);
+    }
+
+    internal void Attach(Component c) { c.m_go = this; m_components.Add(c); }
+
+    public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+    public Component AddComponent(Type type)
+    {
+        foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
+            foreach (var req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
+                if (req != null && GetComponent(req) == null) AddComponent(req);
+        var c = (Component)Activator.CreateInstance(type, true);
+        Attach(c);
+        if (!m_isAsset && activeInHierarchy) Player.Awaken(c);
+        return c;
+    }
+
+    public T GetComponent<T>()
+    {
+        foreach (var c in m_components) if (c is T t && !c.m_destroyed) return t;
+        return default(T);
+    }
+    public Component GetComponent(Type type)
+    {
+        foreach (var c in m_components) if (type.IsInstanceOfType(c) && !c.m_destroyed) return c;
+        return null;
+    }
+    public T[] GetComponents<T>()
+    {
+        var l = new List<T>();
+        foreach (var c in m_components) if (c is T t && !c.m_destroyed) l.Add(t);
+        return l.ToArray();
+    }
+    public Component[] GetComponents(Type type)
+    {
+        var l = new List<Component>();
+        foreach (var c in m_components) if (type.IsInstanceOfType(c) && !c.m_destroyed) l.Add(c);
+        return l.ToArray();
+    }
+    internal void Collect(Type type, bool includeInactive, List<Component> into)
+    {
+        if (!includeInactive && !activeInHierarchy) return;
+        foreach (var c in m_components) if (type.IsInstanceOfType(c) && !c.m_destroyed) into.Add(c);
+        foreach (var ch in m_transform.m_children.ToArray()) ch.m_go.Collect(type, includeInactive, into);
+    }
+    public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
+    {
+        var l = new List<Component>();
+        Collect(type, includeInactive, l);
+        return l.ToArray();
+    }
+    public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
+    public T[] GetComponentsInChildren<T>(bool includeInactive)
+    {
+        var l = new List<Component>();
+        Collect(typeof(T), includeInactive, l);
+        return l.ConvertAll(c => (T)(object)c).ToArray();
+    }
+    public Component GetComponentInChildren(Type type)
+    {
+        var l = new List<Component>();
+        Collect(type, false, l);
+        return l.Count > 0 ? l[0] : null;
+    }
+    public T GetComponentInChildren<T>() => (T)(object)GetComponentInChildren(typeof(T));
+    public T GetComponentInParent<T>()
+    {
+        for (var t = m_transform; t != null; t = t.m_parent)
+        {
+            var c = t.m_go.GetComponent<T>();
+            if (c != null) return c;
+        }
+        return default(T);
+    }
+
+    public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
+    public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
+    public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
+    public void SendMessage(string methodName, object value, SendMessageOptions options)
+    {
+        if (!Player.SendMessage(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
+            Debug.LogError("SendMessage " + methodName + " has no receiver!");
+    }
+    public static GameObject Find(string name) => Player.Find(name);
 }

@@ -2,142 +2,116 @@
 using System;
 using System.Collections.Generic;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public class Object
 {
-    public class Object
+    internal string m_name;
+    internal bool m_destroyed;
+    static int s_nextId;
+    int m_id = System.Threading.Interlocked.Increment(ref s_nextId);
+    internal Object CloneObject() { var o = (Object)MemberwiseClone(); o.m_id = System.Threading.Interlocked.Increment(ref s_nextId); return o; }
+
+    public string name
     {
-        internal string m_name;
-        internal bool m_destroyed;
-        static int s_nextId;
-        int m_id = System.Threading.Interlocked.Increment(ref s_nextId);
-        internal Object CloneObject() { var o = (Object)MemberwiseClone(); o.m_id = System.Threading.Interlocked.Increment(ref s_nextId); return o; }
-
-        public string name
-        {
-            get { return this is Component c ? (c.gameObject != null ? c.gameObject.m_name : null) : m_name; }
-            set { if (this is Component c) { if (c.gameObject != null) c.gameObject.m_name = value; } else m_name = value; }
-        }
-        public HideFlags hideFlags { get; set; }
-        public int GetInstanceID() { return m_id; }
-        public override int GetHashCode() { return m_id; }
-        public override bool Equals(object other) { return other is Object o ? this == o : (other == null && m_destroyed); }
-        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-
-        public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.m_destroyed; }
-        public static bool operator ==(Object a, Object b)
-        {
-            bool an = !a, bn = !b;
-            if (an || bn) return an && bn;
-            return ReferenceEquals(a, b);
-        }
-        public static bool operator !=(Object a, Object b) { return !(a == b); }
-
-        public static void Destroy(Object obj) { Player.Destroy(obj, 0f); }
-        public static void Destroy(Object obj, float t) { Player.Destroy(obj, t); }
-        public static void DestroyObject(Object obj) { Player.Destroy(obj, 0f); }
-        public static void DestroyObject(Object obj, float t) { Player.Destroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { Player.DestroyNow(obj); }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { Player.DestroyNow(obj); }
-        public static void DontDestroyOnLoad(Object target) { Player.DontDestroyOnLoad(target); }
-        public static Object Instantiate(Object original) { return Player.Instantiate(original, null, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Player.Instantiate(original, position, rotation); }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Player.Instantiate(original, null, null); }
-        public static Object[] FindObjectsOfType(Type type) { return Player.FindObjectsOfType(type).ToArray(); }
-        public static Object FindObjectOfType(Type type) { var l = Player.FindObjectsOfType(type); return l.Count > 0 ? l[0] : null; }
-        public static T[] FindObjectsOfType<T>() where T : Object { return Player.FindObjectsOfType(typeof(T)).ConvertAll(o => (T)o).ToArray(); }
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+        get { return this is Component c ? (c.gameObject != null ? c.gameObject.m_name : null) : m_name; }
+        set { if (this is Component c) { if (c.gameObject != null) c.gameObject.m_name = value; } else m_name = value; }
     }
+    public int GetInstanceID() => m_id;
+    public override int GetHashCode() => m_id;
+    public override bool Equals(object other) => other is Object o ? this == o : (other == null && m_destroyed);
+    public override string ToString() => name + " (" + GetType().FullName + ")";
 
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13 }
-
-    public class Component : Object
+    public static implicit operator bool(Object o) => !ReferenceEquals(o, null) && !o.m_destroyed;
+    public static bool operator ==(Object a, Object b)
     {
-        internal GameObject m_go;
-        internal bool m_awoken, m_started;
-
-        public GameObject gameObject { get { return m_go; } }
-        public Transform transform { get { return m_go != null ? m_go.transform : null; } }
-        public string tag { get { return m_go.tag; } set { m_go.tag = value; } }
-        public bool CompareTag(string t) { return m_go.tag == t; }
-
-        // Unity 4 shortcut properties.
-        public Animation animation { get { return GetComponent<Animation>(); } }
-        public Collider collider { get { return GetComponent<Collider>(); } }
-        public Renderer renderer { get { return GetComponent<Renderer>(); } }
-        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
-        public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-
-        public T GetComponent<T>() { return m_go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_go.GetComponent(type); }
-        public Component GetComponent(string type) { return m_go.GetComponent(type); }
-        public T[] GetComponents<T>() { return m_go.GetComponents<T>(); }
-        public Component[] GetComponents(Type type) { return m_go.GetComponents(type); }
-        public T GetComponentInChildren<T>() { return m_go.GetComponentInChildren<T>(); }
-        public Component GetComponentInChildren(Type type) { return m_go.GetComponentInChildren(type); }
-        public T[] GetComponentsInChildren<T>() { return m_go.GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_go.GetComponentsInChildren<T>(includeInactive); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return m_go.GetComponentsInChildren(type, includeInactive); }
-        public T GetComponentInParent<T>() { return m_go.GetComponentInParent<T>(); }
-
-        public void SendMessage(string methodName) { m_go.SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { m_go.SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { m_go.SendMessage(methodName, null, options); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { m_go.SendMessage(methodName, value, options); }
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_go.SendMessageUpwards(methodName, value, options); }
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_go.BroadcastMessage(methodName, parameter, options); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { m_go.BroadcastMessage(methodName, null, options); }
+        bool an = !a, bn = !b;
+        if (an || bn) return an && bn;
+        return ReferenceEquals(a, b);
     }
+    public static bool operator !=(Object a, Object b) => !(a == b);
 
-    public class Behaviour : Component
+    public static void Destroy(Object obj) => Player.Destroy(obj, 0f);
+    public static void Destroy(Object obj, float t) => Player.Destroy(obj, t);
+    public static void DestroyObject(Object obj) => Player.Destroy(obj, 0f);
+    public static void DestroyObject(Object obj, float t) => Player.Destroy(obj, t);
+    public static void DestroyImmediate(Object obj) => Player.DestroyNow(obj);
+    public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => Player.DestroyNow(obj);
+    public static void DontDestroyOnLoad(Object target) => Player.DontDestroyOnLoad(target);
+    public static Object Instantiate(Object original) => Player.Instantiate(original, null, null);
+    public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Player.Instantiate(original, position, rotation);
+    public static T Instantiate<T>(T original) where T : Object { return (T)Player.Instantiate(original, null, null); }
+    public static Object[] FindObjectsOfType(Type type) => Player.FindObjectsOfType(type).ToArray();
+    public static Object FindObjectOfType(Type type) { var l = Player.FindObjectsOfType(type); return l.Count > 0 ? l[0] : null; }
+}
+
+public class Component : Object
+{
+    internal GameObject m_go;
+    internal bool m_awoken, m_started;
+
+    public GameObject gameObject => m_go;
+    public Transform transform => m_go != null ? m_go.transform : null;
+    public string tag { get => m_go.tag; set => m_go.tag = value; }
+    public bool CompareTag(string t) => m_go.tag == t;
+
+    // Unity 4 shortcut properties.
+    public Animation animation => GetComponent<Animation>();
+    public Collider collider => GetComponent<Collider>();
+    public Renderer renderer => GetComponent<Renderer>();
+    public AudioSource audio => GetComponent<AudioSource>();
+    public Camera camera => GetComponent<Camera>();
+
+    public T GetComponent<T>() => m_go.GetComponent<T>();
+    public Component GetComponent(Type type) => m_go.GetComponent(type);
+    public T[] GetComponents<T>() => m_go.GetComponents<T>();
+    public Component[] GetComponents(Type type) => m_go.GetComponents(type);
+    public T GetComponentInChildren<T>() => m_go.GetComponentInChildren<T>();
+    public Component GetComponentInChildren(Type type) => m_go.GetComponentInChildren(type);
+    public T[] GetComponentsInChildren<T>() => m_go.GetComponentsInChildren<T>(false);
+    public T[] GetComponentsInChildren<T>(bool includeInactive) => m_go.GetComponentsInChildren<T>(includeInactive);
+    public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => m_go.GetComponentsInChildren(type, includeInactive);
+    public T GetComponentInParent<T>() => m_go.GetComponentInParent<T>();
+
+    public void SendMessage(string methodName) => m_go.SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
+    public void SendMessage(string methodName, object value) => m_go.SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
+    public void SendMessage(string methodName, SendMessageOptions options) => m_go.SendMessage(methodName, null, options);
+    public void SendMessage(string methodName, object value, SendMessageOptions options) => m_go.SendMessage(methodName, value, options);
+}
+
+public class Behaviour : Component
+{
+    [SerializeField] internal bool m_Enabled = true;
+    internal bool m_enableSent;
+
+    public bool enabled
     {
-        [SerializeField] internal bool m_Enabled = true;
-        internal bool m_enableSent;
-
-        public bool enabled
+        get { return m_Enabled; }
+        set
         {
-            get { return m_Enabled; }
-            set
+            if (m_Enabled == value) return;
+            m_Enabled = value;
+            if (m_go != null && !m_go.m_isAsset && m_awoken && m_go.activeInHierarchy)
             {
-                if (m_Enabled == value) return;
-                m_Enabled = value;
-                if (m_go != null && !m_go.m_isAsset && m_awoken && m_go.activeInHierarchy)
-                {
-                    if (value) Player.SendEnable(this); else Player.SendDisable(this);
-                }
+                if (value) Player.SendEnable(this); else Player.SendDisable(this);
             }
         }
-        public bool isActiveAndEnabled { get { return m_Enabled && m_go != null && m_go.activeInHierarchy; } }
     }
-
-    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute
-    {
-        public Type m_Type0, m_Type1, m_Type2;
-        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-        public RequireComponent(Type a, Type b, Type c) { m_Type0 = a; m_Type1 = b; m_Type2 = c; }
-    }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } public AddComponentMenu(string menuName, int order) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class MultilineAttribute : Attribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute() { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-    [AttributeUsage(AttributeTargets.Method)]
-    public sealed class ContextMenu : Attribute { public ContextMenu(string name) { } }
+    public bool isActiveAndEnabled => m_Enabled && m_go != null && m_go.activeInHierarchy;
 }
+
+public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+
+[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+public sealed class RequireComponent : Attribute
+{
+    public Type m_Type0, m_Type1, m_Type2;
+    public RequireComponent(Type requiredComponent) => m_Type0 = requiredComponent;
+    public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
+    public RequireComponent(Type a, Type b, Type c) { m_Type0 = a; m_Type1 = b; m_Type2 = c; }
+}
+[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
+[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
+[AttributeUsage(AttributeTargets.Class)]
+public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } public AddComponentMenu(string menuName, int order) { } }

@@ -24,158 +24,157 @@ using System.Globalization;
 using System.Reflection;
 using System.Text.Json;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+static class PrefabLoader
 {
-    static class PrefabLoader
+    const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+    internal static GameObject Load(string json, string name)
     {
-        const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
-        internal static GameObject Load(string json, string name)
+        using (var doc = JsonDocument.Parse(json, new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true }))
         {
-            using (var doc = JsonDocument.Parse(json, new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true }))
+            var pending = new List<KeyValuePair<Component, JsonElement>>();
+            GameObject root;
+            bool saved = Player.s_assetMode;
+            Player.s_assetMode = true;
+            try
             {
-                var pending = new List<KeyValuePair<Component, JsonElement>>();
-                GameObject root;
-                bool saved = Player.s_assetMode;
-                Player.s_assetMode = true;
-                try
-                {
-                    root = Build(doc.RootElement, null, pending);
-                    foreach (var p in pending) SetMembers(p.Key, p.Value, root);
-                }
-                finally { Player.s_assetMode = saved; }
-                if (string.IsNullOrEmpty(root.m_name)) root.m_name = name;
-                return root;
+                root = Build(doc.RootElement, null, pending);
+                foreach (var p in pending) SetMembers(p.Key, p.Value, root);
             }
+            finally { Player.s_assetMode = saved; }
+            if (string.IsNullOrEmpty(root.m_name)) root.m_name = name;
+            return root;
         }
+    }
 
-        static GameObject Build(JsonElement e, Transform parent, List<KeyValuePair<Component, JsonElement>> pending)
-        {
-            var g = new GameObject(e.TryGetProperty("name", out var n) ? n.GetString() : "GameObject");
-            if (e.TryGetProperty("active", out var a)) g.m_activeSelf = a.GetBoolean();
-            if (e.TryGetProperty("layer", out var l)) g.layer = l.GetInt32();
-            if (e.TryGetProperty("tag", out var tg)) g.tag = tg.GetString();
-            var t = g.transform;
-            if (e.TryGetProperty("position", out var p)) t.localPosition = (Vector3)Convert(p, typeof(Vector3), null);
-            if (e.TryGetProperty("rotation", out var r)) t.localRotation = (Quaternion)Convert(r, typeof(Quaternion), null);
-            if (e.TryGetProperty("scale", out var s)) t.localScale = (Vector3)Convert(s, typeof(Vector3), null);
-            if (parent != null) { t.m_parent = parent; parent.m_children.Add(t); }
-            if (e.TryGetProperty("components", out var comps))
-                foreach (var c in comps.EnumerateArray())
-                {
-                    string typeName = c.GetProperty("type").GetString();
-                    var type = Player.FindComponentType(typeName);
-                    if (type == null) { Debug.LogError("Prefab " + g.m_name + ": unknown component type " + typeName); continue; }
-                    var comp = type == typeof(Transform) ? t : g.AddComponent(type);
-                    if (c.TryGetProperty("enabled", out var en) && comp is Behaviour b) b.m_Enabled = en.GetBoolean();
-                    if (c.TryGetProperty("fields", out var f)) pending.Add(new KeyValuePair<Component, JsonElement>(comp, f));
-                }
-            if (e.TryGetProperty("children", out var children))
-                foreach (var ch in children.EnumerateArray()) Build(ch, t, pending);
-            return g;
-        }
+    static GameObject Build(JsonElement e, Transform parent, List<KeyValuePair<Component, JsonElement>> pending)
+    {
+        var g = new GameObject(e.TryGetProperty("name", out var n) ? n.GetString() : "GameObject");
+        if (e.TryGetProperty("active", out var a)) g.m_activeSelf = a.GetBoolean();
+        if (e.TryGetProperty("layer", out var l)) g.layer = l.GetInt32();
+        if (e.TryGetProperty("tag", out var tg)) g.tag = tg.GetString();
+        var t = g.transform;
+        if (e.TryGetProperty("position", out var p)) t.localPosition = (Vector3)Convert(p, typeof(Vector3), null);
+        if (e.TryGetProperty("rotation", out var r)) t.localRotation = (Quaternion)Convert(r, typeof(Quaternion), null);
+        if (e.TryGetProperty("scale", out var s)) t.localScale = (Vector3)Convert(s, typeof(Vector3), null);
+        if (parent != null) { t.m_parent = parent; parent.m_children.Add(t); }
+        if (e.TryGetProperty("components", out var comps))
+            foreach (var c in comps.EnumerateArray())
+            {
+                string typeName = c.GetProperty("type").GetString();
+                var type = Player.FindComponentType(typeName);
+                if (type == null) { Debug.LogError("Prefab " + g.m_name + ": unknown component type " + typeName); continue; }
+                var comp = type == typeof(Transform) ? t : g.AddComponent(type);
+                if (c.TryGetProperty("enabled", out var en) && comp is Behaviour b) b.m_Enabled = en.GetBoolean();
+                if (c.TryGetProperty("fields", out var f)) pending.Add(new KeyValuePair<Component, JsonElement>(comp, f));
+            }
+        if (e.TryGetProperty("children", out var children))
+            foreach (var ch in children.EnumerateArray()) Build(ch, t, pending);
+        return g;
+    }
 
-        static void SetMembers(object target, JsonElement fields, GameObject root)
+    static void SetMembers(object target, JsonElement fields, GameObject root)
+    {
+        foreach (var prop in fields.EnumerateObject())
         {
-            foreach (var prop in fields.EnumerateObject())
+            try
             {
-                try
-                {
-                    if (!SetMember(target, prop.Name, prop.Value, root))
-                        Debug.LogError("Prefab " + (root != null ? root.m_name : "") + ": " + target.GetType().Name + " has no field " + prop.Name);
-                }
-                catch (Exception ex) { Debug.LogError("Prefab " + (root != null ? root.m_name : "") + ": cannot set " + target.GetType().Name + "." + prop.Name + ": " + ex.Message); }
+                if (!SetMember(target, prop.Name, prop.Value, root))
+                    Debug.LogError("Prefab " + (root != null ? root.m_name : "") + ": " + target.GetType().Name + " has no field " + prop.Name);
             }
+            catch (Exception ex) { Debug.LogError("Prefab " + (root != null ? root.m_name : "") + ": cannot set " + target.GetType().Name + "." + prop.Name + ": " + ex.Message); }
         }
+    }
 
-        static bool SetMember(object target, string name, JsonElement value, GameObject root)
+    static bool SetMember(object target, string name, JsonElement value, GameObject root)
+    {
+        for (var t = target.GetType(); t != null; t = t.BaseType)
         {
-            for (var t = target.GetType(); t != null; t = t.BaseType)
-            {
-                var f = t.GetField(name, All | BindingFlags.DeclaredOnly);
-                if (f != null && !f.IsStatic) { f.SetValue(target, Convert(value, f.FieldType, root)); return true; }
-            }
-            for (var t = target.GetType(); t != null; t = t.BaseType)
-            {
-                var p = t.GetProperty(name, All | BindingFlags.DeclaredOnly);
-                if (p != null && p.CanWrite && p.GetIndexParameters().Length == 0) { p.SetValue(target, Convert(value, p.PropertyType, root)); return true; }
-            }
-            return false;
+            var f = t.GetField(name, All | BindingFlags.DeclaredOnly);
+            if (f != null && !f.IsStatic) { f.SetValue(target, Convert(value, f.FieldType, root)); return true; }
         }
+        for (var t = target.GetType(); t != null; t = t.BaseType)
+        {
+            var p = t.GetProperty(name, All | BindingFlags.DeclaredOnly);
+            if (p != null && p.CanWrite && p.GetIndexParameters().Length == 0) { p.SetValue(target, Convert(value, p.PropertyType, root)); return true; }
+        }
+        return false;
+    }
 
-        static float[] Floats(JsonElement e)
-        {
-            var l = new List<float>();
-            foreach (var x in e.EnumerateArray()) l.Add(x.GetSingle());
-            while (l.Count < 4) l.Add(0f);
-            return l.ToArray();
-        }
+    static float[] Floats(JsonElement e)
+    {
+        var l = new List<float>();
+        foreach (var x in e.EnumerateArray()) l.Add(x.GetSingle());
+        while (l.Count < 4) l.Add(0f);
+        return l.ToArray();
+    }
 
-        static GameObject Resolve(GameObject root, string path)
-        {
-            if (root == null) return null;
-            if (path == "" || path == ".") return root;
-            var t = root.transform.Find(path);
-            if (t == null) Debug.LogError("Prefab " + root.m_name + ": no object at path " + path);
-            return t != null ? t.m_go : null;
-        }
+    static GameObject Resolve(GameObject root, string path)
+    {
+        if (root == null) return null;
+        if (path == "" || path == ".") return root;
+        var t = root.transform.Find(path);
+        if (t == null) Debug.LogError("Prefab " + root.m_name + ": no object at path " + path);
+        return t != null ? t.m_go : null;
+    }
 
-        internal static object Convert(JsonElement e, Type type, GameObject root)
+    internal static object Convert(JsonElement e, Type type, GameObject root)
+    {
+        if (e.ValueKind == JsonValueKind.Null) return type.IsValueType ? Activator.CreateInstance(type) : null;
+        if (type == typeof(GameObject)) return Resolve(root, e.GetString());
+        if (typeof(Component).IsAssignableFrom(type))
         {
-            if (e.ValueKind == JsonValueKind.Null) return type.IsValueType ? Activator.CreateInstance(type) : null;
-            if (type == typeof(GameObject)) return Resolve(root, e.GetString());
-            if (typeof(Component).IsAssignableFrom(type))
-            {
-                var g = Resolve(root, e.GetString());
-                return g != null ? g.GetComponent(type) : null;
-            }
-            if (type == typeof(string)) return e.ValueKind == JsonValueKind.String ? e.GetString() : e.GetRawText();
-            if (type.IsEnum)
-                return e.ValueKind == JsonValueKind.String ? Enum.Parse(type, e.GetString(), true) : Enum.ToObject(type, e.GetInt64());
-            if (type == typeof(bool)) return e.ValueKind == JsonValueKind.String ? bool.Parse(e.GetString()) : e.GetBoolean();
-            if (type.IsPrimitive || type == typeof(decimal))
-            {
-                object raw = e.ValueKind == JsonValueKind.String ? (object)e.GetString() : e.GetDouble();
-                return System.Convert.ChangeType(raw, type, CultureInfo.InvariantCulture);
-            }
-            if (type == typeof(Vector2)) { var v = Floats(e); return new Vector2(v[0], v[1]); }
-            if (type == typeof(Vector3)) { var v = Floats(e); return new Vector3(v[0], v[1], v[2]); }
-            if (type == typeof(Vector4)) { var v = Floats(e); return new Vector4(v[0], v[1], v[2], v[3]); }
-            if (type == typeof(Rect)) { var v = Floats(e); return new Rect(v[0], v[1], v[2], v[3]); }
-            if (type == typeof(Quaternion)) { var v = Floats(e); return Quaternion.Euler(v[0], v[1], v[2]); }
-            if (type == typeof(Color))
-            {
-                var v = Floats(e);
-                return new Color(v[0], v[1], v[2], e.GetArrayLength() > 3 ? v[3] : 1f);
-            }
-            if (type == typeof(Color32)) return (Color32)(Color)Convert(e, typeof(Color), root);
-            if (type.IsArray)
-            {
-                var et = type.GetElementType();
-                var arr = Array.CreateInstance(et, e.GetArrayLength());
-                int i = 0;
-                foreach (var x in e.EnumerateArray()) arr.SetValue(Convert(x, et, root), i++);
-                return arr;
-            }
-            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
-            {
-                var et = type.GetGenericArguments()[0];
-                var list = (IList)Activator.CreateInstance(type);
-                foreach (var x in e.EnumerateArray()) list.Add(Convert(x, et, root));
-                return list;
-            }
-            if (e.ValueKind == JsonValueKind.String)
-            {
-                if (type == typeof(Shader)) return Shader.Find(e.GetString());
-                if (typeof(Object).IsAssignableFrom(type)) return Resources.Load(e.GetString(), type);
-            }
-            if (e.ValueKind == JsonValueKind.Object)
-            {
-                var obj = Activator.CreateInstance(type, true);
-                SetMembers(obj, e, root);
-                return obj;
-            }
-            throw new FormatException("cannot convert " + e.GetRawText() + " to " + type.Name);
+            var g = Resolve(root, e.GetString());
+            return g != null ? g.GetComponent(type) : null;
         }
+        if (type == typeof(string)) return e.ValueKind == JsonValueKind.String ? e.GetString() : e.GetRawText();
+        if (type.IsEnum)
+            return e.ValueKind == JsonValueKind.String ? Enum.Parse(type, e.GetString(), true) : Enum.ToObject(type, e.GetInt64());
+        if (type == typeof(bool)) return e.ValueKind == JsonValueKind.String ? bool.Parse(e.GetString()) : e.GetBoolean();
+        if (type.IsPrimitive || type == typeof(decimal))
+        {
+            object raw = e.ValueKind == JsonValueKind.String ? (object)e.GetString() : e.GetDouble();
+            return System.Convert.ChangeType(raw, type, CultureInfo.InvariantCulture);
+        }
+        if (type == typeof(Vector2)) { var v = Floats(e); return new Vector2(v[0], v[1]); }
+        if (type == typeof(Vector3)) { var v = Floats(e); return new Vector3(v[0], v[1], v[2]); }
+        if (type == typeof(Vector4)) { var v = Floats(e); return new Vector4(v[0], v[1], v[2], v[3]); }
+        if (type == typeof(Rect)) { var v = Floats(e); return new Rect(v[0], v[1], v[2], v[3]); }
+        if (type == typeof(Quaternion)) { var v = Floats(e); return Quaternion.Euler(v[0], v[1], v[2]); }
+        if (type == typeof(Color))
+        {
+            var v = Floats(e);
+            return new Color(v[0], v[1], v[2], e.GetArrayLength() > 3 ? v[3] : 1f);
+        }
+        if (type == typeof(Color32)) return (Color32)(Color)Convert(e, typeof(Color), root);
+        if (type.IsArray)
+        {
+            var et = type.GetElementType();
+            var arr = Array.CreateInstance(et, e.GetArrayLength());
+            int i = 0;
+            foreach (var x in e.EnumerateArray()) arr.SetValue(Convert(x, et, root), i++);
+            return arr;
+        }
+        if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+        {
+            var et = type.GetGenericArguments()[0];
+            var list = (IList)Activator.CreateInstance(type);
+            foreach (var x in e.EnumerateArray()) list.Add(Convert(x, et, root));
+            return list;
+        }
+        if (e.ValueKind == JsonValueKind.String)
+        {
+            if (type == typeof(Shader)) return Shader.Find(e.GetString());
+            if (typeof(Object).IsAssignableFrom(type)) return Resources.Load(e.GetString(), type);
+        }
+        if (e.ValueKind == JsonValueKind.Object)
+        {
+            var obj = Activator.CreateInstance(type, true);
+            SetMembers(obj, e, root);
+            return obj;
+        }
+        throw new FormatException("cannot convert " + e.GetRawText() + " to " + type.Name);
     }
 }

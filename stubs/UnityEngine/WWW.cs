@@ -7,148 +7,135 @@ using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public sealed class WWWForm
 {
-    public sealed class WWWForm
+    internal readonly List<KeyValuePair<string, string>> m_fields = new();
+    internal readonly List<Tuple<string, byte[], string, string>> m_files = new List<Tuple<string, byte[], string, string>>();
+    public void AddField(string fieldName, string value) => m_fields.Add(new KeyValuePair<string, string>(fieldName, value ?? ""));
+    public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
+    public void AddBinaryData(string fieldName, byte[] contents) => AddBinaryData(fieldName, contents, "file.dat", "application/octet-stream");
+    public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType) => m_files.Add(Tuple.Create(fieldName, contents, fileName, mimeType));
+    public byte[] data
     {
-        internal readonly List<KeyValuePair<string, string>> m_fields = new List<KeyValuePair<string, string>>();
-        internal readonly List<Tuple<string, byte[], string, string>> m_files = new List<Tuple<string, byte[], string, string>>();
-        public void AddField(string fieldName, string value) { m_fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-        public void AddBinaryData(string fieldName, byte[] contents) { AddBinaryData(fieldName, contents, "file.dat", "application/octet-stream"); }
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType) { m_files.Add(Tuple.Create(fieldName, contents, fileName, mimeType)); }
-        public Dictionary<string, string> headers { get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; } }
-        public byte[] data
+        get
         {
-            get
-            {
-                var sb = new StringBuilder();
-                foreach (var f in m_fields) { if (sb.Length > 0) sb.Append('&'); sb.Append(WWW.EscapeURL(f.Key)).Append('=').Append(WWW.EscapeURL(f.Value)); }
-                return Encoding.UTF8.GetBytes(sb.ToString());
-            }
+            var sb = new StringBuilder();
+            foreach (var f in m_fields) { if (sb.Length > 0) sb.Append('&'); sb.Append(WWW.EscapeURL(f.Key)).Append('=').Append(WWW.EscapeURL(f.Value)); }
+            return Encoding.UTF8.GetBytes(sb.ToString());
         }
     }
+}
 
-    public sealed class WWW : IDisposable
+public sealed class WWW : IDisposable
+{
+    static readonly HttpClient s_http = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
+    volatile bool m_done;
+    volatile float m_progress;
+    byte[] m_bytes = new byte[0];
+    string m_error;
+    Texture2D m_texture;
+
+    public string url { get; private set; }
+    public bool isDone => m_done;
+    public float progress => m_done ? 1f : m_progress;
+    public string error => m_done ? m_error : null;
+    public byte[] bytes => m_done ? m_bytes : new byte[0];
+    public string text
     {
-        static readonly HttpClient s_http = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
-        volatile bool m_done;
-        volatile float m_progress;
-        byte[] m_bytes = new byte[0];
-        string m_error;
-        Texture2D m_texture;
-
-        public string url { get; private set; }
-        public bool isDone { get { return m_done; } }
-        public float progress { get { return m_done ? 1f : m_progress; } }
-        public float uploadProgress { get { return m_done ? 1f : 0f; } }
-        public string error { get { return m_done ? m_error : null; } }
-        public byte[] bytes { get { return m_done ? m_bytes : new byte[0]; } }
-        public int size { get { return bytes.Length; } }
-        public string text
+        get
         {
-            get
-            {
-                var b = bytes;
-                int skip = b.Length >= 3 && b[0] == 0xEF && b[1] == 0xBB && b[2] == 0xBF ? 3 : 0;
-                return Encoding.UTF8.GetString(b, skip, b.Length - skip);
-            }
+            var b = bytes;
+            int skip = b.Length >= 3 && b[0] == 0xEF && b[1] == 0xBB && b[2] == 0xBF ? 3 : 0;
+            return Encoding.UTF8.GetString(b, skip, b.Length - skip);
         }
-        public Texture2D texture
+    }
+    public Texture2D texture
+    {
+        get
         {
-            get
-            {
-                if (m_texture == null && m_done) { m_texture = new Texture2D(2, 2); m_texture.LoadImage(m_bytes); }
-                return m_texture;
-            }
+            if (m_texture == null && m_done) { m_texture = new Texture2D(2, 2); m_texture.LoadImage(m_bytes); }
+            return m_texture;
         }
-        public AudioClip audioClip { get { return m_done ? AudioClip.FromWav(Path.GetFileNameWithoutExtension(url), m_bytes) : null; } }
-        public AssetBundle assetBundle { get { return null; } }
-        public Dictionary<string, string> responseHeaders { get; private set; } = new Dictionary<string, string>();
+    }
+    public AssetBundle assetBundle => null;
 
-        public WWW(string url) { Start(url, null, null); }
-        public WWW(string url, WWWForm form) { Start(url, form != null ? form.data : null, form != null ? "application/x-www-form-urlencoded" : null); }
-        public WWW(string url, byte[] postData) { Start(url, postData, "application/x-www-form-urlencoded"); }
-        public WWW(string url, byte[] postData, Dictionary<string, string> headers) { Start(url, postData, "application/x-www-form-urlencoded"); }
-        public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
-        public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) { return new WWW(url); }
-        public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? ""); }
-        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s ?? ""); }
-        public void Dispose() { }
+    public WWW(string url) => Start(url, null, null);
+    public WWW(string url, WWWForm form) => Start(url, form != null ? form.data : null, form != null ? "application/x-www-form-urlencoded" : null);
+    public WWW(string url, byte[] postData) => Start(url, postData, "application/x-www-form-urlencoded");
+    public static WWW LoadFromCacheOrDownload(string url, int version) => new WWW(url);
+    public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) => new WWW(url);
+    public static string EscapeURL(string s) => Uri.EscapeDataString(s ?? "");
+    public void Dispose() { }
 
-        void Start(string u, byte[] post, string contentType)
+    void Start(string u, byte[] post, string contentType)
+    {
+        url = u;
+        if (u == null) { Finish(null, "URL is null"); return; }
+        if (u.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || u.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
         {
-            url = u;
-            if (u == null) { Finish(null, "URL is null"); return; }
-            if (u.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || u.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
+            Task.Run(async () =>
             {
-                Task.Run(async () =>
+                try
                 {
-                    try
+                    HttpResponseMessage resp;
+                    if (post != null)
                     {
-                        HttpResponseMessage resp;
-                        if (post != null)
-                        {
-                            var content = new ByteArrayContent(post);
-                            content.Headers.TryAddWithoutValidation("Content-Type", contentType);
-                            resp = await s_http.PostAsync(u, content);
-                        }
-                        else resp = await s_http.GetAsync(u);
-                        m_progress = 0.5f;
-                        var data = await resp.Content.ReadAsByteArrayAsync();
-                        var hs = new Dictionary<string, string>();
-                        foreach (var h in resp.Headers) hs[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
-                        responseHeaders = hs;
-                        int code = (int)resp.StatusCode;
-                        Finish(data, code >= 400 ? code + " " + resp.ReasonPhrase : null);
+                        var content = new ByteArrayContent(post);
+                        content.Headers.TryAddWithoutValidation("Content-Type", contentType);
+                        resp = await s_http.PostAsync(u, content);
                     }
-                    catch (Exception e) { Finish(null, (e.InnerException ?? e).Message); }
-                });
-                return;
-            }
-            string path = LocalPath(u);
-            try { Finish(File.ReadAllBytes(path), null); }
-            catch (Exception) { Finish(null, "Couldn't open file " + path); }
-        }
-
-        // file://<path>, jar:file://<X>!/assets/<Y> (Android StreamingAssets) -> <X>/StreamingAssets/<Y>, or a plain path.
-        internal static string LocalPath(string u)
-        {
-            if (u.StartsWith("jar:file://", StringComparison.OrdinalIgnoreCase))
-            {
-                string rest = u.Substring("jar:file://".Length);
-                int bang = rest.IndexOf("!/assets", StringComparison.Ordinal);
-                if (bang >= 0)
-                {
-                    string x = rest.Substring(0, bang), y = rest.Substring(bang + "!/assets".Length).TrimStart('/');
-                    return Path.Combine(x, "StreamingAssets", y);
+                    else resp = await s_http.GetAsync(u);
+                    m_progress = 0.5f;
+                    var data = await resp.Content.ReadAsByteArrayAsync();
+                    int code = (int)resp.StatusCode;
+                    Finish(data, code >= 400 ? code + " " + resp.ReasonPhrase : null);
                 }
-                return rest;
-            }
-            if (u.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
-            {
-                string p = Uri.UnescapeDataString(u.Substring("file://".Length));
-                if (p.Length > 2 && p[0] == '/' && p[2] == ':') p = p.Substring(1);
-                return p;
-            }
-            return u;
+                catch (Exception e) { Finish(null, (e.InnerException ?? e).Message); }
+            });
+            return;
         }
-
-        void Finish(byte[] data, string err)
-        {
-            m_bytes = data ?? new byte[0];
-            m_error = err;
-            m_progress = 1f;
-            m_done = true;
-        }
+        string path = LocalPath(u);
+        try { Finish(File.ReadAllBytes(path), null); }
+        catch (Exception) { Finish(null, "Couldn't open file " + path); }
     }
 
-    public static class Caching
+    // file://<path>, jar:file://<X>!/assets/<Y> (Android StreamingAssets) -> <X>/StreamingAssets/<Y>, or a plain path.
+    internal static string LocalPath(string u)
     {
-        public static bool ready { get { return true; } }
-        public static bool enabled { get; set; } = true;
-        public static long spaceOccupied { get { return 0; } }
-        public static bool IsVersionCached(string url, int version) { return false; }
-        public static bool CleanCache() { return true; }
+        if (u.StartsWith("jar:file://", StringComparison.OrdinalIgnoreCase))
+        {
+            string rest = u.Substring("jar:file://".Length);
+            int bang = rest.IndexOf("!/assets", StringComparison.Ordinal);
+            if (bang >= 0)
+            {
+                string x = rest.Substring(0, bang), y = rest.Substring(bang + "!/assets".Length).TrimStart('/');
+                return Path.Combine(x, "StreamingAssets", y);
+            }
+            return rest;
+        }
+        if (u.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+        {
+            string p = Uri.UnescapeDataString(u.Substring("file://".Length));
+            if (p.Length > 2 && p[0] == '/' && p[2] == ':') p = p.Substring(1);
+            return p;
+        }
+        return u;
     }
+
+    void Finish(byte[] data, string err)
+    {
+        m_bytes = data ?? new byte[0];
+        m_error = err;
+        m_progress = 1f;
+        m_done = true;
+    }
+}
+
+public static class Caching
+{
+    public static bool ready => true;
+    public static bool IsVersionCached(string url, int version) => false;
+    public static bool CleanCache() => true;
 }
