@@ -15,17 +15,14 @@ public sealed class AnimationEvent
     public float time, floatParameter;
     public int intParameter;
     public Object objectReferenceParameter;
-    public AnimationState animationState { get; internal set; }
     string function { set => functionName = value; }
 }
 
 public sealed class AnimationClip : Object
 {
     public float length { get; set; }
-    public float frameRate { get; set; } = 30f;
     public WrapMode wrapMode { get; set; }
     public AnimationEvent[] events { get; set; } = new AnimationEvent[0];
-    public void AddEvent(AnimationEvent e) { var l = new List<AnimationEvent>(events) { e }; events = l.ToArray(); }
 }
 
 public sealed class AnimationState
@@ -88,13 +85,11 @@ public sealed class Animation : Behaviour, IEnumerable
         l.RemoveAll(s => s.name == newName);
         AddState(c, newName);
     }
-    public void RemoveClip(string name) => States.RemoveAll(s => s.name == name);
 
     public bool isPlaying => States.Exists(s => s.enabled);
     public bool IsPlaying(string name) { var s = this[name]; return s != null && s.enabled; }
 
     public bool Play() { var c = clip; return c != null && Play(States.Exists(s => s.name == c.name) ? c.name : States[0].name); }
-    public bool Play(PlayMode mode) => Play();
     public bool Play(string animation) => Play(animation, PlayMode.StopSameLayer);
     public bool Play(string animation, PlayMode mode)
     {
@@ -148,7 +143,6 @@ public sealed class Animation : Behaviour, IEnumerable
         foreach (var e in evs)
             if (e.time > from && e.time <= upTo && !string.IsNullOrEmpty(e.functionName))
             {
-                e.animationState = s;
                 if (!Player.SendMessage(gameObject, e.functionName, e))
                     Debug.LogError("AnimationEvent '" + e.functionName + "' on animation '" + s.name + "' has no receiver!");
             }

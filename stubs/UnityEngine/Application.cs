@@ -34,7 +34,6 @@ public static class Application
     public static void LoadLevel(string name) => Player.QueueLoad(name, false, null);
     public static void LoadLevelAdditive(string name) => Player.QueueLoad(name, true, null);
     public static AsyncOperation LoadLevelAdditiveAsync(string name) { var op = new AsyncOperation(); Player.QueueLoad(name, true, op); return op; }
-    public static AsyncOperation LoadLevelAsync(string name) { var op = new AsyncOperation(); Player.QueueLoad(name, false, op); return op; }
     public static void Quit() { Debug.Log("Application.Quit"); Player.Quit(); }
     public static void OpenURL(string url) => Debug.Log("Application.OpenURL: " + url);
 }

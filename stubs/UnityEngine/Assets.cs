@@ -7,14 +7,12 @@ namespace UnityEngine;
 
 public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12, RGBA4444 = 13, ETC_RGB4 = 34 }
 public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
-public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
 
 public class Texture : Object
 {
     public virtual int width { get; set; } = 2;
     public virtual int height { get; set; } = 2;
     public TextureWrapMode wrapMode { get; set; }
-    public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
 }
 
 public class Texture2D : Texture
@@ -70,7 +68,6 @@ public class Texture2D : Texture
 public class RenderTexture : Texture
 {
     public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
-    public static RenderTexture active { get; set; }
 }
 public class Texture3D : Texture { public Texture3D(int width, int height, int depth, TextureFormat format, bool mipmap) { this.width = width; this.height = height; } }
 
@@ -82,28 +79,15 @@ public class Shader : Object
 public class Material : Object
 {
     public Material(Shader shader) { this.shader = shader; m_name = shader != null ? shader.name : ""; }
-    public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; color = source.color; m_name = source.m_name; }
     public Shader shader { get; set; }
     public Texture mainTexture { get; set; }
     public Color color { get; set; } = Color.white;
     public int renderQueue { get; set; } = 3000;
 }
 
-public class Sprite : Object
-{
-    public Rect rect { get; set; }
-    public Texture2D texture { get; set; }
-}
+public class Sprite : Object { }
 
-public class Mesh : Object
-{
-    public Vector3[] vertices { get; set; } = new Vector3[0];
-    public Vector2[] uv { get; set; } = new Vector2[0];
-    public Color32[] colors32 { get; set; } = new Color32[0];
-    public int[] triangles { get; set; } = new int[0];
-    public void Clear() { vertices = new Vector3[0]; uv = new Vector2[0]; triangles = new int[0]; }
-    public void RecalculateBounds() { }
-}
+public class Mesh : Object { }
 
 public class TextAsset : Object
 {

@@ -27,28 +27,15 @@ public class MeshRenderer : Renderer { }
 public class MeshFilter : Component { public Mesh mesh { get; set; } public Mesh sharedMesh { get => mesh; set => mesh = value; } }
 
 public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-// Nothing is drawn; screen and world points map one to one.
 public class Camera : Behaviour
 {
-    public static Camera main
-    {
-        get
-        {
-            Camera any = null;
-            foreach (Camera c in FindObjectsOfType(typeof(Camera)))
-                if (c.enabled) { if (c.gameObject.tag == "MainCamera") return c; any ??= c; }
-            return any;
-        }
-    }
+    public static Camera main => (Camera)FindObjectOfType(typeof(Camera));
     public bool orthographic = true;
     public float orthographicSize = 1f, fieldOfView = 60f, nearClipPlane = -10f, farClipPlane = 10f, depth;
     public int cullingMask = -1;
     public Color backgroundColor = Color.black;
     public CameraClearFlags clearFlags = CameraClearFlags.Depth;
     public Rect rect = new Rect(0, 0, 1, 1);
-    public Vector3 ScreenToWorldPoint(Vector3 p) => p;
-    public Vector3 WorldToScreenPoint(Vector3 p) => p;
-    public Ray ScreenPointToRay(Vector3 p) => new Ray(p, Vector3.forward);
 }
 
 public class AudioListener : Behaviour { public static float volume { get; set; } = 1f; }
@@ -100,8 +87,8 @@ public class ParticleSystem : Component
     public void Clear() { }
 }
 public class ParticleSystemRenderer : Renderer { }
-public struct Particle { public Vector3 position, velocity; public float energy, size, rotation; public Color color; }
-public class ParticleEmitter : Component { public bool emit = true; public Particle[] particles = new Particle[0]; public void Emit() { } public void ClearParticles() { } }
+public struct Particle { public Vector3 position; public float size; public Color color; }
+public class ParticleEmitter : Component { public bool emit = true; }
 public enum ParticleRenderMode { Billboard = 0, SortedBillboard = 2, Stretch = 3, HorizontalBillboard = 4, VerticalBillboard = 5 }
 public class ParticleRenderer : Renderer { public ParticleRenderMode particleRenderMode; }
 

@@ -36,8 +36,6 @@ public sealed class GameObject : Object
             return true;
         }
     }
-    [Obsolete] public bool active { get => activeInHierarchy; set => SetActive(value); }
-    public bool isStatic { get; set; }
 
     public Animation animation => GetComponent<Animation>();
     public Collider collider => GetComponent<Collider>();

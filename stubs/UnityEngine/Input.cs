@@ -9,10 +9,7 @@ public static class Input
     static readonly HashSet<KeyCode> s_queued = new(), s_down = new HashSet<KeyCode>(), s_up = new HashSet<KeyCode>(), s_held = new HashSet<KeyCode>();
 
     public static Vector3 mousePosition { get; set; }
-    public static bool multiTouchEnabled { get; set; }
-    public static string inputString => "";
     public static int touchCount => 0;
-    public static Touch[] touches => new Touch[0];
     public static Touch GetTouch(int index) => new Touch();
 
     // Test hooks: the key (or mouse button, as KeyCode.Mouse0 + n) is down during the next frame only.
@@ -36,19 +33,10 @@ public static class Input
     public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
     public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
     public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
-    public static float GetAxis(string axisName) => 0f;
 }
 
 public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
-public struct Touch
-{
-    public int fingerId { get; set; }
-    public Vector2 position { get; set; }
-    public Vector2 deltaPosition { get; set; }
-    public float deltaTime { get; set; }
-    public int tapCount { get; set; }
-    public TouchPhase phase { get; set; }
-}
+public struct Touch { public int fingerId; public Vector2 position, deltaPosition; public int tapCount; public TouchPhase phase; }
 
 public enum KeyCode
 {

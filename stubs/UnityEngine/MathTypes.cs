@@ -23,8 +23,6 @@ public struct Vector2
     public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
     public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
     public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-    public override bool Equals(object o) => o is Vector2 v && x == v.x && y == v.y;
-    public override int GetHashCode() => HashCode.Combine(x, y);
     public override string ToString() => $"({x:F1}, {y:F1})";
 }
 
@@ -55,8 +53,6 @@ public struct Vector3
     public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
     public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 1e-10f;
     public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
-    public override bool Equals(object o) => o is Vector3 v && x == v.x && y == v.y && z == v.z;
-    public override int GetHashCode() => HashCode.Combine(x, y, z);
     public override string ToString() => $"({x:F1}, {y:F1}, {z:F1})";
 }
 

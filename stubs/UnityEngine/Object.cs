@@ -65,12 +65,9 @@ public class Component : Object
     public T GetComponent<T>() => m_go.GetComponent<T>();
     public Component GetComponent(Type type) => m_go.GetComponent(type);
     public T[] GetComponents<T>() => m_go.GetComponents<T>();
-    public Component[] GetComponents(Type type) => m_go.GetComponents(type);
     public T GetComponentInChildren<T>() => m_go.GetComponentInChildren<T>();
-    public Component GetComponentInChildren(Type type) => m_go.GetComponentInChildren(type);
     public T[] GetComponentsInChildren<T>() => m_go.GetComponentsInChildren<T>(false);
     public T[] GetComponentsInChildren<T>(bool includeInactive) => m_go.GetComponentsInChildren<T>(includeInactive);
-    public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => m_go.GetComponentsInChildren(type, includeInactive);
     public T GetComponentInParent<T>() => m_go.GetComponentInParent<T>();
 
     public void SendMessage(string methodName) => m_go.SendMessage(methodName, null, SendMessageOptions.RequireReceiver);

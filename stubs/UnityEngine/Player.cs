@@ -15,11 +15,9 @@ public static class Player
     static readonly List<Object> s_pendingDestroy = new();
     static readonly List<KeyValuePair<Object, float>> s_timedDestroy = new();
     static readonly Dictionary<string, Action> s_scenes = new();
-    static readonly List<Tuple<string, bool, AsyncOperation>> s_loads = new();
-    sealed class Invocation { public MonoBehaviour target; public string method; public float at, repeat; }
-    static readonly List<Invocation> s_invokes = new();
+    static readonly List<(string name, bool additive, AsyncOperation op)> s_loads = new();
     static readonly List<Action> s_posted = new();
-    static readonly Dictionary<Tuple<Type, string, int>, MethodInfo> s_methods = new();
+    static readonly Dictionary<(Type, string, int), MethodInfo> s_methods = new();
     const BindingFlags Declared = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
     // ---- host API ----
@@ -38,7 +36,6 @@ public static class Player
             foreach (var a in posted) { try { a(); } catch (Exception e) { Debug.LogException(e); } }
             foreach (var c in ActiveComponents()) TryStart(c);
             foreach (var c in ActiveComponents()) if (IsLive(c)) Send(c, "Update");
-            RunInvokes();
             RunCoroutines(false);
             foreach (var c in ActiveComponents()) if (IsLive(c)) Send(c, "LateUpdate");
             RunCoroutines(true);
@@ -47,7 +44,7 @@ public static class Player
             {
                 var l = s_loads[0];
                 s_loads.RemoveAt(0);
-                DoLoad(l.Item1, l.Item2, l.Item3);
+                DoLoad(l.name, l.additive, l.op);
                 ProcessDestroys();
             }
             s_coroutines.RemoveAll(c => c.m_done);
@@ -74,16 +71,15 @@ public static class Player
     {
         foreach (var g in s_scene.ToArray()) if (!g.m_destroyed && g.transform.m_parent == null) DestroyNow(g);
         s_scene.Clear(); s_coroutines.Clear(); s_pendingDestroy.Clear(); s_timedDestroy.Clear();
-        s_scenes.Clear(); s_loads.Clear(); s_invokes.Clear(); s_posted.Clear();
+        s_scenes.Clear(); s_loads.Clear(); s_posted.Clear();
         s_quit = false; s_inFrame = false;
         Time.Reset(); Input.Reset(); Screen.Reset(); PlayerPrefs.Drop(); Resources.ClearCache(); AndroidJavaObject.ResetSdk();
         Application.loadedLevelName = "";
     }
 
-    // ---- messages ----
     internal static MethodInfo FindMethod(Type type, string name, int argc)
     {
-        var key = Tuple.Create(type, name, argc);
+        var key = (type, name, argc);
         MethodInfo found;
         lock (s_methods)
             if (s_methods.TryGetValue(key, out found)) return found;
@@ -149,7 +145,6 @@ public static class Player
         return any;
     }
 
-    // ---- lifecycle ----
     internal static void Awaken(Component c)
     {
         if (c.m_destroyed) return;
@@ -211,7 +206,6 @@ public static class Player
         if (r is IEnumerator e && c is MonoBehaviour mb) StartCoroutine(mb, e, null);
     }
 
-    // ---- coroutines and Invoke ----
     internal static bool CanStartCoroutine(MonoBehaviour owner)
     {
         if (owner && (owner.m_go.m_isAsset || owner.m_go.activeInHierarchy)) return true;
@@ -240,26 +234,7 @@ public static class Player
             if (c.Ready(endOfFrame)) c.Step();
         }
     }
-    internal static void AddInvoke(MonoBehaviour mb, string method, float time, float repeat)
-    {
-        s_invokes.Add(new Invocation { target = mb, method = method, at = Time.time + time, repeat = repeat });
-    }
-    internal static void CancelInvoke(MonoBehaviour mb, string method) => s_invokes.RemoveAll(i => i.target == (object)mb && (method == null || i.method == method));
-    internal static bool IsInvoking(MonoBehaviour mb, string method) => s_invokes.Exists(i => i.target == (object)mb && i.method == method);
-    static void RunInvokes()
-    {
-        foreach (var inv in s_invokes.ToArray())
-        {
-            if (!inv.target) { s_invokes.Remove(inv); continue; }
-            if (inv.at > Time.time) continue;
-            if (inv.repeat > 0) inv.at += inv.repeat; else s_invokes.Remove(inv);
-            var m = FindMethod(inv.target.GetType(), inv.method, 0);
-            if (m != null) Call(inv.target, m, null, out _);
-            else Debug.LogError("Trying to Invoke method: " + inv.target.GetType().Name + "." + inv.method + " couldn't be called.");
-        }
-    }
 
-    // ---- destroy ----
     internal static void Destroy(Object obj, float t)
     {
         if (!obj) return;
@@ -295,7 +270,7 @@ public static class Player
             foreach (var g in all)
             {
                 g.m_destroyed = true;
-                foreach (var c in g.m_components) { c.m_destroyed = true; if (c is MonoBehaviour mb) { StopCoroutines(mb, x => true); CancelInvoke(mb, null); } }
+                foreach (var c in g.m_components) { c.m_destroyed = true; if (c is MonoBehaviour mb) StopCoroutines(mb, x => true); }
             }
             s_scene.RemoveAll(x => x.m_destroyed);
         }
@@ -306,7 +281,7 @@ public static class Player
             if (comp.m_awoken && comp is Behaviour) Send(comp, "OnDestroy");
             comp.m_go.m_components.Remove(comp);
             comp.m_destroyed = true;
-            if (comp is MonoBehaviour mb) { StopCoroutines(mb, x => true); CancelInvoke(mb, null); }
+            if (comp is MonoBehaviour mb) StopCoroutines(mb, x => true);
         }
         else obj.m_destroyed = true;
     }
@@ -317,10 +292,9 @@ public static class Player
         if (g != null) g.transform.root.m_go.m_dontDestroy = true;
     }
 
-    // ---- scenes ----
     internal static void QueueLoad(string name, bool additive, AsyncOperation op)
     {
-        if (s_inFrame || op != null) s_loads.Add(Tuple.Create(name, additive, op));
+        if (s_inFrame || op != null) s_loads.Add((name, additive, op));
         else DoLoad(name, additive, null);
     }
     static void DoLoad(string name, bool additive, AsyncOperation op)
@@ -348,7 +322,6 @@ public static class Player
         foreach (var c in ActiveComponents()) if (c is Behaviour && !c.m_destroyed) Send(c, "OnApplicationQuit");
     }
 
-    // ---- lookup ----
     internal static GameObject Find(string name)
     {
         if (name == null) return null;
@@ -403,7 +376,6 @@ public static class Player
         return null;
     }
 
-    // ---- instantiate ----
     internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
     {
         if (!original) throw new ArgumentException("The Object you want to instantiate is null.");

@@ -12,11 +12,8 @@ namespace UnityEngine;
 public sealed class WWWForm
 {
     internal readonly List<KeyValuePair<string, string>> m_fields = new();
-    internal readonly List<Tuple<string, byte[], string, string>> m_files = new List<Tuple<string, byte[], string, string>>();
     public void AddField(string fieldName, string value) => m_fields.Add(new KeyValuePair<string, string>(fieldName, value ?? ""));
     public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
-    public void AddBinaryData(string fieldName, byte[] contents) => AddBinaryData(fieldName, contents, "file.dat", "application/octet-stream");
-    public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType) => m_files.Add(Tuple.Create(fieldName, contents, fileName, mimeType));
     public byte[] data
     {
         get
