@@ -78,9 +78,9 @@ public class OneDynamicTexture : MonoBehaviour
 		// Waits one frame so info, set by NewInstance after instantiation, is in place before it
 		// is read.
 		yield return null;
+		ResourceManager.LoadImage(info.pathName, info.fileName, tex, info.rectUV, info.heibai, false, null, null);
 		tex.color = info.heibai ? Color.black : Color.white;
-		// A zero texSize means the scale comes from the texture's own pixel size, so mainTexture
-		// must already be assigned.
+		// A zero texSize means the scale comes from the texture's own pixel size.
 		if(info.texSize == Vector2.zero)
 		{
 			tex.transform.localScale = new Vector3(tex.mainTexture.width, tex.mainTexture.height, 1);
