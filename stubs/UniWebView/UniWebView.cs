@@ -1,5 +1,6 @@
 // Stand-in for the UniWebView plug-in: a web view that loads nothing. Every load reports itself
-// complete at once (and shows the view when autoShowWhenLoadComplete); scripts evaluate to "".
+// complete on the next frame, as the plug-in's answer comes later (and shows the view when
+// autoShowWhenLoadComplete); scripts evaluate to "".
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -35,6 +36,12 @@ public class UniWebView : MonoBehaviour
     {
         url = aUrl;
         mHistory.Add(aUrl);
+        StartCoroutine(LoadComplete());
+    }
+
+    System.Collections.IEnumerator LoadComplete()
+    {
+        yield return null;
         if (OnLoadComplete != null) OnLoadComplete(this, true, null);
         if (autoShowWhenLoadComplete) Show();
     }
