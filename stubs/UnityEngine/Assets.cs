@@ -56,7 +56,7 @@ public class Texture2D : Texture
         }
         return false;
     }
-    public void ReadPixels(Rect source, int destX, int destY) { }
+    public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
     public void Apply() { }
     public void Apply(bool updateMipmaps) { }
     public void SetPixel(int x, int y, Color color) { }

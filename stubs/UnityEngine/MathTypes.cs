@@ -101,6 +101,17 @@ public struct Quaternion
         set { this = Euler(value); }
     }
     static float Norm(float a) { a %= 360f; return a < 0 ? a + 360f : a; }
+    public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
+    {
+        t = Mathf.Clamp01(t);
+        float dot = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
+        if (dot < 0) { b = new Quaternion(-b.x, -b.y, -b.z, -b.w); dot = -dot; }
+        float wa = 1 - t, wb = t;
+        if (dot < 0.9995f) { float th = (float)System.Math.Acos(dot), s = (float)System.Math.Sin(th); wa = (float)System.Math.Sin(wa * th) / s; wb = (float)System.Math.Sin(t * th) / s; }
+        Quaternion r = new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
+        float n = (float)System.Math.Sqrt(r.x * r.x + r.y * r.y + r.z * r.z + r.w * r.w);
+        return new Quaternion(r.x / n, r.y / n, r.z / n, r.w / n);
+    }
     public static Quaternion Inverse(Quaternion q)
     {
         float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
