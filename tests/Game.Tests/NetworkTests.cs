@@ -306,4 +306,190 @@ public class NetworkTests
 			_p2dJ.GetInstance().ClearIncoming();
 		}
 	}
+
+	// ---- the jobs, through the game's own classes against the in-process server ----
+
+	static TcpGameServer StartGame(string name = "dev_test", string password = "test123")
+	{
+		Engine.StartLogin();
+		// The server list comes over HTTP, which is not this server's part: stop asking for it.
+		Main.panelSGLogin.StopAllCoroutines();
+		if (Main.messageBoxGo) UnityEngine.Object.Destroy(Main.messageBoxGo);
+		Main.messageBoxGo = null;
+		Engine.Frames(1);
+		Main.inShowTimeOut = false;
+		Main.flagBackToLogin = false;
+		_p2dJ.GetInstance().isRunning = true;
+		_p2dJ.GetInstance().ClearIncoming();
+		_CTcn.ClearSendQueue();
+		TcpGameServer server = new TcpGameServer(System.IO.Path.Combine(AppContext.BaseDirectory, "data"));
+		Main._8kry.serverIP = "127.0.0.1";
+		Main._8kry.serverPort = server.Start(0);
+		typeof(BratavanSDK).GetField("loginName", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, name);
+		typeof(BratavanSDK).GetField("loginPassword", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, password);
+		return server;
+	}
+
+	static void StopGame(TcpGameServer server)
+	{
+		Main._8kry._oJkZ.__rN5();
+		server.Stop();
+		_CTcn.ClearSendQueue();
+		Main.inShowTimeOut = false;
+		UnityEngine.Time.timeScale = 1f;
+	}
+
+	static AccServantDpy LogIn()
+	{
+		Main._qQQO();
+		Assert.True(Engine.RunUntil(() => Main._8kry._AzBj != null));
+		return Main._8kry._AzBj;
+	}
+
+	static string BoxText()
+	{
+		if (!Main.messageBoxGo) return null;
+		MessageBox box = Main.messageBoxGo.GetComponent<MessageBox>();
+		if (box) return box.labelContent.text;
+		return Main.messageBoxGo.GetComponent<MessageBox2>().labelContent.text;
+	}
+
+	static void Click(string button)
+	{
+		Main.messageBoxGo.transform.Find(button).gameObject.SendMessage("OnClick");
+	}
+
+	[Fact]
+	public void ConnectAndLogIn()
+	{
+		TcpGameServer server = StartGame();
+		try
+		{
+			_L4iz.jm = long.MaxValue;
+			AccServantDpy player = LogIn();
+			Assert.True(Main.gPlayerConnected && Main._8kry._oJkZ.ro);
+			Assert.True(player.m_Instance.IsValid());
+			Assert.Same(player, _p2dJ.GetInstance().FindObject(player.m_Instance));
+			Assert.True(System.Math.Abs(_L4iz.jm) < 2 * TimeSpan.TicksPerSecond);
+			Assert.Null(BoxText());
+		}
+		finally { StopGame(server); }
+	}
+
+	[Theory]
+	[InlineData("dev_nobody", "test123", "MSG_CHAR_LOGIN_FAIL")]
+	[InlineData("dev_test", "wrong", "MSG_CHAR_LOGIN_FAIL")]
+	[InlineData("dev_banned", "test123", "MSG_LOGIN_ACCOUNT_BANNED")]
+	public void RefusedLoginShowsWhyAndGoesBackToLogin(string name, string password, string text)
+	{
+		TcpGameServer server = StartGame(name, password);
+		try
+		{
+			Main._qQQO();
+			Assert.True(Engine.RunUntil(() => BoxText() != null));
+			Assert.Equal(Main._8kry._mIjp(text), BoxText());
+			Assert.Null(Main._8kry._AzBj);
+			_CTcn refused = Main._8kry._oJkZ;
+			Assert.True(refused.IsClosed);
+			Click("ButtonOK");
+			Engine.Frames(3);
+			Assert.Equal("Login", UnityEngine.Application.loadedLevelName);
+			Assert.NotSame(refused, Main._8kry._oJkZ);
+			Assert.False(Main._8kry._oJkZ.IsClosed || Main._8kry._oJkZ.IsConnected);
+		}
+		finally { StopGame(server); }
+	}
+
+	[Fact]
+	public void LostConnectionOffersReconnect()
+	{
+		TcpGameServer server = StartGame();
+		try
+		{
+			AccServantDpy first = LogIn();
+			server.DropAll();
+			Assert.True(Engine.RunUntil(() => BoxText() != null));
+			Assert.Equal(Main._8kry._mIjp("MSG_OFFLINE_MSG"), BoxText());
+			Assert.Equal(0f, UnityEngine.Time.timeScale);
+			Click("ButtonOK");
+			Assert.True(Engine.RunUntil(() => Main._8kry._AzBj != first));
+			Assert.Equal(first.m_Instance, Main._8kry._AzBj.m_Instance);
+			Assert.Equal(1f, UnityEngine.Time.timeScale);
+		}
+		finally { StopGame(server); }
+	}
+
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void HeartbeatKeepsTheConnectionOrTimesOut(bool answered)
+	{
+		TcpGameServer server = StartGame();
+		try
+		{
+			LogIn();
+			PanelDownloadAndLoading.waittingDataSynFromServer = false;
+			Engine.Frames(3);
+			server.AnswerHeartbeat = answered;
+			Main.reConnectInterval = 10f;
+			Main.reConnectTime = 5f;
+			Main.waittingConnectTime = 10f;
+			Engine.RunUntil(() => false, 6f);
+			Assert.Contains((ushort)RPC_Player_Enum.RPC_Player_SC_Heartbeat, server.Received);
+			Assert.Equal(answered, Main._8kry._oJkZ.IsConnected);
+			Assert.Equal(answered ? null : Main._8kry._mIjp("MSG_OFFLINE_MSG"), BoxText());
+		}
+		finally { Main.reConnectInterval = -1f; StopGame(server); }
+	}
+
+	[Fact]
+	public void ReconnectButtonLogsInAgain()
+	{
+		TcpGameServer server = StartGame();
+		try
+		{
+			AccServantDpy first = LogIn();
+			UnityEngine.GameObject button = new UnityEngine.GameObject("ButtonReconnect");
+			button.AddComponent<ButtonRecoonect>();
+			button.SendMessage("OnClickReconnect");
+			Assert.True(Engine.RunUntil(() => Main._8kry._AzBj != first));
+			Assert.Equal(2, System.Linq.Enumerable.Count(server.Received, id => id == (ushort)RPC_MessageService_Enum.RPC_MessageService_SC_Login));
+		}
+		finally { StopGame(server); }
+	}
+
+	[Fact]
+	public void KickShowsTheKickMessageAndNoOfflineDialog()
+	{
+		TcpGameServer server = StartGame();
+		try
+		{
+			LogIn();
+			Assert.Equal(1, server.Kick());
+			Assert.True(Engine.RunUntil(() => BoxText() != null));
+			Assert.Equal(Main._8kry._mIjp("MSG_RELOGIN_KICK"), BoxText());
+			Engine.RunUntil(() => false, 1f);
+			Assert.True(Main.inShowTimeOut);
+			Assert.NotNull(Main.messageBoxGo.GetComponent<MessageBox>());
+		}
+		finally { StopGame(server); }
+	}
+
+	[Fact]
+	public void CommandsReachTheServerAndChatComesBack()
+	{
+		TcpGameServer server = StartGame();
+		try
+		{
+			AccServantDpy player = LogIn();
+			player.SendComman("{\"func\":7,\"fail\":-3}");
+			Assert.True(Engine.RunUntil(() => System.Linq.Enumerable.Contains(server.Received, (ushort)RPC_Player_Enum.RPC_Player_SC_SendComman)));
+			Assert.Equal("{\"func\":7,\"fail\":-3}", server.LastCommand);
+			Engine.RunUntil(() => false, 0.5f);
+			Assert.Equal(1, server.PushChat("hello"));
+			Assert.True(Engine.RunUntil(() => _p2dJ.GetInstance().FindObject(new RPCNetID(2, 1)) is SGChat));
+			Assert.Contains("\"text\":\"hello\"", ((SGChat)_p2dJ.GetInstance().FindObject(new RPCNetID(2, 1))).json);
+		}
+		finally { StopGame(server); }
+	}
 }
