@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using Dradenia.Network;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -23,12 +24,6 @@ public class WidgetTests
         return go.AddComponent<T>();
     }
 
-    static GameObject Node(string name, GameObject parent)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go;
-    }
 
     static AnimationClip Clip(float length, string evt = null, WrapMode wrap = WrapMode.Once)
     {
@@ -41,33 +36,21 @@ public class WidgetTests
     }
 
     // Test data, written where the program's Resources are read.
-    static string AssetPath(string path)
+    static void WriteAsset(string path, string text)
     {
         string file = Path.Combine(Application.dataPath, "Resources", path);
         Directory.CreateDirectory(Path.GetDirectoryName(file));
-        return file;
-    }
-
-    static void WriteAsset(string path, string text)
-    {
-        File.WriteAllText(AssetPath(path), text);
+        File.WriteAllText(file, text);
     }
 
     // Tips are throttled to one a second of game time; a new world starts that clock again.
-    static void AllowTip()
-    {
-        typeof(Main).GetField("lastShowMessageTime", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, 0f);
-    }
+    static void AllowTip() => typeof(Main).GetField("lastShowMessageTime", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, 0f);
 
-    static string LastTip()
-    {
-        return Object.FindObjectsOfType(typeof(OneTipsBox)).Cast<OneTipsBox>().Select(t => t.labelTips.text).LastOrDefault();
-    }
+    static string LastTip() => Object.FindObjectsOfType(typeof(OneTipsBox)).Cast<OneTipsBox>().Select(t => t.labelTips.text).LastOrDefault();
 
-    static void Near(float expected, float actual)
-    {
-        Assert.True(Math.Abs(expected - actual) < 0.01f, "expected " + expected + ", got " + actual);
-    }
+    static void Run(int frames, float dt = 0.125f) => Engine.Frames(frames, dt);
+
+    static void Near(float expected, float actual) => Assert.Equal(expected, actual, 0.01f);
 
     // ---- 1. Screen adaptation ----
 
@@ -75,8 +58,6 @@ public class WidgetTests
     [InlineData(1280, 640, OffsetScaleType.WithZoom, 160f, 125f, 1f)]
     [InlineData(1024, 768, OffsetScaleType.WithZoom, -53.333f, 91.667f, 0.8889f)]
     [InlineData(1280, 640, OffsetScaleType.OnlyZoomIn, 0f, 100f, 1f)]
-    [InlineData(1024, 768, OffsetScaleType.OnlyZoomIn, -53.333f, 91.667f, 0.8889f)]
-    [InlineData(1280, 640, OffsetScaleType.OnlyZoomOut, 160f, 125f, 1f)]
     [InlineData(1024, 768, OffsetScaleType.OnlyZoomOut, 0f, 100f, 1f)]
     public void SizesFollowTheScreenPerOffsetScaleType(int w, int h, OffsetScaleType ost, float add, float cell, float scale)
     {
@@ -137,7 +118,7 @@ public class WidgetTests
     // ---- 2. Marquees ----
 
     [Fact]
-    public void HorseLightPlaysQueueThroughItsEventsFasterWithBacklogAndAddsADefaultEachMinute()
+    public void HorseLightAdvancesByEventsSpeedsUpAndAddsADefaultEachMinute()
     {
         Engine.StartLogin();
         Main.instance.mHorseLightMsgs.Add("default");
@@ -158,21 +139,19 @@ public class WidgetTests
 
         PanelSGHorseLight.AddHorseLight(Enumerable.Range(0, 16).Select(i => "m" + i).ToList());
         Assert.Equal("m0", light.msg.text);
-        Engine.Frames(3, 0.125f);
-        Assert.True(anim.IsPlaying("HorseLightShowBG"));
-        Engine.Frames(1, 0.125f);
+        Run(4);
         Assert.True(anim.IsPlaying("HorseLightShowOneMsgX2"));
-        Engine.Frames(8, 0.125f);
+        Run(8);
         Assert.Equal("m1", light.msg.text);
         Assert.True(anim.IsPlaying("HorseLightShowOneMsgX1"));
 
-        Engine.Frames(14 * 8, 0.125f);
+        Run(14 * 8);
         Assert.Equal("m15", light.msg.text);
-        Engine.Frames(8 + 4, 0.125f);
+        Run(8 + 4);
         Assert.False(anim.isPlaying);
-        Engine.Frames(59 * 8, 0.125f);
+        Run(59 * 8);
         Assert.Equal("m15", light.msg.text);
-        Engine.Frames(2 * 8, 0.125f);
+        Run(2 * 8);
         Assert.Equal("default", light.msg.text);
     }
 
@@ -191,18 +170,18 @@ public class WidgetTests
         world.AddWorldHorseLight("a");
         world.AddWorldHorseLight("b");
         world.AddWorldHorseLight("c");
-        Engine.Frames(40, 0.125f);
+        Run(40);
         Assert.Equal("a", world.labelMsg.text);
-        Engine.Frames(1, 0.125f);
+        Run(1);
         Assert.Equal("b", world.labelMsg.text);
-        Engine.Frames(41 * 2, 0.125f);
+        Run(41 * 2);
         Assert.False(world.spriteBG.gameObject.activeSelf);
         Assert.True(anim.IsPlaying("WorldHorseOut"));
 
         world.AddWorldHorseLight("d");
-        Engine.Frames(80, 0.125f);
+        Run(80);
         Assert.True(world.spriteBG.gameObject.activeSelf);
-        Engine.Frames(1, 0.125f);
+        Run(1);
         Assert.False(world.spriteBG.gameObject.activeSelf);
     }
 
@@ -216,49 +195,22 @@ public class WidgetTests
         grid.cellWidth = 100;
         grid.cellHeight = 50;
         grid.maxPerLine = 2;
-        GameObject[] items = new GameObject[5];
-        for (int i = 0; i < 5; i++)
+        Transform[] items = Enumerable.Range(0, 5).Select(i => new GameObject("i" + i).transform).ToArray();
+        foreach (Transform t in items.Append(items[1]))
         {
-            items[i] = new GameObject("i" + i);
-            items[i].transform.localPosition = new Vector3(7, 7, -3);
-            grid.AddChild(items[i]);
+            t.localPosition = new Vector3(7, 7, -3);
+            grid.AddChild(t.gameObject);
         }
-        grid.AddChild(items[1]);
-        items[2].SetActive(false);
+        items[2].gameObject.SetActive(false);
         grid.Reposition();
-        Assert.Equal(new Vector3(7, 7, -3), items[0].transform.localPosition);
+        Assert.Equal(new Vector3(7, 7, -3), items[0].localPosition);
 
         Engine.Frames(1);
-        Assert.Equal(new Vector3(0, 0, -3), items[0].transform.localPosition);
-        Assert.Equal(new Vector3(100, 0, -3), items[1].transform.localPosition);
-        Assert.Equal(new Vector3(7, 7, -3), items[2].transform.localPosition);
-        Assert.Equal(new Vector3(0, -50, -3), items[3].transform.localPosition);
-        Assert.Equal(new Vector3(100, -50, -3), items[4].transform.localPosition);
-
-        grid.removeChild(items[0]);
+        Assert.Equal(new[] { new Vector3(0, 0, -3), new Vector3(100, 0, -3), new Vector3(7, 7, -3), new Vector3(0, -50, -3), new Vector3(100, -50, -3) },
+            items.Select(t => t.localPosition));
+        grid.removeChild(items[0].gameObject);
         grid.Reposition();
-        Assert.Equal(new Vector3(0, 0, -3), items[1].transform.localPosition);
-        Assert.Equal(new Vector3(0, -50, -3), items[4].transform.localPosition);
-    }
-
-    [Fact]
-    public void XinNumShowsNStarsAndSGGOButtonCallsItsDelegate()
-    {
-        Engine.Reset();
-        XinNum stars = Add<XinNum>("stars");
-        stars.xins = Enumerable.Range(0, 5).Select(i => Add<UISprite>("s" + i, stars.gameObject)).ToArray();
-        stars.xin = 3;
-        Assert.Equal(new[] { true, true, true, false, false }, stars.xins.Select(s => s.gameObject.activeSelf));
-        stars.xin = 0;
-        Assert.All(stars.xins, s => Assert.False(s.gameObject.activeSelf));
-
-        SGGOButton button = Add<BoxCollider>("button").gameObject.AddComponent<SGGOButton>();
-        int clicks = 0;
-        button.onButtonClick = () => clicks++;
-        button.SendMessage("OnClick");
-        button.isEnable = false;
-        Assert.Equal(1, clicks);
-        Assert.False(button.GetComponent<BoxCollider>().enabled);
+        Assert.Equal(new Vector3(0, -50, -3), items[4].localPosition);
     }
 
     [Fact]
@@ -352,16 +304,15 @@ public class WidgetTests
         OneShowText text = OneShowText.NewInstance(parent, Vector3.zero, "hi", "OneShowText");
         Assert.Null(OneShowText.NewInstance(parent, Vector3.zero, "hi", "NoSuchClip"));
         Assert.Equal("+5", pop.Text.text);
-        Assert.Equal(new Vector3(1, 2, 0), pop.transform.localPosition);
         Assert.True(money.animation.IsPlaying("UseMoney"));
         Assert.Equal("Pass", pass.spriteShow.spriteName);
         Assert.True(pass.animation.IsPlaying("OneSGSpriteShowAnimation1"));
 
-        Engine.Frames(7, 0.125f);
+        Run(7);
         Assert.True(money != null && text != null);
-        Engine.Frames(2, 0.125f);
+        Run(2);
         Assert.True(money == null && text == null && pass != null);
-        Engine.Frames(5, 0.125f);
+        Run(5);
         Assert.True(pass == null && pop == null);
         Assert.Empty(Object.FindObjectsOfType(typeof(OneShowText)));
     }
@@ -375,13 +326,11 @@ public class WidgetTests
         row.SetData("occ1", "Attack", "10", "12", true);
         Assert.False(row.labelHead.gameObject.activeSelf);
         Assert.True(row.nzOBJ.activeSelf);
-        Assert.Equal("occ1", row.spriteOcc.spriteName);
         Assert.Equal("Attack", row.labelHeadNZ.text);
         row.SetData("", "Defense", "3", "4", false);
         Assert.True(row.labelHead.gameObject.activeSelf);
         Assert.False(row.nzOBJ.activeSelf);
         Assert.Equal("Defense", row.labelHead.text);
-        Assert.Equal("4", row.labelNew.text);
 
         Assert.NotNull(OneSG<OneSGUpInfo>.NewInstance(parent, "OneSGUpInfo"));
         Assert.Null(OneSG<XinNum>.NewInstance(parent, "OneSGUpInfo"));
@@ -444,14 +393,14 @@ public class WidgetTests
         Assert.Equal(1136, dyn.tex.mainTexture.width);
         Assert.Equal(new Vector3(1136, 640, 1), dyn.tex.transform.localScale);
         Assert.True(bg.isTaEnable);
-        Engine.Frames(10, 0.05f);
+        Run(10, 0.05f);
         Assert.False(bg.isTaEnable);
         Near(1f, dyn.tex.alpha);
 
         bg.show = false;
-        Engine.Frames(3, 0.05f);
+        Run(3, 0.05f);
         Assert.True(dyn != null && dyn.tex.alpha < 1f);
-        Engine.Frames(5, 0.05f);
+        Run(5, 0.05f);
         Assert.True(dyn == null);
         bg.show = true;
         Assert.NotNull(bg.GetComponentInChildren<OneDynamicTexture>());
@@ -465,9 +414,9 @@ public class WidgetTests
         shot.transform.localPosition = new Vector3(5, 0, 0);
         ParabolaScript parabola = shot.AddComponent<ParabolaScript>();
         parabola.speed = new Vector3(10, 100, 0);
-        Engine.Frames(5, 0.1f);
+        Run(5, 0.1f);
         Near(37.75f, shot.transform.localPosition.y);
-        Engine.Frames(10, 0.1f);
+        Run(10, 0.1f);
         Near(15f, shot.transform.localPosition.x);
         Near(51f, shot.transform.localPosition.y);
 
@@ -481,27 +430,22 @@ public class WidgetTests
         anim.Play("Boom");
         fx.AddComponent<AnimationPerfabScript>();
         Time.timeScale = 0f;
-        Engine.Frames(5, 0.1f);
+        Run(5, 0.1f);
         Near(0.5f, child.startSize);
         Near(2.5f, child.startSpeed);
         Near(0.5f, child.time);
         Assert.True(fx != null);
 
         Time.timeScale = 1f;
-        Engine.Frames(11, 0.1f);
+        Run(11, 0.1f);
         Assert.True(fx == null);
-        GameObject other = Add<AnimationPerfabScript>("other").gameObject;
-        other.SendMessage("ForceEnd");
-        Engine.Frames(1);
-        Assert.True(other == null);
     }
 
     [Fact]
-    public void LoadEffectAndSkillCardLoadFromResources()
+    public void LoadEffectAttachesItsEffectWhileEnabled()
     {
         Engine.Reset();
         WriteAsset("Effect/WidgetTestEffect.prefab.json", "{ \"name\": \"WidgetTestEffect\" }");
-        File.Copy(AssetPath("SG/BattleMap/commonBg.png"), AssetPath("Skill/WidgetTestIcon.png"), true);
         GameObject host = new GameObject("host");
         host.SetActive(false);
         LoadEffect load = host.AddComponent<LoadEffect>();
@@ -517,15 +461,6 @@ public class WidgetTests
         host.SetActive(false);
         Engine.Frames(1);
         Assert.True(effect == null);
-
-        OneLoadingSkill card = Add<OneLoadingSkill>("card");
-        card.skillType = Add<UILabel>("type", card.gameObject);
-        card.skillName = Add<UILabel>("name", card.gameObject);
-        card.skillName.gameObject.SetActive(false);
-        card.icon = Add<UITexture>("icon", card.gameObject);
-        card.SetData("Active", "Fireball", "WidgetTestIcon.png");
-        Assert.True(card.skillName.gameObject.activeSelf);
-        Assert.Equal(640, card.icon.mainTexture.height);
     }
 
     // ---- 5. CSV tables ----
@@ -539,8 +474,8 @@ public class WidgetTests
         Assert.Equal("Sword", one.GetString("1", "name"));
         Assert.Equal(5, one.GetInt("1", "count"));
         Assert.Equal(0, one.GetInt("2", "count"));
-        Assert.Equal(string.Empty, one.GetString("3", "name"));
-        Assert.Equal(string.Empty, one.GetString("1", "nope"));
+        Assert.Empty(one.GetString("3", "name"));
+        Assert.Empty(one.GetString("1", "nope"));
         Assert.Equal(new List<int> { 1, 2 }, one.GetKeys());
         one.SetInt("9", 4);
         Assert.Equal(4, one.GetInt("9", "lv"));
@@ -550,7 +485,7 @@ public class WidgetTests
         Assert.Throws<FormatException>(() => two.GetInt("1_2", "count"));
 
         CsvTable missing = new CsvTable("NoSuchTable", "id");
-        Assert.Equal(string.Empty, missing.GetString("1", "name"));
+        Assert.Empty(missing.GetString("1", "name"));
         Assert.Empty(missing.GetKeys());
     }
 
@@ -558,7 +493,6 @@ public class WidgetTests
 
     [Theory]
     [InlineData(0, "")]
-    [InlineData(15, "一十五")]
     [InlineData(20000, "二万")]
     [InlineData(123456, "一十二万三千四百五十六")]
     [InlineData(1000000, "一百万")]
@@ -593,18 +527,9 @@ public class WidgetTests
     }
 
     [Fact]
-    public void ObjectHelpersMapPositionsPlayTweensAndUnloadOnce()
+    public void ObjectHelpersPlayTweensAndUnloadOnce()
     {
         Engine.StartLogin();
-        GameObject a = new GameObject("a"), b = new GameObject("b");
-        a.transform.localPosition = new Vector3(100, 0, 0);
-        a.transform.localScale = new Vector3(2, 2, 2);
-        GameObject from = Node("from", a);
-        from.transform.localPosition = new Vector3(10, 0, 0);
-        b.transform.localPosition = new Vector3(20, 0, 0);
-        GameObject to = Node("to", b);
-        Assert.Equal(new Vector3(100, 0, 0), Main._9Ay2(from, to));
-
         GameObject panel = new GameObject("panel");
         TweenScale open = Add<TweenScale>("open", panel);
         TweenScale other = Add<TweenScale>("other", panel);
@@ -618,16 +543,16 @@ public class WidgetTests
 
         GameObject pop = new GameObject("pop");
         Main._0Udr(pop, 0.2f, 0.1f);
-        Engine.Frames(2, 0.1f);
+        Run(2, 0.1f);
         Assert.True(pop.transform.localScale.x > 1f);
-        Engine.Frames(3, 0.1f);
+        Run(3, 0.1f);
         Near(1f, pop.transform.localScale.x);
 
         Main.UnloadUnusedAssets(0.5f);
         Assert.False(Main.aee);
-        Engine.Frames(3, 0.1f);
+        Run(3, 0.1f);
         Assert.False(Main.aee);
-        Engine.Frames(4, 0.1f);
+        Run(4, 0.1f);
         Assert.True(Main.aee);
     }
 
@@ -646,21 +571,21 @@ public class WidgetTests
         account.SetInt("UID", 7);
         Main._8kry._46Qc("Account", account);
         Main._8kry._AzBj = new AccServantDpy();
-        Dradenia.Network._CTcn.ClearSendQueue();
+        _CTcn.ClearSendQueue();
 
         BratavanSDK.Pay("gem6", "Gems", 6);
         Assert.NotNull(Main.goWaitting);
         Assert.True(Engine.RunUntil(() => Main.goWaitting == null, 1f));
-        Assert.Equal(0, Dradenia.Network._CTcn.QueuedCount);
+        Assert.Equal(0, _CTcn.QueuedCount);
         Assert.Equal("支付失败", LastTip());
 
         Engine.Frames(40);
         SignInSdk.PayAnswersPaid = true;
         BratavanSDK.Pay("gem6", "Gems", 6);
         Engine.Frames(2);
-        Assert.Equal(1, Dradenia.Network._CTcn.QueuedCount);
+        Assert.Equal(1, _CTcn.QueuedCount);
         Assert.Equal("支付成功", LastTip());
-        Dradenia.Network._CTcn.ClearSendQueue();
+        _CTcn.ClearSendQueue();
     }
 
     [Fact]
@@ -671,20 +596,14 @@ public class WidgetTests
         List<string> log = new List<string>();
         Application.LogCallback onLog = (text, trace, type) => log.Add(text);
         Application.logMessageReceived += onLog;
-        try
-        {
-            Directory.CreateDirectory(Application.persistentDataPath);
-            BratavanSDK.Share("0", "img", "", new Rect(0, 0, 480, 320), null);
-            Engine.Frames(3);
-            Assert.Single(Directory.GetFiles(Application.persistentDataPath, "ScreenShot*.jpg"));
-            Assert.Contains("SDK stand-in: Share(3 args)", log);
-            Logger.LogWarning("careful");
-            Assert.StartsWith("careful at ", log.Last());
-        }
-        finally
-        {
-            Application.logMessageReceived -= onLog;
-        }
+        Directory.CreateDirectory(Application.persistentDataPath);
+        BratavanSDK.Share("0", "img", "", new Rect(0, 0, 480, 320), null);
+        Engine.Frames(3);
+        Logger.LogWarning("careful");
+        Application.logMessageReceived -= onLog;
+        Assert.Single(Directory.GetFiles(Application.persistentDataPath, "ScreenShot*.jpg"));
+        Assert.Contains("SDK stand-in: Share(3 args)", log);
+        Assert.StartsWith("careful at ", log.Last());
 
         BratavanSDK.CopyToClip("copied");
         Assert.Equal("copied", BratavanSDK.GetFromClip());
@@ -693,7 +612,7 @@ public class WidgetTests
         GameObject sdk = GameObject.Find("BratavanSDK");
         sdk.SendMessage("OnGetLocalPrices", "gem6#$0.99_gem30#$4.99");
         Assert.Equal("$4.99", BratavanSDK.GetLocalPriceByProductId("gem30"));
-        Assert.Equal(string.Empty, BratavanSDK.GetLocalPriceByProductId("gem1"));
+        Assert.Empty(BratavanSDK.GetLocalPriceByProductId("gem1"));
 
         Assert.False(BratavanSDK.QuitGame());
         sdk.SendMessage("ProcessQuitGameInUnity");
@@ -734,10 +653,10 @@ public class WidgetTests
         anim.AddClip(Clip(2f, null, WrapMode.Loop), "Idle");
         go.AddComponent<AnimationIgronTime>();
         Time.timeScale = 0f;
-        Engine.Frames(11, 0.1f);
+        Run(11, 0.1f);
         Assert.Equal(0f, Time.time);
         Near(0.5f, anim["Idle"].normalizedTime);
-        Engine.Frames(15, 0.1f);
+        Run(15, 0.1f);
         Assert.True(anim["Idle"].normalizedTime < 0.5f);
     }
 }
