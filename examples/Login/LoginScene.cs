@@ -21,8 +21,7 @@ public static class LoginScene
 
         GameObject music = Node("MusicControl", null);
         MusicControl mc = music.AddComponent<MusicControl>();
-        mc.musicSource = music.AddComponent<AudioSource>();
-        mc.musicSource.playOnAwake = false;
+        mc.musicSource = m.bgmGO.GetComponent<AudioSource>();
         mc.loginBGM = Clip("BGM_Login");
         mc.normalBGM = Clip("BGM_Normal");
         mc.battleBGM = Clip("BGM_Battle");

@@ -47,7 +47,7 @@ public class AudioSource : Behaviour
     public bool mute, loop, playOnAwake = true;
     public float volume = 1f, pitch = 1f;
     bool m_playing;
-    float m_startedAt;
+    float m_startedAt, m_oneShotEnd;
 
     public AudioClip clip { get => m_clip; set => m_clip = value; }
     public bool isPlaying
@@ -55,7 +55,7 @@ public class AudioSource : Behaviour
         get
         {
             if (m_playing && (m_clip == null || !loop && time >= m_clip.length)) m_playing = false;
-            return m_playing;
+            return m_playing || Time.realtimeSinceStartup < m_oneShotEnd;
         }
     }
     public float time
@@ -65,10 +65,11 @@ public class AudioSource : Behaviour
     }
     void Awake() { if (playOnAwake && m_clip != null) Play(); }
     public void Play() { m_playing = m_clip != null; m_startedAt = Time.realtimeSinceStartup; }
-    public void Stop() => m_playing = false;
+    public void Stop() { m_playing = false; m_oneShotEnd = 0f; }
     public void Pause() => m_playing = false;
-    public void PlayOneShot(AudioClip clip) { }
-    public void PlayOneShot(AudioClip clip, float volumeScale) { }
+    // A one-shot keeps the source busy for the clip's length, as isPlaying reports in Unity.
+    public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
+    public void PlayOneShot(AudioClip clip, float volumeScale) { if (clip != null) m_oneShotEnd = Math.Max(m_oneShotEnd, Time.realtimeSinceStartup + clip.length); }
 }
 
 public class ParticleSystem : Component
