@@ -1,3 +1,4 @@
+// Stand-in for the game's server: the console program that starts the TCP game server and the HTTP part.
 using System;
 using System.IO;
 

@@ -1,3 +1,4 @@
+// Stand-in for the game's server: its settings (ports) and data folder.
 using System.IO;
 using System.Text.Json;
 

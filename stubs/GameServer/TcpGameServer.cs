@@ -1,3 +1,4 @@
+// Stand-in for the game's server: the TCP game server (logins from the accounts file, service time, player sync, heartbeat, commands, chat push, kick).
 using System;
 using System.Collections.Generic;
 using System.IO;
