@@ -60,9 +60,9 @@ public static class LoginScene
 
         GameObject serverList = Node("PanelServerList", root, false);
         PanelServerList psl = serverList.AddComponent<PanelServerList>();
-        psl.dpSelects = Add<UIDraggablePanel>(serverList, "Selects");
+        psl.dpSelects = Add<UIPanel>(serverList, "Selects").gameObject.AddComponent<UIDraggablePanel>();
         psl.gridServerSelect = Add<UIGrid>(psl.dpSelects.gameObject, "Grid");
-        psl.dpServerInfos = Add<UIDraggablePanel>(serverList, "ServerInfos");
+        psl.dpServerInfos = Add<UIPanel>(serverList, "ServerInfos").gameObject.AddComponent<UIDraggablePanel>();
         psl.gridServerInfo = Add<UIGrid>(psl.dpServerInfos.gameObject, "Grid");
         psl.currentLabel = Add<UILabel>(serverList, "LabelCurrent");
         login.goServerListClose = Node("ButtonClose", serverList);
@@ -76,12 +76,16 @@ public static class LoginScene
         PanelUser pu = user.AddComponent<PanelUser>();
         login.user = pu;
         pu.tpPos = Add<TweenPosition>(user, "Forms");
-        pu.goBack = Node("ButtonBack", user);
+        pu.goBack = Button(user, "ButtonBack", user, "OnClickBack");
         pu.spriteTitle = Add<UISprite>(user, "Title");
-        pu.goLoginButtonAuto = Node("ButtonAuto", user);
-        pu.goLoginButtonBind = Node("ButtonBind", user);
-        pu.goLoginButtonLogin = Node("ButtonLogin", user);
-        pu.goLoginButtonChangePW = Node("ButtonChangePW", user);
+        pu.goLoginButtonAuto = Button(user, "ButtonAuto", user, "OnClickLoginAuto");
+        pu.goLoginButtonBind = Button(user, "ButtonBind", user, "OnClickLoginBind");
+        pu.goLoginButtonLogin = Button(user, "ButtonLogin", user, "OnClickLoginLogin");
+        pu.goLoginButtonChangePW = Button(user, "ButtonChangePW", user, "OnClickLoginPassword");
+        Button(user, "ButtonRegister", user, "OnClickLoginRegister");
+        Button(user, "ButtonRegisterOK", user, "OnClickRegisterRegister");
+        Button(user, "ButtonRegisterBind", user, "OnClickRegisterBind");
+        Button(user, "ButtonPasswordOK", user, "OnClickPasswordChange");
         pu.ipLoginAccount = Input(user, "LoginAccount");
         pu.ipLoginPassword = Input(user, "LoginPassword");
         pu.cbLoginSelect = Add<UICheckbox>(user, "CheckLoginSelect");
@@ -99,6 +103,12 @@ public static class LoginScene
         pu.ipPasswordNew1 = Input(user, "PasswordNew1");
         pu.ipPasswordNew2 = Input(user, "PasswordNew2");
         pu.ipPasswordAccount = Input(user, "PasswordAccount");
+        PanelLoginName captions = user.AddComponent<PanelLoginName>();
+        captions.labelTitle = Add<UILabel>(user, "LabelTitle");
+        captions.labelButtonLogin = Add<UILabel>(pu.goLoginButtonLogin, "Label");
+        captions.labelButtonLoginYJ = Add<UILabel>(pu.goLoginButtonAuto, "Label");
+        captions.labelLoginNameHead = Add<UILabel>(user, "LabelAccountHead");
+        captions.labelLoginPassHead = Add<UILabel>(user, "LabelPasswordHead");
 
         GameObject loading = Node("PanelDownloadAndLoading", root, false);
         PanelDownloadAndLoading pdl = loading.AddComponent<PanelDownloadAndLoading>();
