@@ -103,6 +103,9 @@ public static class LoginScene
         pu.ipPasswordNew1 = Input(user, "PasswordNew1");
         pu.ipPasswordNew2 = Input(user, "PasswordNew2");
         pu.ipPasswordAccount = Input(user, "PasswordAccount");
+        Validator(pu.ipRegisterAccount, UIInputValidator.Validation.Username, null);
+        Validator(pu.ipRegisterPW1, UIInputValidator.Validation.Password, null);
+        Validator(pu.ipRegisterPW2, UIInputValidator.Validation.Password, pu.ipRegisterPW1);
         PanelLoginName captions = user.AddComponent<PanelLoginName>();
         captions.labelTitle = Add<UILabel>(user, "LabelTitle");
         captions.labelButtonLogin = Add<UILabel>(pu.goLoginButtonLogin, "Label");
@@ -158,6 +161,16 @@ public static class LoginScene
         UIInput input = Add<UIInput>(parent, name);
         input.label = Add<UILabel>(input.gameObject, "Label");
         return input;
+    }
+
+    static void Validator(UIInput input, UIInputValidator.Validation logic, UIInput match)
+    {
+        UIInputValidator validator = input.gameObject.AddComponent<UIInputValidator>();
+        validator.logic = logic;
+        validator.minLenght = 6;
+        validator.maxLenght = 16;
+        validator.inputMatch = match;
+        validator.spriteXorV = Add<UISprite>(input.gameObject, "XorV", false);
     }
 
     static GameObject Button(GameObject parent, string name, GameObject target, string function)

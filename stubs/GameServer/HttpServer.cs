@@ -105,7 +105,9 @@ namespace GameServerStub
 				{
 					return;
 				}
-				ThreadPool.QueueUserWorkItem( _ => Serve( socket ) );
+				Thread serve = new Thread( () => Serve( socket ) );
+				serve.IsBackground = true;
+				serve.Start();
 			}
 		}
 
