@@ -446,7 +446,7 @@ public class LoginTests : IDisposable
 		PanelSGLogin login = StartLogin();
 		PanelSelectLanguage.NewInstance();
 		Engine.Frames(1);
-		PanelSelectLanguage panel = UnityEngine.Object.FindObjectOfType<PanelSelectLanguage>();
+		PanelSelectLanguage panel = (PanelSelectLanguage)UnityEngine.Object.FindObjectOfType(typeof(PanelSelectLanguage));
 		Click(panel.transform.Find(button));
 		Click(panel.transform.Find("ButtonHK"));
 
@@ -460,7 +460,7 @@ public class LoginTests : IDisposable
 	{
 		StartLogin();
 		PanelSGLoading.ShowLoading();
-		PanelSGLoading panel = UnityEngine.Object.FindObjectOfType<PanelSGLoading>();
+		PanelSGLoading panel = (PanelSGLoading)UnityEngine.Object.FindObjectOfType(typeof(PanelSGLoading));
 		Assert.True(PanelSGLoading.activeSelf);
 		Assert.Null(panel.texBg.mainTexture);
 
