@@ -48,7 +48,7 @@ public class LoginTests : IDisposable
 			if (prefs != null) prefs();
 		});
 		PanelSGLogin login = Main.panelSGLogin;
-		Assert.True(Engine.RunUntil(() => login.verNew.text.Length > 0 || Main.messageBoxGo != null));
+		Assert.True(Wait(() => login.verNew.text.Length > 0 || Main.messageBoxGo != null));
 		Assert.True(Engine.RunUntil(() => login.panelMainGo.activeSelf));
 		return login;
 	}
@@ -58,8 +58,8 @@ public class LoginTests : IDisposable
 		type.GetField(name, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).SetValue(null, value);
 	}
 
-	// Frames paced nearer real time than Engine.RunUntil, for waits on the network that the game
-	// itself times out in game seconds.
+	// Frames paced nearer real time than Engine.RunUntil, for waits on the network (the game times
+	// its own waits in game seconds).
 	static bool Wait(Func<bool> condition, float gameSeconds = 20f)
 	{
 		for (float t = 0; t < gameSeconds && !condition(); t += Engine.Step)
@@ -122,7 +122,7 @@ public class LoginTests : IDisposable
 
 		Main._8kry._BZDG("ServerInfoURL", Url("/serverinfo.json"));
 		Click(Main.messageBoxGo.transform.Find("ButtonOK"));
-		Assert.True(Engine.RunUntil(() => login.selectServerName.text == "烈焰"));
+		Assert.True(Wait(() => login.selectServerName.text == "烈焰"));
 		Assert.Null(Main.goWaitting);
 	}
 
@@ -188,7 +188,7 @@ public class LoginTests : IDisposable
 	{
 		PanelSGLogin login = StartLogin();
 		Click("LoginUIRoot/PanelMain/ButtonEnterGame");
-		Assert.True(Engine.RunUntil(() => login.confrimUpdate.gameObject.activeSelf));
+		Assert.True(Wait(() => login.confrimUpdate.gameObject.activeSelf));
 		Assert.Equal(string.Format(T("MSG_LOGIN_DOWNLOAD_CONFRIM_CONTENT"), 8000 / 1048576f), login.confrimUpdate.labelTips.text);
 		Assert.Contains("/serverstate.json", http.Requested);
 
@@ -209,7 +209,7 @@ public class LoginTests : IDisposable
 	{
 		PanelSGLogin login = StartLogin(() => PlayerPrefs.SetInt("sgLastLoginServerId", 3));
 		Click("LoginUIRoot/PanelMain/ButtonEnterGame");
-		Assert.True(Engine.RunUntil(() => Box() != null));
+		Assert.True(Wait(() => Box() != null));
 
 		Assert.Equal(T("MSG_LOGIN_SERVER_CLOSED"), Box());
 		Assert.Equal(T("MSG_LOGIN_SERVER_STATE0"), login.selectServerState.text);
@@ -226,7 +226,7 @@ public class LoginTests : IDisposable
 		http.Put("/serverstate.json", "<html>busy</html>");
 		PanelSGLogin login = StartLogin();
 		Click("LoginUIRoot/PanelMain/ButtonEnterGame");
-		Assert.True(Engine.RunUntil(() => Tip() != null));
+		Assert.True(Wait(() => Tip() != null));
 
 		Assert.Equal(T("MSG_LOGIN_SERVERSTATE_FAILD"), Tip());
 		Assert.Null(Main.goWaitting);
@@ -241,7 +241,7 @@ public class LoginTests : IDisposable
 		http.Put("/serverinfo.json", http.Document("/serverinfo.json").Replace("main_ui.ab", "missing.ab"));
 		PanelSGLogin login = StartLogin();
 		Click("LoginUIRoot/PanelMain/ButtonEnterGame");
-		Assert.True(Engine.RunUntil(() => login.confrimUpdate.gameObject.activeSelf));
+		Assert.True(Wait(() => login.confrimUpdate.gameObject.activeSelf));
 		Click("LoginUIRoot/PanelConfrimUpdate/ButtonOK");
 		Assert.True(Wait(() => Box() != null));
 
@@ -260,7 +260,7 @@ public class LoginTests : IDisposable
 		http.Put("/serverinfo.json", http.Document("/serverinfo.json").Replace("\"needRemindDownloadSize\": 0", "\"needRemindDownloadSize\": " + remindMB));
 		PanelSGLogin login = StartLogin();
 		Click("LoginUIRoot/PanelMain/ButtonEnterGame");
-		Assert.True(Engine.RunUntil(() => login.confrimUpdate.gameObject.activeSelf || login.downloadAndLoading.gameObject.activeSelf));
+		Assert.True(Wait(() => login.confrimUpdate.gameObject.activeSelf || login.downloadAndLoading.gameObject.activeSelf));
 		Assert.Equal(asks, login.confrimUpdate.gameObject.activeSelf);
 	}
 
@@ -277,7 +277,7 @@ public class LoginTests : IDisposable
 		try
 		{
 			Click("LoginUIRoot/PanelMain/ButtonEnterGame");
-			Assert.True(Engine.RunUntil(() => Box() != null));
+			Assert.True(Wait(() => Box() != null));
 			Assert.Equal(T("MSG_LOGIN_UPDATE_CONFRIM_CONTENT"), Box());
 			Assert.False(login.confrimUpdate.gameObject.activeSelf);
 
@@ -299,7 +299,7 @@ public class LoginTests : IDisposable
 		PanelSGLogin login = StartLogin();
 		SignInSdk.SetAccount("test", "wrong", "dev", 1);
 		Click("LoginUIRoot/PanelMain/ButtonEnterGame");
-		Assert.True(Engine.RunUntil(() => login.confrimUpdate.gameObject.activeSelf));
+		Assert.True(Wait(() => login.confrimUpdate.gameObject.activeSelf));
 		Click("LoginUIRoot/PanelConfrimUpdate/ButtonOK");
 		Assert.True(Wait(() => Box() != null));
 		Assert.Equal(T("MSG_CHAR_LOGIN_FAIL"), Box());
@@ -321,7 +321,7 @@ public class LoginTests : IDisposable
 		PanelSGLogin login = StartLogin(() => PlayerPrefs.SetString("LoginedAccountLvAndHeadicondev_test", "3:45:2:8:5,bad,11:9:1:0:1"));
 		SignInSdk.SetAccount("test", "test123", "dev", 3);
 		BratavanSDK.Login();
-		Assert.True(Engine.RunUntil(() => login.downloadAndLoading.gameObject.activeSelf));
+		Assert.True(Wait(() => login.downloadAndLoading.gameObject.activeSelf));
 
 		Assert.Equal("dev_test", UserSystem.mUid);
 		Assert.Equal(3, Main._8kry._0dnq);
@@ -451,7 +451,7 @@ public class LoginTests : IDisposable
 		Click(panel.transform.Find("ButtonHK"));
 
 		Assert.Equal(language, PlayerPrefs.GetString("SelectLanguage"));
-		Assert.True(Engine.RunUntil(() => login.confrimUpdate.gameObject.activeSelf && panel == null));
+		Assert.True(Wait(() => login.confrimUpdate.gameObject.activeSelf && panel == null));
 		Assert.Equal(1, http.Requested.Count(p => p == "/serverstate.json"));
 	}
 
