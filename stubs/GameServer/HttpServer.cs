@@ -1,3 +1,4 @@
+// Stand-in for the game's server: the HTTP part (the server-info and server-state documents and the asset files).
 using System;
 using System.Collections.Concurrent;
 using System.IO;
