@@ -230,6 +230,10 @@ public class Main : IgnoreTimeScale
                 DynScirptBehaviour._6bpG( "TestBgMap", gameObject.transform.parent );
             }
         }
+        else
+        {
+            Logger.LogWarning( "load Login/MainScene.jpg failed:" + www.error );
+        }
     }
 
     public void Start()

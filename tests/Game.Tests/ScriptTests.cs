@@ -34,6 +34,28 @@ class ScriptTestPanel
     void _mZv4(bool down) { Note(""press "" + down); }
     void _Xzhg(Vector2 d) { Note(""drag "" + d.x); }
     void Lists() { Note(""lists "" + _pQ6g[0].name + _Ww0T[0].name + _pGYX.Count + _PnZn.Count + _zJIX.Count); }
+    void Keep()
+    {
+        _kXxW._46Qc(""o"", gameObject); _kXxW._asYv(""i"", 1); _kXxW._asYv(""i"", 2);
+        _kXxW._BZDG(""s"", ""x""); _kXxW._WMjQ(""f"", 1.5f); _kXxW._MSLO(""b"", true);
+    }
+    void Show()
+    {
+        Note(""store "" + (_kXxW._401g(""o"") == gameObject) + _kXxW._KQ0G(""i"") + _kXxW._nRWe(""s"") + _kXxW._NrRx(""f"") + _kXxW._kzcE(""b"")
+            + "" "" + _kXxW._KQ0G(""no"", 7) + _kXxW._nRWe(""no"", ""d"") + _kXxW._NrRx(""no"") + _kXxW._kzcE(""no"") + (_kXxW._401g(""no"") == null));
+    }
+    void Run(object fails, object count, object sleep)
+    {
+        DynScriptThread t = new DynScriptThread();
+        t.iCount = (int)count;
+        t.doValue = new _hx4i();
+        t.doValue.SetInt(""sleep"", (int)sleep);
+        t.onEvenDynObject += d => { if (++tries <= (int)fails) throw new Exception(""try "" + tries); };
+        Thread th = DynScriptThread.NewThread(t);
+        _kXxW._46Qc(""thread"", t);
+        _kXxW._46Qc(""th"", th);
+        th.Start();
+    }
     void Call() { Note(""call""); }
     void Call(object a) { Note(""call "" + a); }
     void Call(object a, object b) { Note(""call "" + a + b); }
@@ -47,12 +69,23 @@ class ScriptTestPanel
 }
 ";
 
+    // The network script that DynScirptBehaviour._intF drives (prefab ProcessNetwork).
+    const string NetworkScript = @"
+class ProcessNetwork
+{
+    public GameObject gameObject;
+    public DynScirptBehaviour _kXxW;
+    void _ny8d(Hashtable reply) { Debug.Log(""note reply "" + reply[""id""]); }
+    void OnEnterMainSence(float rate) { Debug.Log(""note rate "" + rate); }
+}
+";
+
     readonly List<string> log = new List<string>();
 
     public ScriptTests()
     {
-        Application.logMessageReceived += OnLog;
         Engine.StartLogin();
+        Application.logMessageReceived += OnLog;
     }
 
     public void Dispose()
@@ -170,5 +203,239 @@ class ScriptTestPanel
 
         Assert.Equal(new[] { "new", "enable", "start ScriptTestPanel(Clone) True", "click", "press True", "drag 3", "call",
             "lists IconTitle002", "disable", "enable", "disable", "destroy" }, Notes());
+    }
+
+    // Job 3: Update reaches the script at scriptUpdateFPS (never when not positive, every frame from 100).
+    [Theory]
+    [InlineData(-1f, 0, 0)]
+    [InlineData(10f, 8, 10)]
+    [InlineData(100f, 30, 30)]
+    public void UpdateReachesScriptAtItsRate(float fps, int least, int most)
+    {
+        DynScirptBehaviour panel = OpenPanel();
+        panel.scriptUpdateFPS = fps;
+        Engine.Frames(30);
+
+        int updates = Notes().Count(n => n == "update");
+        Assert.InRange(updates, least, most);
+    }
+
+    // Job 3: named calls with 0-9 arguments (_NLSW), and with up to 8 as Main._mxel (script last) and
+    // MemberCallEx ("f+a+b") pass them.
+    [Theory]
+    [InlineData(0)]
+    [InlineData(1)]
+    [InlineData(2)]
+    [InlineData(3)]
+    [InlineData(4)]
+    [InlineData(5)]
+    [InlineData(6)]
+    [InlineData(7)]
+    [InlineData(8)]
+    [InlineData(9)]
+    public void NamedCallsPassTheirArguments(int count)
+    {
+        DynScirptBehaviour panel = OpenPanel();
+        List<object> param = new List<object> { "Call" };
+        param.AddRange(Enumerable.Range(1, count).Select(i => (object)i));
+        string args = string.Concat(param.Skip(1));
+        ClearLog();
+
+        typeof(DynScirptBehaviour).GetMethods().Single(m => m.Name == "_NLSW" && m.GetParameters().Length == param.Count
+            && m.ReturnType == typeof(void)).Invoke(panel, param.ToArray());
+        Main.instance._mxel(new List<object>(param) { panel });
+        panel.MemberCallEx(string.Join("+", param));
+
+        string expected = count == 0 ? "call" : "call " + args;
+        Assert.Equal(Enumerable.Repeat(expected, count < 9 ? 3 : 1), Notes());
+    }
+
+    // Job 3: the script is found by name, else through ST_SpecialPrefabAndCS; an unknown name is
+    // logged only once the network script exists.
+    [Theory]
+    [InlineData("ScriptTestAlias", false, true, false)]
+    [InlineData("NoSuchScript", false, false, false)]
+    [InlineData("NoSuchScript", true, false, true)]
+    public void ScriptIsFoundByNameOrTable(string name, bool network, bool created, bool logged)
+    {
+        Compile(PanelScript);
+        Compile(NetworkScript);
+        if (network)
+        {
+            Assert.NotNull(DynScirptBehaviour._intF);
+        }
+        GameObject go = new GameObject("Added");
+        go.SetActive(false);
+        go.AddComponent<DynScirptBehaviour>().scriptFileName = name;
+        go.SetActive(true);
+
+        Assert.Equal(created, Notes().Contains("new"));
+        Assert.Equal(logged, log.Any(l => l.StartsWith("Type:" + name)));
+    }
+
+    // Job 3: _intF makes the one ProcessNetwork instance, and its script gets replies and typed calls.
+    [Fact]
+    public void NetworkScriptIsOneProcessNetworkInstance()
+    {
+        Compile(NetworkScript);
+
+        DynScirptBehaviour net = DynScirptBehaviour._intF;
+        net._ny8d(new Hashtable { { "id", 7 } });
+        net._NLSW("OnEnterMainSence", (object)1.5f);
+
+        Assert.Same(net, DynScirptBehaviour._intF);
+        Assert.Same(net.gameObject, GameObject.Find("ProcessNetwork(Clone)"));
+        Assert.True(net._czDb);
+        Assert.Equal(new[] { "reply 7", "rate 1.5" }, Notes());
+    }
+
+    // Job 4: _6bpG opens once and shows again; queries; immediate destroy; a missing prefab; Init clears all.
+    [Fact]
+    public void RegistryOpensQueriesAndClears()
+    {
+        Transform parent = Main.instance.transform.parent;
+        DynScirptBehaviour panel = OpenPanel();
+
+        Assert.Same(panel, DynScirptBehaviour._6bpG("ScriptTestPanel", parent));
+        Assert.Single(Notes(), "new");
+        Assert.Same(panel, DynScirptBehaviour._Txfa("ScriptTestPanel"));
+        Assert.Equal((true, true, false, false), (DynScirptBehaviour._6nUC("ScriptTestPanel"), DynScirptBehaviour._DD7S("ScriptTestPanel"),
+            DynScirptBehaviour._1qPB("ScriptTestPanel"), DynScirptBehaviour.isNotExist("ScriptTestPanel")));
+        Assert.Null(DynScirptBehaviour._6bpG("NoSuchPanel", parent));
+        Assert.Contains(log, l => l.StartsWith("can't loadNoSuchPanel"));
+
+        DynScirptBehaviour._W_27("ScriptTestPanel", true);
+        Engine.Frames(1);
+        Assert.True(panel == null);
+        Assert.True(DynScirptBehaviour.isNotExist("ScriptTestPanel"));
+
+        DynScirptBehaviour again = OpenPanel();
+        _QM4u.GetOrCreate(new Hashtable { { "RPCNetID", "1,2" }, { "ClassID", 3 } });
+        DynScirptBehaviour.Init();
+        Engine.Frames(1);
+        Assert.True(again == null);
+        Assert.True(DynScirptBehaviour.isNotExist("ScriptTestPanel"));
+        Assert.NotSame(_QM4u.GetOrCreate(new Hashtable { { "RPCNetID", "1,2" }, { "ClassID", 3 } }),
+            _QM4u.GetOrCreate(new Hashtable { { "RPCNetID", "1,2" }, { "ClassID", 4 } }));
+    }
+
+    // Job 4: _W_27 plays the open tweens backwards, waits for them, then hides (keepInMemory) or
+    // destroys; a hidden panel shows again with its tweens forward.
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void ClosePlaysTweensBackThenHidesOrDestroys(bool keep)
+    {
+        DynScirptBehaviour panel = OpenPanel();
+        panel.keepInMemory = keep;
+        TweenScale tween = panel.GetComponent<TweenScale>();
+        Engine.Frames(15);
+        Assert.False(tween.enabled);
+
+        DynScirptBehaviour._W_27("ScriptTestPanel");
+        Engine.Frames(4);
+        Assert.True(panel.gameObject.activeSelf && tween.enabled);
+        Engine.Frames(15);
+
+        Assert.Equal(keep, DynScirptBehaviour._6nUC("ScriptTestPanel"));
+        Assert.True(DynScirptBehaviour._1qPB("ScriptTestPanel"));
+        if (keep)
+        {
+            Assert.False(panel.gameObject.activeSelf);
+            Assert.Same(panel, DynScirptBehaviour._6bpG("ScriptTestPanel", Main.instance.transform.parent));
+            Assert.True(panel.gameObject.activeSelf && tween.enabled && tween.direction == AnimationOrTween.Direction.Forward);
+        }
+        else
+        {
+            Assert.True(panel == null);
+        }
+    }
+
+    // Job 5: _2HR6 waits on scaled time, Main._KqXj on real time; both call with the arguments.
+    [Fact]
+    public void DelayedCallsRunAfterTheirDelay()
+    {
+        DynScirptBehaviour panel = OpenPanel();
+        Engine.Frames(1);
+        Time.timeScale = 0.5f;
+        ClearLog();
+
+        panel._2HR6("Call", "a", 0.5f);
+        Main._KqXj(panel, "Call", "b", 1, 0.5f);
+        Engine.Frames(12);
+        Assert.Empty(Notes());
+        Engine.Frames(6);
+        Assert.Equal(new[] { "call b1" }, Notes());
+        Engine.Frames(15);
+        Assert.Equal(new[] { "call b1", "call a" }, Notes());
+    }
+
+    // Job 5: a delayed call on an inactive panel (Main._M7Ww, Main._KqXj) runs only if the panel is
+    // active when it is due; otherwise it is dropped.
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void DelayedCallsOnInactivePanelNeedItActiveWhenDue(bool activate)
+    {
+        DynScirptBehaviour panel = OpenPanel();
+        Engine.Frames(1);
+        panel.gameObject.SetActive(false);
+        ClearLog();
+
+        panel._2HR6("Call", 0.3f);
+        Main._KqXj(panel, "Call", "k", 0.3f);
+        Engine.Frames(3);
+        panel.gameObject.SetActive(activate);
+        Engine.Frames(10);
+        panel.gameObject.SetActive(true);
+        Engine.Frames(10);
+
+        Assert.Equal(activate ? new[] { "call", "call k" } : new string[0], Notes().Where(n => n.StartsWith("call")).OrderBy(n => n));
+    }
+
+    // Job 6: each panel has its own store; a set overwrites, a get falls back to its default.
+    [Fact]
+    public void PanelStoreKeepsValuesPerPanel()
+    {
+        DynScirptBehaviour panel = OpenPanel();
+        DynScirptBehaviour other = DynScirptBehaviour.NewInstance("ScriptTestPanel", Main.instance.transform.parent);
+        ClearLog();
+
+        panel._NLSW("Keep");
+        panel._NLSW("Show");
+        other._NLSW("Show");
+
+        Assert.Equal(new[] { "store True2x1.5True 7d0FalseTrue", "store False00False 7d0FalseTrue" }, Notes());
+    }
+
+    // Job 6: DynScriptThread retries a failing callback (after the "sleep" half-seconds of its
+    // object), then isDone; after the last failed try it logs and isDone stays false.
+    [Theory]
+    [InlineData(2, 5, 0, true)]
+    [InlineData(2, 2, 0, false)]
+    [InlineData(0, 1, 1, true)]
+    public void ScriptThreadRetriesThenIsDone(int fails, int count, int sleep, bool done)
+    {
+        DynScirptBehaviour panel = OpenPanel();
+        DateTime start = DateTime.Now;
+
+        panel._NLSW("Run", fails, count, sleep);
+        ((System.Threading.Thread)panel._401g("th")).Join();
+
+        Assert.Equal(done, ((DynScriptThread)panel._401g("thread")).isDone);
+        Assert.Equal(Math.Min(fails, count), log.Count(l => l.StartsWith("crack in thread.check")));
+        Assert.Equal(!done, log.Any(l => l.StartsWith("crack in thread.and reach max retry")));
+        Assert.True(DateTime.Now - start >= TimeSpan.FromMilliseconds(200 * (Math.Min(fails, count) - 1) + 500 * sleep));
+    }
+
+    // Job 7: with no Login/MainScene.jpg the boot logs the failed load and goes on without compiling.
+    [Fact]
+    public void BootWithoutScriptFileLogsAndGoesOn()
+    {
+        Assert.True(Engine.RunUntil(() => log.Any(l => l.Contains("MainScene.jpg")), 3f));
+        Engine.Frames(5);
+
+        Assert.True(DynScirptBehaviour.isNotExist("TestBgMap"));
+        Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
     }
 }
