@@ -5,7 +5,7 @@ using UnityEngine;
 using CSLE;
 
 
-internal class _sIQM : _6lUv
+public class _sIQM : _6lUv
 {
     CSLE.ICLS_Type scriptType;
     CSLE.SInstance instance;

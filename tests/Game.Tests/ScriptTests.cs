@@ -135,6 +135,20 @@ class ProcessNetwork
         Assert.Equal(typeof(_hx4i), (Type)made.GetTypeByKeywordQuiet("_hx4i").type);
     }
 
+    // Job 1: a script names each registered type by its keyword and gets that type.
+    [Fact]
+    public void ScriptsNameEveryRegisteredType()
+    {
+        CLS_Environment env = ForTestScript.envs[0];
+        List<string> keywords = env.tokenParser.types.Where(k => !((Type)env.GetTypeByKeywordQuiet(k).type).IsGenericTypeDefinition).ToList();
+        Compile("class AllTypes { public static Type[] All() { return new Type[] { "
+            + string.Join(", ", keywords.Select(k => "typeof(" + k + ")")) + " }; } }");
+
+        ICLS_Type all = env.GetTypeByKeywordQuiet("AllTypes");
+        Assert.True(all != null, string.Join("\n", log));
+        Assert.Equal(keywords.Select(k => (Type)env.GetTypeByKeywordQuiet(k).type), (Type[])all.function.MemberCall(null, null, "All", null).value);
+    }
+
     // Job 2: testClass compiles into envs[0] and sets compileDone, also after a compile error, which is logged.
     [Fact]
     public void TestClassCompilesAndSetsCompileDone()
@@ -426,6 +440,53 @@ class ProcessNetwork
         Assert.Equal(Math.Min(fails, count), log.Count(l => l.StartsWith("crack in thread.check")));
         Assert.Equal(!done, log.Any(l => l.StartsWith("crack in thread.and reach max retry")));
         Assert.True(DateTime.Now - start >= TimeSpan.FromMilliseconds(200 * (Math.Min(fails, count) - 1) + 500 * sleep));
+    }
+
+    // Job 6: the global NetObject (_QM4u): cached by net id (merged, rebuilt on a new class id),
+    // 63-bit large flags, tables with time left, the mask compared as text, a clone sharing tables.
+    [Fact]
+    public void NetObjectCachesFlagsTablesMasksAndClones()
+    {
+        _QM4u first = _QM4u.GetOrCreate(new Hashtable { { "RPCNetID", "5,1" }, { "ClassID", 2 }, { "a", 1 } });
+        _QM4u merged = _QM4u.GetOrCreate(new Hashtable { { "RPCNetID", "5,1" }, { "ClassID", 2 }, { "b", 2 } });
+        Assert.Same(first, merged);
+        Assert.Equal((1, 2), (merged._KQ0G("a"), merged._KQ0G("b")));
+        Assert.Null(_QM4u.GetOrCreate(new Hashtable { { "ClassID", 2 } }));
+        _QM4u rebuilt = _QM4u.GetOrCreate(new Hashtable { { "RPCNetID", "5,1" }, { "ClassID", 3 } });
+        Assert.NotSame(first, rebuilt);
+        Assert.Equal(0, rebuilt._KQ0G("a"));
+
+        rebuilt.SetLargeFlag("f", 130, true);
+        rebuilt.SetFlag32("g", 5, false);
+        Assert.True(rebuilt.GetFlag64("f3", 4) && rebuilt.GetLargeFlag("f", 130) && !rebuilt.GetLargeFlag("f", 129));
+        Assert.True(rebuilt.GetFlag32("g", 5, true));
+
+        rebuilt.SetTableInt("t", "end", (int)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 100));
+        rebuilt.SetObject("PRCMask", "1,07,3");
+        Assert.InRange(rebuilt.GetTableTimeLeft("t", "end"), 98, 100);
+        Assert.Equal(new[] { 1, 7, 3 }, rebuilt.GetRpcMask());
+        Assert.False(rebuilt.HasRpcMask(7));
+
+        _QM4u copy = rebuilt.Clone();
+        copy.SetTableInt("t", "x", 9);
+        Assert.Equal(("clone", 9), (copy.NetId, rebuilt.GetTableInt("t", "x")));
+    }
+
+    // Job 6: the DynamicObject (_hx4i) keeps one store per type; getMask tests bits; a clone copies every store.
+    [Fact]
+    public void DynamicObjectKeepsTypedStoresAndClones()
+    {
+        _hx4i dyn = _hx4i.NewInstance();
+        dyn.SetInt("k", 6);
+        dyn.SetString("k", "six");
+        dyn.SetFloat("k", 0.5f);
+        dyn.SetObject("k", dyn);
+
+        _hx4i copy = dyn.Clone();
+        dyn.SetInt("k", 1);
+
+        Assert.Equal((6, "six", 0.5f, (object)dyn), (copy.GetInt("k"), copy.GetString("k"), copy.GetFloat("k"), copy.GetObject("k")));
+        Assert.True(copy.getMask("k", 2) && !copy.getMask("k", 9) && !copy.getMask("none", 1));
     }
 
     // Job 7: with no Login/MainScene.jpg the boot logs the failed load and goes on without compiling.
