@@ -46,6 +46,8 @@ namespace CSLE
             var declared = new HashSet<string>();
             var parsed = files.Select(f => Prepare(f.Key, f.Value, declared)).ToList();
             string header = Header(env, declared);
+            // "#line 1" after the header, so errors give the script's own line and column.
+            header += "\n#line 1\n";
             var trees = parsed.Select(p => CSharpSyntaxTree.ParseText(p.Wrap ? "namespace " + Ns + " { " + header + p.Text + "\n}" : header + p.Text, parseOptions, p.Path ?? "")).ToList();
             string errors;
             ScriptImage image = Emit(env, trees, out errors);
