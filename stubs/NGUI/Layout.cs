@@ -30,7 +30,7 @@ public class UIGrid : MonoBehaviour
         }
     }
 
-    public static int SortByName(Transform a, Transform b) { return string.CompareOrdinal(a.name, b.name); }
+    public static int SortByName(Transform a, Transform b) { return string.Compare(a.name, b.name); }
 
     // Project-added: with immediately, lays out now even before Start; otherwise on the next Update.
     public void Reposition(bool immediately)
