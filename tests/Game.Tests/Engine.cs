@@ -12,11 +12,22 @@ public static class Engine
 {
     public const float Step = 1f / 30f;
 
+    // Every test's PlayerPrefs folder lies under one folder, emptied when a run starts.
+    static readonly string Root = Path.Combine(Path.GetTempPath(), "game-tests");
+
+    static Engine()
+    {
+        if (Directory.Exists(Root))
+        {
+            Directory.Delete(Root, true);
+        }
+    }
+
     /// <summary>A fresh world with its own PlayerPrefs folder; prefs may be set before the scene starts.</summary>
     public static void Reset(Action prefs = null)
     {
         Player.Reset();
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        Application.persistentDataPath = Path.Combine(Root, Guid.NewGuid().ToString("N"));
         // As in a new process: the game's statics start over.
         Main._8kry._oJkZ.__rN5();
         Main._8kry = new _L4iz();
