@@ -271,6 +271,7 @@ class ProcessNetwork
     [InlineData("NoSuchScript", true, false, true)]
     public void ScriptIsFoundByNameOrTable(string name, bool network, bool created, bool logged)
     {
+        System.IO.File.WriteAllText(System.IO.Path.Combine(Application.dataPath, "Resources/CSV/ST_SpecialPrefabAndCS.csv"), "id,dst\nScriptTestAlias,ScriptTestPanel\n");
         Compile(PanelScript);
         Compile(NetworkScript);
         if (network)
