@@ -481,14 +481,23 @@ public class NetworkTests
 		TcpGameServer server = StartGame();
 		try
 		{
+			// The network script, as the game's scripts bring it.
+			System.Collections.Generic.List<string> notes = new System.Collections.Generic.List<string>();
+			UnityEngine.Application.LogCallback note = (c, st, t) => { if (c.StartsWith("note ")) notes.Add(c.Substring(5)); };
+			UnityEngine.Application.logMessageReceived += note;
+			ForTestScript.gGo.SendMessage("testClass", "class ProcessNetwork { public GameObject gameObject; public DynScirptBehaviour _kXxW;"
+				+ " void _ny8d(Hashtable r) { Debug.Log(\"note reply \" + r[\"func\"]); }"
+				+ " void CB_SendChat(object a) { Debug.Log(\"note chat \" + ((Hashtable)a)[\"text\"]); } }");
 			AccServantDpy player = LogIn();
-			player.SendComman("{\"func\":7,\"fail\":-3}");
-			Assert.True(Engine.RunUntil(() => System.Linq.Enumerable.Contains(server.Received, (ushort)RPC_Player_Enum.RPC_Player_SC_SendComman)));
-			Assert.Equal("{\"func\":7,\"fail\":-3}", server.LastCommand);
-			Engine.RunUntil(() => false, 0.5f);
+			player.SendComman("{\"func\":7}");
+			Assert.True(Engine.RunUntil(() => notes.Contains("reply 7")));
+			player.SendComman("{\"func\":8,\"fail\":-3}");
+			Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(OneTipsBox)) != null));
+			Assert.Equal("{\"func\":8,\"fail\":-3}", server.LastCommand);
+			Assert.Equal(Main._8kry._mIjp("MSG_CB_SENDCOMMAN_ERROR3"), ((OneTipsBox)UnityEngine.Object.FindObjectOfType(typeof(OneTipsBox))).labelTips.text);
 			Assert.Equal(1, server.PushChat("hello"));
-			Assert.True(Engine.RunUntil(() => _p2dJ.GetInstance().FindObject(new RPCNetID(2, 1)) is SGChat));
-			Assert.Contains("\"text\":\"hello\"", ((SGChat)_p2dJ.GetInstance().FindObject(new RPCNetID(2, 1))).json);
+			Assert.True(Engine.RunUntil(() => notes.Contains("chat hello")));
+			UnityEngine.Application.logMessageReceived -= note;
 		}
 		finally { StopGame(server); }
 	}
