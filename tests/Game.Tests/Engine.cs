@@ -34,6 +34,12 @@ public static class Engine
         Main.isClickBackToLogin = false;
         SetStatic(typeof(Main), "isSTC", false);
         SetStatic(typeof(PanelSGLogin), "_isFirstAssetBundleLoaded", false);
+        SetStatic(typeof(Main), "lastShowMessageTime", 0f);
+        Main.mAudioSources.Clear();
+        Main.mAudioLoopSources.Clear();
+        Main.inShowTimeOut = false;
+        Main.flagBackToLogin = false;
+        Main._1AKF = true;
         if (prefs != null)
         {
             prefs();
