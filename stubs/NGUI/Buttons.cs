@@ -178,24 +178,7 @@ public class UIButtonActivate : MonoBehaviour
     void OnClick() { if (enabled && target != null) NGUITools.SetActive(target, state); }
 }
 
-public class UIButtonPlayAnimation : MonoBehaviour
-{
-    public Animation target;
-    public string clipName;
-    public Trigger trigger = Trigger.OnClick;
-    public Direction playDirection = Direction.Forward;
-    public bool resetOnPlay = false;
-    public EnableCondition ifDisabledOnPlay = EnableCondition.DoNothing;
-    public DisableCondition disableWhenFinished = DisableCondition.DoNotDisable;
-    public GameObject eventReceiver;
-    public string callWhenFinished;
-
-    void OnClick()
-    {
-        if (enabled && trigger == Trigger.OnClick)
-            ActiveAnimation.Play(target != null ? target : GetComponentInChildren<Animation>(), clipName, playDirection, ifDisabledOnPlay, disableWhenFinished);
-    }
-}
+public class UIButtonPlayAnimation : MonoBehaviour { }
 
 public class UIButtonSound : MonoBehaviour
 {
@@ -211,19 +194,11 @@ public class UIButtonSound : MonoBehaviour
 
 public class UICheckbox : MonoBehaviour
 {
-    public delegate void OnStateChange(bool state);
-
-    public static UICheckbox current;
-
-    public UISprite checkSprite;
-    public Animation checkAnimation;
-    public bool instantTween = false;
     public bool startsChecked = true;
     public Transform radioButtonRoot;
     public bool optionCanBeNone = false;
     public GameObject eventReceiver;
     public string functionName = "OnActivate";
-    public OnStateChange onStateChange;
 
     bool mChecked = true;
     bool mStarted;
@@ -233,8 +208,6 @@ public class UICheckbox : MonoBehaviour
         get { return mChecked; }
         set { if (radioButtonRoot == null || value || optionCanBeNone || !mStarted) Set(value); }
     }
-
-    void Awake() { if (checkSprite != null) checkSprite.alpha = startsChecked ? 1f : 0f; }
 
     void Start()
     {
@@ -252,7 +225,6 @@ public class UICheckbox : MonoBehaviour
         {
             mChecked = state;
             startsChecked = state;
-            if (checkSprite != null) checkSprite.alpha = state ? 1f : 0f;
             return;
         }
         if (mChecked == state) return;
@@ -262,17 +234,8 @@ public class UICheckbox : MonoBehaviour
                 if (cb != this && cb.radioButtonRoot == radioButtonRoot) cb.Set(false);
         }
         mChecked = state;
-        if (checkSprite != null)
-        {
-            if (instantTween) checkSprite.alpha = state ? 1f : 0f;
-            else TweenAlpha.Begin(checkSprite.gameObject, 0.15f, state ? 1f : 0f);
-        }
-        current = this;
-        if (onStateChange != null) onStateChange(state);
         GameObject receiver = eventReceiver != null ? eventReceiver : gameObject;
         if (!string.IsNullOrEmpty(functionName)) receiver.SendMessage(functionName, state, SendMessageOptions.DontRequireReceiver);
-        current = null;
-        if (checkAnimation != null) ActiveAnimation.Play(checkAnimation, state ? Direction.Forward : Direction.Reverse);
     }
 }
 
@@ -360,7 +323,7 @@ public class UIInput : MonoBehaviour
     void OnInput(string input) { if (enabled) Insert(input); }
 }
 
-public class UIInputSaved : UIInput { public string playerPrefsField; }
+public class UIInputSaved : UIInput { }
 
 public class UIPopupList : MonoBehaviour
 {

@@ -84,51 +84,17 @@ public class UIDraggablePanel : MonoBehaviour
     public bool RestrictWithinBounds(bool instant) { return false; }
     public void Scroll(float delta) { }
     public void UpdateScrollbars(bool recalculateBounds) { }
-
-    public void MoveRelative(Vector3 relative)
-    {
-        transform.localPosition += relative;
-        UIPanel p = panel;
-        if (p == null) return;
-        Vector4 cr = p.clipRange;
-        cr.x -= relative.x;
-        cr.y -= relative.y;
-        p.clipRange = cr;
-    }
 }
 
 public class UIScrollBar : MonoBehaviour
 {
-    float mSize = 1f, mValue;
+    float mSize = 1f;
     public float barSize { get { return mSize; } set { mSize = System.Math.Clamp(value, 0f, 1f); } }
-    public float scrollValue { get { return mValue; } set { mValue = System.Math.Clamp(value, 0f, 1f); } }
 }
 
-public class UISlider : MonoBehaviour
-{
-    float mValue = 1f;
-    public float sliderValue { get { return mValue; } set { mValue = System.Math.Clamp(value, 0f, 1f); } }
-}
+public class UISlider : MonoBehaviour { }
 
-public class ActiveAnimation : MonoBehaviour
-{
-    public static ActiveAnimation Play(Animation anim, Direction playDirection) { return Play(anim, null, playDirection, EnableCondition.DoNothing, DisableCondition.DoNotDisable); }
-
-    public static ActiveAnimation Play(Animation anim, string clipName, Direction playDirection) { return Play(anim, clipName, playDirection, EnableCondition.DoNothing, DisableCondition.DoNotDisable); }
-
-    public static ActiveAnimation Play(Animation anim, string clipName, Direction playDirection, EnableCondition enableBeforePlay, DisableCondition disableCondition)
-    {
-        if (anim == null) return null;
-        if (!NGUITools.GetActive(anim.gameObject))
-        {
-            if (enableBeforePlay != EnableCondition.EnableThenPlay) return null;
-            NGUITools.SetActive(anim.gameObject, true);
-        }
-        ActiveAnimation aa = anim.GetComponent<ActiveAnimation>();
-        if (aa == null) aa = anim.gameObject.AddComponent<ActiveAnimation>();
-        return aa;
-    }
-}
+public class ActiveAnimation : MonoBehaviour { }
 
 public class UICenterOnChild : MonoBehaviour { }
 public class SpringPanel : MonoBehaviour { }

@@ -91,8 +91,8 @@ public class IgnoreTimeScale : MonoBehaviour
     float mActual;
     bool mTimeStarted;
 
-    public float realTimeDelta { get { return mTimeDelta; } }
     public float realTime { get { return mRt; } }
+
 
     protected virtual void OnEnable()
     {
@@ -125,7 +125,6 @@ public class IgnoreTimeScale : MonoBehaviour
 public class Localization : MonoBehaviour
 {
     public static Localization instance;
-    public string currentLanguage;
     public string Get(string key) { return key; }
 }
 
@@ -133,7 +132,6 @@ public class UILocalize : MonoBehaviour { public string key; }
 public class UIAtlas : MonoBehaviour
 {
     public enum Coordinates { Pixels, TexCoords }
-    public Material spriteMaterial;
 }
 public class UIFont : MonoBehaviour
 {

@@ -243,7 +243,6 @@ public class TweenScale : UITweener
 {
     public Vector3 from = Vector3.one;
     public Vector3 to = Vector3.one;
-    public bool updateTable = false;
 
     public Vector3 scale { get { return transform.localScale; } set { transform.localScale = value; } }
 

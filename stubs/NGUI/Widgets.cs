@@ -11,7 +11,6 @@ public class UIWidget : MonoBehaviour
     public Color color { get { return mColor; } set { mColor = value; } }
     public float alpha { get { return mColor.a; } set { Color c = mColor; c.a = value; mColor = c; } }
     public int depth;
-    public Pivot pivot = Pivot.Center;
 
     // NGUI 2.x sizes a widget by its transform's local scale.
     public int width { get { return (int)transform.localScale.x; } set { Vector3 s = transform.localScale; s.x = value; transform.localScale = s; } }
@@ -29,7 +28,6 @@ public class UIWidget : MonoBehaviour
     public UIPanel panel { get { return NGUITools.FindInParents<UIPanel>(gameObject); } }
 
     public virtual void MakePixelPerfect() { }
-    public void MarkAsChanged() { }
 }
 
 public class UILabel : UIWidget
@@ -38,15 +36,8 @@ public class UILabel : UIWidget
 
     string mText = "";
     public string text { get { return mText; } set { mText = value ?? ""; } }
-    public string processedText { get { return mText; } }
-    public UIFont font;
     public int lineWidth;
-    public int maxLineCount;
-    public bool multiLine = true;
-    public bool supportEncoding = true;
     public bool password;
-    public Effect effectStyle = Effect.None;
-    public Color effectColor = Color.black;
 }
 
 public class UISprite : UIWidget
@@ -54,17 +45,13 @@ public class UISprite : UIWidget
     public enum Type { Simple, Sliced, Tiled, Filled }
     public enum FillDirection { Horizontal, Vertical, Radial90, Radial180, Radial360 }
 
-    public UIAtlas atlas;
     public string spriteName;
     public Type type = Type.Simple;
-    public FillDirection fillDirection = FillDirection.Radial360;
-    public bool invert;
     float mFillAmount = 1f;
     public float fillAmount { get { return mFillAmount; } set { mFillAmount = System.Math.Clamp(value, 0f, 1f); } }
 }
 
 public class UISlicedSprite : UISprite { }
-public class UIFilledSprite : UISprite { }
 
 public class UITexture : UIWidget
 {
@@ -76,13 +63,10 @@ public class UIPanel : MonoBehaviour
     public enum DebugInfo { None, Gizmos, Geometry }
     public delegate void OnChangeDelegate();
 
-    public OnChangeDelegate onChange;
     public UIDrawCall.Clipping clipping = UIDrawCall.Clipping.None;
     public Vector4 clipRange;
-    public Vector2 clipSoftness = new Vector2(40f, 40f);
     // Project-added: the clip range the panel was designed with.
     public Vector4 orgClipRange;
-    public DebugInfo debugInfo = DebugInfo.Gizmos;
     public float alpha = 1f;
 
     public List<UIWidget> widgets
@@ -95,10 +79,6 @@ public class UIRoot : MonoBehaviour
 {
     public enum Scaling { PixelPerfect, FixedSize, FixedSizeOnMobiles }
 
-    public Scaling scalingStyle = Scaling.FixedSize;
-    public int manualHeight = 720;
-    public int minimumHeight = 320;
-    public int maximumHeight = 1536;
 }
 
 public class UICamera : MonoBehaviour
@@ -107,26 +87,7 @@ public class UICamera : MonoBehaviour
 
     public class MouseOrTouch
     {
-        public Vector2 pos;
-        public Vector2 delta;
-        public Vector2 totalDelta;
-        public GameObject current;
-        public GameObject pressed;
-        public GameObject dragged;
-        public float clickTime;
-        public ClickNotification clickNotification = ClickNotification.Always;
     }
-
-    public static UICamera current;
-    public static Camera currentCamera;
-    public static MouseOrTouch currentTouch;
-    public static int currentTouchID = -1;
-    public static RaycastHit lastHit;
-    public static Vector2 lastTouchPosition;
-    public static GameObject selectedObject;
-    public static GameObject hoveredObject;
-
-    public static bool IsHighlighted(GameObject go) { return hoveredObject == go; }
 }
 
 public class UIAnchor : MonoBehaviour

@@ -4,6 +4,7 @@ using UnityEngine;
 
 namespace LuaInterface
 {
+    // A namespace only exists in another assembly through a type.
     public class LuaState { }
 }
 

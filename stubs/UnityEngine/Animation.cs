@@ -99,7 +99,6 @@ public sealed class Animation : Behaviour, IEnumerable
         st.enabled = true;
         return true;
     }
-    public void CrossFade(string animation) => Play(animation);
     public void Stop() { foreach (var s in States) { s.enabled = false; s.time = 0f; } }
     public void Stop(string name) { var s = this[name]; if (s != null) { s.enabled = false; s.time = 0f; } }
     public void Rewind() { foreach (var s in States) s.time = 0f; }

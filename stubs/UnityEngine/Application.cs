@@ -18,9 +18,7 @@ public static class Application
 
     static string s_persistent;
     public static RuntimePlatform platform => RuntimePlatform.Android;
-    public static bool isEditor => false;
     public static string dataPath => Path.Combine(AppContext.BaseDirectory, "Assets");
-    public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
     public static string persistentDataPath
     {
         get { return s_persistent ?? Path.Combine(AppContext.BaseDirectory, "PersistentData"); }
@@ -28,11 +26,9 @@ public static class Application
     }
     public static string loadedLevelName { get; internal set; } = "";
     public static int targetFrameRate { get; set; } = 30;
-    public static SystemLanguage systemLanguage => SystemLanguage.ChineseSimplified;
     public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
 
     public static void LoadLevel(string name) => Player.QueueLoad(name, false, null);
-    public static void LoadLevelAdditive(string name) => Player.QueueLoad(name, true, null);
     public static AsyncOperation LoadLevelAdditiveAsync(string name) { var op = new AsyncOperation(); Player.QueueLoad(name, true, op); return op; }
     public static void Quit() { Debug.Log("Application.Quit"); Player.Quit(); }
     public static void OpenURL(string url) => Debug.Log("Application.OpenURL: " + url);
@@ -84,7 +80,6 @@ public static class Screen
     public static int width { get; private set; } = 960;
     public static int height { get; private set; } = 640;
     public static bool fullScreen { get; set; } = true;
-    public static float dpi { get; set; } = 160f;
     public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
     public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
     public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
@@ -95,8 +90,6 @@ public static class SystemInfo
 {
     public static int processorCount => Environment.ProcessorCount;
     public static int systemMemorySize => 2048;
-    public static string deviceUniqueIdentifier => "standin-" + Environment.MachineName.ToLowerInvariant();
-    public static string deviceModel => "Stand-in Android device";
 }
 
 // Kept as JSON in <persistentDataPath>/PlayerPrefs.json: loaded on first use, written on Save.
@@ -130,9 +123,6 @@ public static class PlayerPrefs
     public static string GetString(string key) => GetString(key, "");
     public static string GetString(string key, string defaultValue) { lock (s_lock) return Data.strings.TryGetValue(key, out var v) ? v : defaultValue; }
     public static void SetString(string key, string value) { lock (s_lock) { Remove(key); Data.strings[key] = value ?? ""; } }
-    public static bool HasKey(string key) { lock (s_lock) { var d = Data; return d.ints.ContainsKey(key) || d.floats.ContainsKey(key) || d.strings.ContainsKey(key); } }
-    public static void DeleteKey(string key) { lock (s_lock) Remove(key); }
-    public static void DeleteAll() { lock (s_lock) s_store = new Store(); }
     public static void Save()
     {
         lock (s_lock)

@@ -59,10 +59,8 @@ public class Texture2D : Texture
     public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
     public void Apply() { }
     public void Apply(bool updateMipmaps) { }
-    public void SetPixel(int x, int y, Color color) { }
     public byte[] EncodeToJPG() => new byte[0];
     public byte[] EncodeToJPG(int quality) => new byte[0];
-    public byte[] EncodeToPNG() => new byte[0];
 }
 
 public class RenderTexture : Texture
@@ -82,7 +80,6 @@ public class Material : Object
     public Shader shader { get; set; }
     public Texture mainTexture { get; set; }
     public Color color { get; set; } = Color.white;
-    public int renderQueue { get; set; } = 3000;
 }
 
 public class Sprite : Object { }
@@ -151,9 +148,7 @@ public class AudioClip : Object
 
 public class AssetBundle : Object
 {
-    public Object mainAsset => null;
     public Object Load(string name) => null;
     public Object Load(string name, Type type) => null;
     public bool Contains(string name) => false;
-    public void Unload(bool unloadAllLoadedObjects) { }
 }

@@ -21,20 +21,12 @@ public class Renderer : Component
     [SerializeField] Material m_material;
     public bool enabled { get => m_enabled; set => m_enabled = value; }
     public Material material { get => m_material; set => m_material = value; }
-    public Material sharedMaterial { get => m_material; set => m_material = value; }
 }
-public class MeshRenderer : Renderer { }
-public class MeshFilter : Component { public Mesh mesh { get; set; } public Mesh sharedMesh { get => mesh; set => mesh = value; } }
 
-public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 public class Camera : Behaviour
 {
     public static Camera main => (Camera)FindObjectOfType(typeof(Camera));
-    public bool orthographic = true;
     public float orthographicSize = 1f, fieldOfView = 60f, nearClipPlane = -10f, farClipPlane = 10f, depth;
-    public int cullingMask = -1;
-    public Color backgroundColor = Color.black;
-    public CameraClearFlags clearFlags = CameraClearFlags.Depth;
     public Rect rect = new Rect(0, 0, 1, 1);
 }
 
@@ -75,7 +67,6 @@ public class AudioSource : Behaviour
 public class ParticleSystem : Component
 {
     public float startSize = 1f, startSpeed = 5f, startLifetime = 5f, startDelay, playbackSpeed = 1f, time;
-    public Color startColor = Color.white;
     public bool loop = true, playOnAwake = true;
     bool m_playing;
     public bool isPlaying => m_playing;
@@ -89,7 +80,7 @@ public class ParticleSystem : Component
 }
 public class ParticleSystemRenderer : Renderer { }
 public struct Particle { public Vector3 position; public float size; public Color color; }
-public class ParticleEmitter : Component { public bool emit = true; }
+public class ParticleEmitter : Component { }
 public enum ParticleRenderMode { Billboard = 0, SortedBillboard = 2, Stretch = 3, HorizontalBillboard = 4, VerticalBillboard = 5 }
-public class ParticleRenderer : Renderer { public ParticleRenderMode particleRenderMode; }
+public class ParticleRenderer : Renderer { }
 

@@ -6,37 +6,25 @@ namespace UnityEngine;
 
 public static class Input
 {
-    static readonly HashSet<KeyCode> s_queued = new(), s_down = new HashSet<KeyCode>(), s_up = new HashSet<KeyCode>(), s_held = new HashSet<KeyCode>();
+    static readonly HashSet<KeyCode> s_queued = new(), s_held = new HashSet<KeyCode>();
 
     public static Vector3 mousePosition { get; set; }
-    public static int touchCount => 0;
-    public static Touch GetTouch(int index) => new Touch();
 
-    // Test hooks: the key (or mouse button, as KeyCode.Mouse0 + n) is down during the next frame only.
+    // Test hook: the key is down during the next frame only.
     public static void SimulateKeyDown(KeyCode key) => s_queued.Add(key);
-    public static void SimulateMouseButtonDown(int button) => s_queued.Add(KeyCode.Mouse0 + button);
 
     internal static void BeginFrame()
     {
-        s_up.Clear();
-        s_up.UnionWith(s_held);
-        s_held.Clear(); s_down.Clear();
-        s_held.UnionWith(s_queued); s_down.UnionWith(s_queued);
-        s_up.ExceptWith(s_queued);
+        s_held.Clear();
+        s_held.UnionWith(s_queued);
         s_queued.Clear();
     }
-    internal static void Reset() { s_queued.Clear(); s_down.Clear(); s_up.Clear(); s_held.Clear(); mousePosition = Vector3.zero; }
+    internal static void Reset() { s_queued.Clear(); s_held.Clear(); mousePosition = Vector3.zero; }
 
     public static bool GetKey(KeyCode key) => s_held.Contains(key);
-    public static bool GetKeyDown(KeyCode key) => s_down.Contains(key);
-    public static bool GetKeyUp(KeyCode key) => s_up.Contains(key);
-    public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
-    public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
-    public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
 }
 
-public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
-public struct Touch { public int fingerId; public Vector2 position, deltaPosition; public int tapCount; public TouchPhase phase; }
+public struct Touch { }
 
 public enum KeyCode
 {
@@ -60,7 +48,6 @@ public sealed class Event
     public EventType type { get; set; }
     public KeyCode keyCode { get; set; }
     public char character { get; set; }
-    public void Use() => type = EventType.Used;
 }
 
 public sealed class GUILayoutOption { }

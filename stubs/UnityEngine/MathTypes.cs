@@ -40,8 +40,6 @@ public struct Vector3
     public float sqrMagnitude => x * x + y * y + z * z;
     public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
     public void Set(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-    public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-    public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
     public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
     public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
     public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
@@ -171,20 +169,7 @@ public struct Rect
     public override string ToString() => $"(x:{x:F2}, y:{y:F2}, width:{width:F2}, height:{height:F2})";
 }
 
-// Column-major like Unity.
-public struct Matrix4x4
-{
-    Vector4 c0, c1, c2, c3;
-    public static Matrix4x4 identity => new Matrix4x4 { c0 = new Vector4(1, 0, 0, 0), c1 = new Vector4(0, 1, 0, 0), c2 = new Vector4(0, 0, 1, 0), c3 = new Vector4(0, 0, 0, 1) };
-    public static Matrix4x4 TRS(Vector3 p, Quaternion q, Vector3 s) => new Matrix4x4
-    {
-        c0 = q * new Vector3(s.x, 0, 0), c1 = q * new Vector3(0, s.y, 0), c2 = q * new Vector3(0, 0, s.z), c3 = new Vector4(p.x, p.y, p.z, 1)
-    };
-    Vector4 Mul(Vector4 v) => c0 * v.x + c1 * v.y + c2 * v.z + c3 * v.w;
-    public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b) => new Matrix4x4 { c0 = a.Mul(b.c0), c1 = a.Mul(b.c1), c2 = a.Mul(b.c2), c3 = a.Mul(b.c3) };
-    public Vector3 MultiplyVector(Vector3 v) => Mul(new Vector4(v.x, v.y, v.z, 0));
-    public Vector3 MultiplyPoint3x4(Vector3 v) => Mul(new Vector4(v.x, v.y, v.z, 1));
-}
+public struct Matrix4x4 { }
 
 public struct Ray
 {
@@ -205,13 +190,10 @@ public static class Mathf
     public static float Min(float a, float b) => a < b ? a : b;
     public static float Max(float a, float b) => a > b ? a : b;
     public static int CeilToInt(float f) => (int)Math.Ceiling(f);
-    public static int FloorToInt(float f) => (int)Math.Floor(f);
-    public static int RoundToInt(float f) => (int)Math.Round(f);
     public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
     public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
     public static float Clamp01(float v) => v < 0f ? 0f : v > 1f ? 1f : v;
     public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-    public static bool Approximately(float a, float b) => Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
 }
 
 public static class Random

@@ -8,10 +8,8 @@ namespace UnityEngine;
 
 public class MonoBehaviour : Behaviour
 {
-    public bool useGUILayout = true;
 
     public Coroutine StartCoroutine(IEnumerator routine) => Player.StartCoroutine(this, routine, null);
-    public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
     public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
     public Coroutine StartCoroutine(string methodName, object value)
     {
@@ -48,7 +46,6 @@ public class MonoBehaviour : Behaviour
             yield return new WaitForSeconds(repeat);
         }
     }
-    public static void print(object message) => Debug.Log(message);
 }
 
 public class YieldInstruction { }
@@ -109,12 +106,9 @@ public sealed class WaitForSeconds : YieldInstruction
     public WaitForSeconds(float seconds) => m_seconds = seconds;
 }
 public sealed class WaitForEndOfFrame : YieldInstruction { }
-public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 public class AsyncOperation : YieldInstruction
 {
     public bool isDone { get; internal set; }
     public float progress { get; internal set; }
-    public int priority { get; set; }
-    public bool allowSceneActivation { get; set; } = true;
 }

@@ -17,7 +17,6 @@ public class Object
         get { return this is Component c ? (c.gameObject != null ? c.gameObject.m_name : null) : m_name; }
         set { if (this is Component c) { if (c.gameObject != null) c.gameObject.m_name = value; } else m_name = value; }
     }
-    public int GetInstanceID() => m_id;
     public override int GetHashCode() => m_id;
     public override bool Equals(object other) => other is Object o ? this == o : (other == null && m_destroyed);
     public override string ToString() => name + " (" + GetType().FullName + ")";
@@ -94,7 +93,6 @@ public class Behaviour : Component
             }
         }
     }
-    public bool isActiveAndEnabled => m_Enabled && m_go != null && m_go.activeInHierarchy;
 }
 
 public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
@@ -108,7 +106,5 @@ public sealed class RequireComponent : Attribute
     public RequireComponent(Type a, Type b, Type c) { m_Type0 = a; m_Type1 = b; m_Type2 = c; }
 }
 [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
 [AttributeUsage(AttributeTargets.Class)]
 public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } public AddComponentMenu(string menuName, int order) { } }

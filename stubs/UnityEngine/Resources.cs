@@ -63,7 +63,5 @@ public static class Resources
 
     public static Object[] LoadAll(string path) => new Object[0];
     public static Object[] LoadAll(string path, Type systemTypeInstance) => new Object[0];
-    public static void UnloadAsset(Object assetToUnload) { }
     public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
-    public static Object[] FindObjectsOfTypeAll(Type type) => Object.FindObjectsOfType(type);
 }

@@ -15,7 +15,6 @@ public class Transform : Component, IEnumerable
     public Vector3 localPosition { get => m_pos; set => m_pos = value; }
     public Quaternion localRotation { get => m_rot; set => m_rot = value; }
     public Vector3 localScale { get => m_scale; set => m_scale = value; }
-    public Vector3 localEulerAngles { get => m_rot.eulerAngles; set => m_rot = Quaternion.Euler(value); }
 
     public Vector3 position
     {
@@ -27,12 +26,7 @@ public class Transform : Component, IEnumerable
         get { return m_parent == null ? m_rot : m_parent.rotation * m_rot; }
         set { m_rot = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
     }
-    public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
     public Vector3 lossyScale => m_parent == null ? m_scale : Vector3.Scale(m_parent.lossyScale, m_scale);
-    public Matrix4x4 localToWorldMatrix
-    {
-        get { var m = Matrix4x4.TRS(m_pos, m_rot, m_scale); return m_parent == null ? m : m_parent.localToWorldMatrix * m; }
-    }
 
     public Vector3 TransformPoint(Vector3 p)
     {
@@ -45,9 +39,6 @@ public class Transform : Component, IEnumerable
         var v = Quaternion.Inverse(m_rot) * (p - m_pos);
         return new Vector3(Div(v.x, m_scale.x), Div(v.y, m_scale.y), Div(v.z, m_scale.z));
     }
-    public Vector3 TransformDirection(Vector3 d) => rotation * d;
-    public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-    public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
     static float Div(float a, float b) => b == 0f ? 0f : a / b;
 
 
@@ -76,7 +67,6 @@ public class Transform : Component, IEnumerable
             m_scale = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
         }
     }
-    public void DetachChildren() { foreach (var c in m_children.ToArray()) c.parent = null; }
 
     public Transform Find(string name)
     {

@@ -132,7 +132,6 @@ public sealed class WWW : IDisposable
 
 public static class Caching
 {
-    public static bool ready => true;
     public static bool IsVersionCached(string url, int version) => false;
     public static bool CleanCache() => true;
 }

@@ -23,4 +23,18 @@ public class StartTests
         Assert.False(Main.musicSource.mute);
         Assert.False(Main.soundSources[0].mute);
     }
+
+    // The back key on the login screen: the SDK keeps the game, so the open notice is closed.
+    [Fact]
+    public void BackKeyClosesTheNotice()
+    {
+        Engine.StartLogin();
+        Assert.True(Engine.RunUntil(() => Main.panelSGLogin.noticeGo.activeSelf));
+
+        Input.SimulateKeyDown(KeyCode.Escape);
+        Engine.Frames(1);
+
+        Assert.True(Engine.RunUntil(() => !Main.panelSGLogin.noticeGo.activeSelf));
+        Assert.True(Main.panelSGLogin.panelMainGo.activeSelf);
+    }
 }
