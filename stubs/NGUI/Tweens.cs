@@ -1,5 +1,5 @@
-// Stand-in for NGUI 2.x: UITweener and the Tween* components (they really run over time), plus the
-// game's tween extensions as empty subclasses.
+// Stand-in for NGUI 2.x: UITweener and the tweens the game uses (alpha, position, scale) really run
+// over time; the other Tween* components and the game's tween extensions are empty subclasses.
 using System;
 using UnityEngine;
 
@@ -229,14 +229,6 @@ public class TweenPosition : UITweener
     public Vector3 position { get { return transform.localPosition; } set { transform.localPosition = value; } }
 
     protected override void OnUpdate(float factor, bool isFinished) { position = from * (1f - factor) + to * factor; }
-
-    public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
-    {
-        TweenPosition comp = Begin<TweenPosition>(go, duration);
-        comp.from = comp.position;
-        comp.to = pos;
-        return Finish(comp, duration);
-    }
 }
 
 public class TweenScale : UITweener
@@ -247,152 +239,14 @@ public class TweenScale : UITweener
     public Vector3 scale { get { return transform.localScale; } set { transform.localScale = value; } }
 
     protected override void OnUpdate(float factor, bool isFinished) { scale = from * (1f - factor) + to * factor; }
-
-    public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
-    {
-        TweenScale comp = Begin<TweenScale>(go, duration);
-        comp.from = comp.scale;
-        comp.to = scale;
-        return Finish(comp, duration);
-    }
 }
 
-public class TweenRotation : UITweener
-{
-    public Vector3 from;
-    public Vector3 to;
-
-    public Quaternion rotation { get { return transform.localRotation; } set { transform.localRotation = value; } }
-
-    protected override void OnUpdate(float factor, bool isFinished)
-    {
-        rotation = Quaternion.Slerp(Quaternion.Euler(from), Quaternion.Euler(to), factor);
-    }
-
-    public static TweenRotation Begin(GameObject go, float duration, Quaternion rot)
-    {
-        TweenRotation comp = Begin<TweenRotation>(go, duration);
-        comp.from = comp.rotation.eulerAngles;
-        comp.to = rot.eulerAngles;
-        return Finish(comp, duration);
-    }
-}
-
-public class TweenColor : UITweener
-{
-    public Color from = Color.white;
-    public Color to = Color.white;
-
-    public Color color
-    {
-        get { UIWidget w = GetComponentInChildren<UIWidget>(); return w != null ? w.color : Color.black; }
-        set { UIWidget w = GetComponentInChildren<UIWidget>(); if (w != null) w.color = value; }
-    }
-
-    protected override void OnUpdate(float factor, bool isFinished) { color = Color.Lerp(from, to, factor); }
-
-    public static TweenColor Begin(GameObject go, float duration, Color color)
-    {
-        TweenColor comp = Begin<TweenColor>(go, duration);
-        comp.from = comp.color;
-        comp.to = color;
-        return Finish(comp, duration);
-    }
-}
-
-public class TweenTransform : UITweener
-{
-    public Transform from;
-    public Transform to;
-
-    protected override void OnUpdate(float factor, bool isFinished)
-    {
-        if (from == null || to == null) return;
-        transform.position = from.position * (1f - factor) + to.position * factor;
-        transform.localScale = from.localScale * (1f - factor) + to.localScale * factor;
-        transform.rotation = Quaternion.Slerp(from.rotation, to.rotation, factor);
-    }
-
-    public static TweenTransform Begin(GameObject go, float duration, Transform to) { return Begin(go, duration, null, to); }
-
-    public static TweenTransform Begin(GameObject go, float duration, Transform from, Transform to)
-    {
-        TweenTransform comp = Begin<TweenTransform>(go, duration);
-        comp.from = from != null ? from : go.transform;
-        comp.to = to;
-        return Finish(comp, duration);
-    }
-}
-
-public class TweenVolume : UITweener
-{
-    public float from = 0f;
-    public float to = 1f;
-
-    public AudioSource audioSource { get { return GetComponent<AudioSource>(); } }
-
-    public float volume
-    {
-        get { AudioSource s = audioSource; return s != null ? s.volume : 0f; }
-        set { AudioSource s = audioSource; if (s != null) s.volume = value; }
-    }
-
-    protected override void OnUpdate(float factor, bool isFinished) { volume = from * (1f - factor) + to * factor; }
-
-    public static TweenVolume Begin(GameObject go, float duration, float targetVolume)
-    {
-        TweenVolume comp = Begin<TweenVolume>(go, duration);
-        comp.from = comp.volume;
-        comp.to = targetVolume;
-        return Finish(comp, duration);
-    }
-}
-
-public class TweenFOV : UITweener
-{
-    public float from = 45f;
-    public float to = 45f;
-
-    public float fov
-    {
-        get { Camera c = GetComponent<Camera>(); return c != null ? c.fieldOfView : 0f; }
-        set { Camera c = GetComponent<Camera>(); if (c != null) c.fieldOfView = value; }
-    }
-
-    protected override void OnUpdate(float factor, bool isFinished) { fov = from * (1f - factor) + to * factor; }
-
-    public static TweenFOV Begin(GameObject go, float duration, float to)
-    {
-        TweenFOV comp = Begin<TweenFOV>(go, duration);
-        comp.from = comp.fov;
-        comp.to = to;
-        return Finish(comp, duration);
-    }
-}
-
-public class TweenOrthoSize : UITweener
-{
-    public float from;
-    public float to;
-
-    public float orthoSize
-    {
-        get { Camera c = GetComponent<Camera>(); return c != null ? c.orthographicSize : 0f; }
-        set { Camera c = GetComponent<Camera>(); if (c != null) c.orthographicSize = value; }
-    }
-
-    protected override void OnUpdate(float factor, bool isFinished) { orthoSize = from * (1f - factor) + to * factor; }
-
-    public static TweenOrthoSize Begin(GameObject go, float duration, float to)
-    {
-        TweenOrthoSize comp = Begin<TweenOrthoSize>(go, duration);
-        comp.from = comp.orthoSize;
-        comp.to = to;
-        return Finish(comp, duration);
-    }
-}
-
-// The game's own tween extensions: registered for scripts only.
+public class TweenRotation : UITweener { protected override void OnUpdate(float factor, bool isFinished) { } }
+public class TweenColor : UITweener { protected override void OnUpdate(float factor, bool isFinished) { } }
+public class TweenTransform : UITweener { protected override void OnUpdate(float factor, bool isFinished) { } }
+public class TweenVolume : UITweener { protected override void OnUpdate(float factor, bool isFinished) { } }
+public class TweenFOV : UITweener { protected override void OnUpdate(float factor, bool isFinished) { } }
+public class TweenOrthoSize : UITweener { protected override void OnUpdate(float factor, bool isFinished) { } }
 public class TweenActorAlpha : UITweener { protected override void OnUpdate(float factor, bool isFinished) { } }
 public class TweenCirclePosition : UITweener { protected override void OnUpdate(float factor, bool isFinished) { } }
 public class TweenEulerAngle : UITweener { protected override void OnUpdate(float factor, bool isFinished) { } }

@@ -23,12 +23,7 @@ public class Renderer : Component
     public Material material { get => m_material; set => m_material = value; }
 }
 
-public class Camera : Behaviour
-{
-    public static Camera main => (Camera)FindObjectOfType(typeof(Camera));
-    public float orthographicSize = 1f, fieldOfView = 60f, nearClipPlane = -10f, farClipPlane = 10f, depth;
-    public Rect rect = new Rect(0, 0, 1, 1);
-}
+public class Camera : Behaviour { }
 
 public class AudioListener : Behaviour { public static float volume { get; set; } = 1f; }
 

@@ -41,7 +41,6 @@ public sealed class GameObject : Object
     public Collider collider => GetComponent<Collider>();
     public Renderer renderer => GetComponent<Renderer>();
     public AudioSource audio => GetComponent<AudioSource>();
-    public Camera camera => GetComponent<Camera>();
 
     public void SetActive(bool value)
     {

@@ -83,33 +83,6 @@ public struct Quaternion
         double h = angle * Mathf.Deg2Rad * 0.5, s = Math.Sin(h);
         return new Quaternion((float)(axis.x * s), (float)(axis.y * s), (float)(axis.z * s), (float)Math.Cos(h));
     }
-    public Vector3 eulerAngles
-    {
-        get
-        {
-            float sx = Mathf.Clamp(2f * (w * x - y * z), -1f, 1f), ey, ez;
-            if (Math.Abs(sx) < 0.9999f)
-            {
-                ey = (float)Math.Atan2(2f * (x * z + w * y), 1f - 2f * (x * x + y * y));
-                ez = (float)Math.Atan2(2f * (x * y + w * z), 1f - 2f * (x * x + z * z));
-            }
-            else { ey = (float)Math.Atan2(-2f * (x * z - w * y), 1f - 2f * (y * y + z * z)); ez = 0f; }
-            return new Vector3(Norm((float)Math.Asin(sx) * Mathf.Rad2Deg), Norm(ey * Mathf.Rad2Deg), Norm(ez * Mathf.Rad2Deg));
-        }
-        set { this = Euler(value); }
-    }
-    static float Norm(float a) { a %= 360f; return a < 0 ? a + 360f : a; }
-    public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-    {
-        t = Mathf.Clamp01(t);
-        float dot = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-        if (dot < 0) { b = new Quaternion(-b.x, -b.y, -b.z, -b.w); dot = -dot; }
-        float wa = 1 - t, wb = t;
-        if (dot < 0.9995f) { float th = (float)System.Math.Acos(dot), s = (float)System.Math.Sin(th); wa = (float)System.Math.Sin(wa * th) / s; wb = (float)System.Math.Sin(t * th) / s; }
-        Quaternion r = new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
-        float n = (float)System.Math.Sqrt(r.x * r.x + r.y * r.y + r.z * r.z + r.w * r.w);
-        return new Quaternion(r.x / n, r.y / n, r.z / n, r.w / n);
-    }
     public static Quaternion Inverse(Quaternion q)
     {
         float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;

@@ -59,7 +59,6 @@ public class Component : Object
     public Collider collider => GetComponent<Collider>();
     public Renderer renderer => GetComponent<Renderer>();
     public AudioSource audio => GetComponent<AudioSource>();
-    public Camera camera => GetComponent<Camera>();
 
     public T GetComponent<T>() => m_go.GetComponent<T>();
     public Component GetComponent(Type type) => m_go.GetComponent(type);
