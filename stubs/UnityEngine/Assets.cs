@@ -149,6 +149,4 @@ public class AudioClip : Object
 public class AssetBundle : Object
 {
     public Object Load(string name) => null;
-    public Object Load(string name, Type type) => null;
-    public bool Contains(string name) => false;
 }

@@ -13,26 +13,24 @@ public sealed class WWWForm
 {
     internal readonly List<KeyValuePair<string, string>> m_fields = new();
     public void AddField(string fieldName, string value) => m_fields.Add(new KeyValuePair<string, string>(fieldName, value ?? ""));
-    public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
     public byte[] data
     {
         get
         {
             var sb = new StringBuilder();
-            foreach (var f in m_fields) { if (sb.Length > 0) sb.Append('&'); sb.Append(WWW.EscapeURL(f.Key)).Append('=').Append(WWW.EscapeURL(f.Value)); }
+            foreach (var f in m_fields) { if (sb.Length > 0) sb.Append('&'); sb.Append(Uri.EscapeDataString(f.Key)).Append('=').Append(Uri.EscapeDataString(f.Value)); }
             return Encoding.UTF8.GetBytes(sb.ToString());
         }
     }
 }
 
-public sealed class WWW : IDisposable
+public sealed class WWW
 {
     static readonly HttpClient s_http = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
     volatile bool m_done;
     volatile float m_progress;
     byte[] m_bytes = new byte[0];
     string m_error;
-    Texture2D m_texture;
 
     public string url { get; private set; }
     public bool isDone => m_done;
@@ -48,23 +46,9 @@ public sealed class WWW : IDisposable
             return Encoding.UTF8.GetString(b, skip, b.Length - skip);
         }
     }
-    public Texture2D texture
-    {
-        get
-        {
-            if (m_texture == null && m_done) { m_texture = new Texture2D(2, 2); m_texture.LoadImage(m_bytes); }
-            return m_texture;
-        }
-    }
-    public AssetBundle assetBundle => null;
-
     public WWW(string url) => Start(url, null, null);
     public WWW(string url, WWWForm form) => Start(url, form != null ? form.data : null, form != null ? "application/x-www-form-urlencoded" : null);
-    public WWW(string url, byte[] postData) => Start(url, postData, "application/x-www-form-urlencoded");
-    public static WWW LoadFromCacheOrDownload(string url, int version) => new WWW(url);
     public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) => new WWW(url);
-    public static string EscapeURL(string s) => Uri.EscapeDataString(s ?? "");
-    public void Dispose() { }
 
     void Start(string u, byte[] post, string contentType)
     {
@@ -133,5 +117,4 @@ public sealed class WWW : IDisposable
 public static class Caching
 {
     public static bool IsVersionCached(string url, int version) => false;
-    public static bool CleanCache() => true;
 }
