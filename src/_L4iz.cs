@@ -125,29 +125,9 @@ public class _L4iz
         values[key] = value;
     }
 
-    public float _NrRx( string key, float def = 0f )
-    {
-        if ( values.ContainsKey( key ) )
-        {
-            return Convert.ToSingle( values[key] );
-        }
-        string setting = Setting( key );
-        return string.IsNullOrEmpty( setting ) ? def : Convert.ToSingle( setting, System.Globalization.CultureInfo.InvariantCulture );
-    }
-
     public void _WMjQ( string key, float value )
     {
         values[key] = value;
-    }
-
-    public bool _kzcE( string key, bool def = false )
-    {
-        return _KQ0G( key, def ? 1 : 0 ) != 0;
-    }
-
-    public void _MSLO( string key, bool value )
-    {
-        values[key] = value ? 1 : 0;
     }
 
     /// <summary>Unix seconds to local time.</summary>
