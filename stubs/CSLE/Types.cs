@@ -1,5 +1,5 @@
 // Stand-in for the CSLE script library, handing on to Roslyn: registered C# types and compiled
-// script classes, both driven by reflection (New, StaticCall, MemberCall, live members).
+// script classes, both driven by reflection (New, MemberCall, live members).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -50,11 +50,6 @@ namespace CSLE
         }
 
         protected virtual CLS_Content.Value Wrap(object o) { return new CLS_Content.Value(csType, o); }
-
-        public CLS_Content.Value StaticCall(CLS_Content content, string function, IList<CLS_Content.Value> _params)
-        {
-            return Call(content, null, function, _params);
-        }
 
         public CLS_Content.Value MemberCall(CLS_Content content, object object_this, string function, IList<CLS_Content.Value> _params)
         {
