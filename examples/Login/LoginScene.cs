@@ -69,7 +69,6 @@ public static class LoginScene
         GameObject open = Button(login.panelMainGo, "ButtonServerList", null, null);
         UIButtonActivate activate = open.AddComponent<UIButtonActivate>();
         activate.target = serverList;
-        activate.state = true;
 
         GameObject user = Node("PanelUser", root);
         PanelUser pu = user.AddComponent<PanelUser>();

@@ -28,31 +28,8 @@ public static class NGUITools
         return null;
     }
 
-    public static GameObject AddChild(GameObject parent) { return Attach(parent, new GameObject()); }
-
-    public static GameObject AddChild(GameObject parent, GameObject prefab) { return Attach(parent, Object.Instantiate(prefab) as GameObject); }
-
-    static GameObject Attach(GameObject parent, GameObject go)
-    {
-        if (go != null && parent != null)
-        {
-            Transform t = go.transform;
-            t.parent = parent.transform;
-            t.localPosition = Vector3.zero;
-            t.localRotation = Quaternion.identity;
-            t.localScale = Vector3.one;
-            go.layer = parent.layer;
-        }
-        return go;
-    }
-
-    // Nothing is played by the stand-in.
-    public static AudioSource PlaySound(AudioClip clip) { return PlaySound(clip, 1f, 1f); }
-    public static AudioSource PlaySound(AudioClip clip, float volume) { return PlaySound(clip, volume, 1f); }
-    public static AudioSource PlaySound(AudioClip clip, float volume, float pitch) { return null; }
-
     // NGUI 2.x symbol rules: "[-]" and any "[xxxxxx]" (bracket, six characters, bracket).
-    public static int ParseSymbol(string text, int index)
+    static int ParseSymbol(string text, int index)
     {
         int length = text.Length;
         if (index + 2 < length && text[index] == '[')
@@ -77,58 +54,36 @@ public static class NGUITools
 
 public static class NGUIMath { }
 
-public class NGUIDebug : MonoBehaviour
-{
-    public static void Log(string text) { Debug.Log(text); }
-}
+public class NGUIDebug : MonoBehaviour { }
 
 // Real time for UI animations, independent of Time.timeScale (NGUI 2.x).
 public class IgnoreTimeScale : MonoBehaviour
 {
     float mRt;
     float mTimeStart;
-    float mTimeDelta;
-    float mActual;
     bool mTimeStarted;
 
     public float realTime { get { return mRt; } }
 
-
     protected virtual void OnEnable()
     {
         mTimeStarted = true;
-        mTimeDelta = 0f;
         mTimeStart = Time.realtimeSinceStartup;
     }
 
+    // The real seconds since the last call (or since OnEnable); 0 on the first call otherwise.
     protected float UpdateRealTimeDelta()
     {
         mRt = Time.realtimeSinceStartup;
-        if (mTimeStarted)
-        {
-            mActual += System.Math.Max(0f, mRt - mTimeStart);
-            mTimeDelta = 0.001f * (float)System.Math.Round(mActual * 1000f);
-            mActual -= mTimeDelta;
-            if (mTimeDelta > 1f) mTimeDelta = 1f;
-            mTimeStart = mRt;
-        }
-        else
-        {
-            mTimeStarted = true;
-            mTimeStart = mRt;
-            mTimeDelta = 0f;
-        }
-        return mTimeDelta;
+        float delta = mTimeStarted ? System.Math.Max(0f, mRt - mTimeStart) : 0f;
+        mTimeStarted = true;
+        mTimeStart = mRt;
+        return delta;
     }
 }
 
-public class Localization : MonoBehaviour
-{
-    public static Localization instance;
-    public string Get(string key) { return key; }
-}
-
-public class UILocalize : MonoBehaviour { public string key; }
+public class Localization : MonoBehaviour { }
+public class UILocalize : MonoBehaviour { }
 public class UIAtlas : MonoBehaviour
 {
     public enum Coordinates { Pixels, TexCoords }

@@ -5,18 +5,14 @@ using UnityEngine;
 
 public abstract class UITweener : IgnoreTimeScale
 {
-    public enum Method { Linear, EaseIn, EaseOut, EaseInOut, BounceIn, BounceOut }
-    public enum Style { Once, Loop, PingPong }
+    public enum Method { Linear, EaseIn, EaseOut }
+    public enum Style { Once }
     public delegate void OnFinished(UITweener tween);
 
-    public static UITweener current;
-
     public Method method = Method.Linear;
-    public Style style = Style.Once;
     public bool ignoreTimeScale = true;
     public float delay = 0f;
     public float duration = 1f;
-    public bool steeperCurves = false;
     public int tweenGroup = 0;
     public OnFinished onFinished;
     public GameObject eventReceiver;
@@ -28,7 +24,7 @@ public abstract class UITweener : IgnoreTimeScale
     float mAmountPerDelta = 1f;
     float mFactor;
 
-    public float amountPerDelta
+    float amountPerDelta
     {
         get
         {
@@ -41,15 +37,9 @@ public abstract class UITweener : IgnoreTimeScale
         }
     }
 
-    public float factor { get { return mFactor; } }
-
-    public AnimationOrTween.Direction direction
-    {
-        get { return amountPerDelta < 0f ? AnimationOrTween.Direction.Reverse : AnimationOrTween.Direction.Forward; }
-    }
-
     protected void Start() { Update(); }
 
+    // Plays once: forward from 0 to 1, or backward from 1 to 0, then finishes and disables itself.
     protected void Update()
     {
         float delta = ignoreTimeScale ? UpdateRealTimeDelta() : Time.deltaTime;
@@ -62,79 +52,27 @@ public abstract class UITweener : IgnoreTimeScale
         if (time < mStartTime) return;
 
         mFactor += amountPerDelta * delta;
-        if (style == Style.Loop)
-        {
-            if (mFactor > 1f) mFactor -= (float)Math.Floor(mFactor);
-        }
-        else if (style == Style.PingPong)
-        {
-            if (mFactor > 1f)
-            {
-                mFactor = 1f - (mFactor - (float)Math.Floor(mFactor));
-                mAmountPerDelta = -mAmountPerDelta;
-            }
-            else if (mFactor < 0f)
-            {
-                mFactor = -mFactor;
-                mFactor -= (float)Math.Floor(mFactor);
-                mAmountPerDelta = -mAmountPerDelta;
-            }
-        }
-
-        if (style == Style.Once && (mFactor > 1f || mFactor < 0f))
+        if (mFactor > 1f || mFactor < 0f)
         {
             mFactor = Math.Clamp(mFactor, 0f, 1f);
             Sample(mFactor, true);
-            current = this;
             if (onFinished != null) onFinished(this);
             if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
                 eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
-            current = null;
-            if ((mFactor == 1f && mAmountPerDelta > 0f) || (mFactor == 0f && mAmountPerDelta < 0f)) enabled = false;
+            enabled = false;
         }
         else Sample(mFactor, false);
     }
 
     protected void OnDisable() { mStarted = false; }
 
-    public void Sample(float factor, bool isFinished)
+    void Sample(float factor, bool isFinished)
     {
         float val = Math.Clamp(factor, 0f, 1f);
         const float pi = (float)Math.PI;
-        switch (method)
-        {
-            case Method.EaseIn:
-                val = 1f - MathF.Sin(0.5f * pi * (1f - val));
-                if (steeperCurves) val *= val;
-                break;
-            case Method.EaseOut:
-                val = MathF.Sin(0.5f * pi * val);
-                if (steeperCurves) { val = 1f - val; val = 1f - val * val; }
-                break;
-            case Method.EaseInOut:
-                val = val - MathF.Sin(val * 2f * pi) / (2f * pi);
-                if (steeperCurves)
-                {
-                    val = val * 2f - 1f;
-                    float sign = Math.Sign(val);
-                    val = 1f - Math.Abs(val);
-                    val = 1f - val * val;
-                    val = sign * val * 0.5f + 0.5f;
-                }
-                break;
-            case Method.BounceIn: val = BounceLogic(val); break;
-            case Method.BounceOut: val = 1f - BounceLogic(1f - val); break;
-        }
+        if (method == Method.EaseIn) val = 1f - MathF.Sin(0.5f * pi * (1f - val));
+        else if (method == Method.EaseOut) val = MathF.Sin(0.5f * pi * val);
         OnUpdate(val, isFinished);
-    }
-
-    static float BounceLogic(float val)
-    {
-        if (val < 0.363636f) val = 7.5685f * val * val;
-        else if (val < 0.727272f) val = 7.5625f * (val -= 0.545454f) * val + 0.75f;
-        else if (val < 0.909090f) val = 7.5625f * (val -= 0.818181f) * val + 0.9375f;
-        else val = 7.5625f * (val -= 0.9545454f) * val + 0.984375f;
-        return val;
     }
 
     public void Play(bool forward)
@@ -151,12 +89,6 @@ public abstract class UITweener : IgnoreTimeScale
         Sample(mFactor, false);
     }
 
-    public void Toggle()
-    {
-        mAmountPerDelta = mFactor > 0f ? -amountPerDelta : Math.Abs(amountPerDelta);
-        enabled = true;
-    }
-
     protected abstract void OnUpdate(float factor, bool isFinished);
 
     public static T Begin<T>(GameObject go, float duration) where T : UITweener
@@ -167,7 +99,6 @@ public abstract class UITweener : IgnoreTimeScale
         comp.duration = duration;
         comp.mFactor = 0f;
         comp.mAmountPerDelta = Math.Abs(comp.mAmountPerDelta);
-        comp.style = Style.Once;
         comp.eventReceiver = null;
         comp.callWhenFinished = null;
         comp.onFinished = null;

@@ -68,11 +68,6 @@ public class UIPanel : MonoBehaviour
     // Project-added: the clip range the panel was designed with.
     public Vector4 orgClipRange;
     public float alpha = 1f;
-
-    public List<UIWidget> widgets
-    {
-        get { return new List<UIWidget>(System.Array.FindAll(GetComponentsInChildren<UIWidget>(true), w => w.panel == this)); }
-    }
 }
 
 public class UIRoot : MonoBehaviour

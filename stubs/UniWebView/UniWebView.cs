@@ -77,28 +77,8 @@ public class UniWebViewEdgeInsets
     }
 }
 
-// A message from the page, "scheme://path?key=value&...".
+// A message from the page; the game reads its path.
 public struct UniWebViewMessage
 {
-    public string rawMessage;
-    public string scheme;
     public string path;
-    public Dictionary<string, string> args;
-
-    public UniWebViewMessage(string rawMessage)
-    {
-        this.rawMessage = rawMessage;
-        args = new Dictionary<string, string>();
-        int s = rawMessage.IndexOf("://");
-        scheme = s >= 0 ? rawMessage.Substring(0, s) : "";
-        string rest = s >= 0 ? rawMessage.Substring(s + 3) : rawMessage;
-        int q = rest.IndexOf('?');
-        path = System.Uri.UnescapeDataString(q >= 0 ? rest.Substring(0, q) : rest);
-        if (q < 0) return;
-        foreach (string pair in rest.Substring(q + 1).Split('&'))
-        {
-            int e = pair.IndexOf('=');
-            if (e > 0) args[System.Uri.UnescapeDataString(pair.Substring(0, e))] = System.Uri.UnescapeDataString(pair.Substring(e + 1));
-        }
-    }
 }

@@ -79,15 +79,8 @@ public sealed class Animation : Behaviour, IEnumerable
     public IEnumerator GetEnumerator() => States.ToArray().GetEnumerator();
     public int GetClipCount() => States.Count;
     public AnimationClip GetClip(string name) { var s = this[name]; return s != null ? s.clip : null; }
-    public void AddClip(AnimationClip c, string newName)
-    {
-        var l = States;
-        l.RemoveAll(s => s.name == newName);
-        AddState(c, newName);
-    }
 
     public bool isPlaying => States.Exists(s => s.enabled);
-    public bool IsPlaying(string name) { var s = this[name]; return s != null && s.enabled; }
 
     public bool Play() { var c = clip; return c != null && Play(States.Exists(s => s.name == c.name) ? c.name : States[0].name); }
     public bool Play(string animation) => Play(animation, PlayMode.StopSameLayer);

@@ -26,7 +26,6 @@ public sealed class GameObject : Object
     public GameObject gameObject => this;
     public int layer { get; set; }
     public string tag { get; set; } = "Untagged";
-    public bool CompareTag(string t) => tag == t;
     public bool activeSelf => m_activeSelf;
     public bool activeInHierarchy
     {

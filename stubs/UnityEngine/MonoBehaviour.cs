@@ -28,24 +28,6 @@ public class MonoBehaviour : Behaviour
     public void StopCoroutine(IEnumerator routine) => Player.StopCoroutines(this, c => c.m_stack.Count > 0 && c.m_root == routine);
     public void StopCoroutine(Coroutine routine) => Player.StopCoroutines(this, c => c == routine);
     public void StopAllCoroutines() => Player.StopCoroutines(this, c => true);
-
-    // Invoke runs as a coroutine named "Invoke:<method>" (so it stops with the object, unlike Unity's).
-    public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, -1f);
-    public void InvokeRepeating(string methodName, float time, float repeatRate) => Player.StartCoroutine(this, Invoker(methodName, time, repeatRate), "Invoke:" + methodName);
-    public void CancelInvoke() => Player.StopCoroutines(this, c => c.m_methodName != null && c.m_methodName.StartsWith("Invoke:"));
-    public void CancelInvoke(string methodName) => StopCoroutine("Invoke:" + methodName);
-    IEnumerator Invoker(string methodName, float time, float repeat)
-    {
-        yield return new WaitForSeconds(time);
-        while (true)
-        {
-            var m = Player.FindMethod(GetType(), methodName, 0);
-            if (m != null) Player.Call(this, m, null, out _);
-            else Debug.LogError("Trying to Invoke method: " + GetType().Name + "." + methodName + " couldn't be called.");
-            if (repeat <= 0) yield break;
-            yield return new WaitForSeconds(repeat);
-        }
-    }
 }
 
 public class YieldInstruction { }

@@ -34,14 +34,11 @@ public class Object
     public static void Destroy(Object obj, float t) => Player.Destroy(obj, t);
     public static void DestroyObject(Object obj) => Player.Destroy(obj, 0f);
     public static void DestroyObject(Object obj, float t) => Player.Destroy(obj, t);
-    public static void DestroyImmediate(Object obj) => Player.DestroyNow(obj);
-    public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => Player.DestroyNow(obj);
     public static void DontDestroyOnLoad(Object target) => Player.DontDestroyOnLoad(target);
     public static Object Instantiate(Object original) => Player.Instantiate(original, null, null);
     public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Player.Instantiate(original, position, rotation);
     public static T Instantiate<T>(T original) where T : Object { return (T)Player.Instantiate(original, null, null); }
     public static Object[] FindObjectsOfType(Type type) => Player.FindObjectsOfType(type).ToArray();
-    public static Object FindObjectOfType(Type type) { var l = Player.FindObjectsOfType(type); return l.Count > 0 ? l[0] : null; }
 }
 
 public class Component : Object
@@ -52,7 +49,6 @@ public class Component : Object
     public GameObject gameObject => m_go;
     public Transform transform => m_go != null ? m_go.transform : null;
     public string tag { get => m_go.tag; set => m_go.tag = value; }
-    public bool CompareTag(string t) => m_go.tag == t;
 
     // Unity 4 shortcut properties.
     public Animation animation => GetComponent<Animation>();

@@ -61,7 +61,5 @@ public static class Resources
         }
     }
 
-    public static Object[] LoadAll(string path) => new Object[0];
-    public static Object[] LoadAll(string path, Type systemTypeInstance) => new Object[0];
     public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
 }

@@ -446,7 +446,7 @@ public class LoginTests : IDisposable
 		PanelSGLogin login = StartLogin();
 		PanelSelectLanguage.NewInstance();
 		Engine.Frames(1);
-		PanelSelectLanguage panel = (PanelSelectLanguage)UnityEngine.Object.FindObjectOfType(typeof(PanelSelectLanguage));
+		PanelSelectLanguage panel = (PanelSelectLanguage)UnityEngine.Object.FindObjectsOfType(typeof(PanelSelectLanguage)).FirstOrDefault();
 		Click(panel.transform.Find(button));
 		Click(panel.transform.Find("ButtonHK"));
 
@@ -460,7 +460,7 @@ public class LoginTests : IDisposable
 	{
 		StartLogin();
 		PanelSGLoading.ShowLoading();
-		PanelSGLoading panel = (PanelSGLoading)UnityEngine.Object.FindObjectOfType(typeof(PanelSGLoading));
+		PanelSGLoading panel = (PanelSGLoading)UnityEngine.Object.FindObjectsOfType(typeof(PanelSGLoading)).FirstOrDefault();
 		Assert.True(PanelSGLoading.activeSelf);
 		Assert.Null(panel.texBg.mainTexture);
 

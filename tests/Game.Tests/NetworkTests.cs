@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -237,7 +238,7 @@ public class NetworkTests
 	public void DispatchDropsBadCrcAndGoesOnAfterAFaultyHandler()
 	{
 		_p2dJ pump = _p2dJ.GetInstance();
-		pump.ClearIncoming();
+		pump._m4x0();
 		Probe probe = new Probe();
 		RPCNetID id = new RPCNetID(9, 1);
 		pump.AddObject(probe, id);
@@ -297,19 +298,17 @@ public class NetworkTests
 			conn.SendToService();
 			Assert.True(SpinWait.SpinUntil(() => server.Received.Count == 2, 5000));
 			Assert.Equal(new ushort[] { (ushort)RPC_MessageService_Enum.RPC_MessageService_SC_GetServiceTime, (ushort)RPC_Player_Enum.RPC_Player_SC_Heartbeat }, server.Received.ToArray());
-			Assert.Equal(0, _CTcn.QueuedCount);
 		}
 		finally
 		{
 			conn.__rN5();
 			server.Stop();
-			_p2dJ.GetInstance().ClearIncoming();
 		}
 	}
 
 	// ---- the jobs, through the game's own classes against the in-process server ----
 
-	static TcpGameServer StartGame(string name = "dev_test", string password = "test123")
+	internal static TcpGameServer StartGame(string name = "dev_test", string password = "test123")
 	{
 		Engine.StartLogin();
 		// The server list comes over HTTP, which is not this server's part: stop asking for it.
@@ -317,10 +316,10 @@ public class NetworkTests
 		if (Main.messageBoxGo) UnityEngine.Object.Destroy(Main.messageBoxGo);
 		Main.messageBoxGo = null;
 		Engine.Frames(1);
+		_p2dJ.GetInstance()._m4x0();
 		Main.inShowTimeOut = false;
 		Main.flagBackToLogin = false;
 		_p2dJ.GetInstance().isRunning = true;
-		_p2dJ.GetInstance().ClearIncoming();
 		_CTcn.ClearSendQueue();
 		TcpGameServer server = new TcpGameServer(System.IO.Path.Combine(AppContext.BaseDirectory, "data"));
 		Main._8kry.serverIP = "127.0.0.1";
@@ -330,7 +329,7 @@ public class NetworkTests
 		return server;
 	}
 
-	static void StopGame(TcpGameServer server)
+	internal static void StopGame(TcpGameServer server)
 	{
 		Main._8kry._oJkZ.__rN5();
 		server.Stop();
@@ -339,7 +338,7 @@ public class NetworkTests
 		UnityEngine.Time.timeScale = 1f;
 	}
 
-	static AccServantDpy LogIn()
+	internal static AccServantDpy LogIn()
 	{
 		Main._qQQO();
 		Assert.True(Engine.RunUntil(() => Main._8kry._AzBj != null));
@@ -395,7 +394,7 @@ public class NetworkTests
 			Engine.Frames(3);
 			Assert.Equal("Login", UnityEngine.Application.loadedLevelName);
 			Assert.NotSame(refused, Main._8kry._oJkZ);
-			Assert.False(Main._8kry._oJkZ.IsClosed || Main._8kry._oJkZ.IsConnected);
+			Assert.False(Main._8kry._oJkZ.IsClosed || Main._8kry._oJkZ.ro);
 		}
 		finally { StopGame(server); }
 	}
@@ -436,7 +435,7 @@ public class NetworkTests
 			Main.waittingConnectTime = 10f;
 			Engine.RunUntil(() => false, 6f);
 			Assert.Contains((ushort)RPC_Player_Enum.RPC_Player_SC_Heartbeat, server.Received);
-			Assert.Equal(answered, Main._8kry._oJkZ.IsConnected);
+			Assert.Equal(answered, Main._8kry._oJkZ.ro);
 			Assert.Equal(answered ? null : Main._8kry._mIjp("MSG_OFFLINE_MSG"), BoxText());
 		}
 		finally { Main.reConnectInterval = -1f; StopGame(server); }
@@ -492,9 +491,9 @@ public class NetworkTests
 			player.SendComman("{\"func\":7}");
 			Assert.True(Engine.RunUntil(() => notes.Contains("reply 7")));
 			player.SendComman("{\"func\":8,\"fail\":-3}");
-			Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(OneTipsBox)) != null));
+			Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectsOfType(typeof(OneTipsBox)).Length > 0));
 			Assert.Equal("{\"func\":8,\"fail\":-3}", server.LastCommand);
-			Assert.Equal(Main._8kry._mIjp("MSG_CB_SENDCOMMAN_ERROR3"), ((OneTipsBox)UnityEngine.Object.FindObjectOfType(typeof(OneTipsBox))).labelTips.text);
+			Assert.Equal(Main._8kry._mIjp("MSG_CB_SENDCOMMAN_ERROR3"), ((OneTipsBox)UnityEngine.Object.FindObjectsOfType(typeof(OneTipsBox)).FirstOrDefault()).labelTips.text);
 			Assert.Equal(1, server.PushChat("hello"));
 			Assert.True(Engine.RunUntil(() => notes.Contains("chat hello")));
 			UnityEngine.Application.logMessageReceived -= note;

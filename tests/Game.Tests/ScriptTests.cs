@@ -357,7 +357,9 @@ class ProcessNetwork
         {
             Assert.False(panel.gameObject.activeSelf);
             Assert.Same(panel, DynScirptBehaviour._6bpG("ScriptTestPanel", Main.instance.transform.parent));
-            Assert.True(panel.gameObject.activeSelf && tween.enabled && tween.direction == AnimationOrTween.Direction.Forward);
+            Assert.True(panel.gameObject.activeSelf && tween.enabled);
+            Engine.Frames(15);
+            Assert.Equal(Vector3.one, panel.transform.localScale);
         }
         else
         {

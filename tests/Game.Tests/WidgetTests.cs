@@ -25,14 +25,19 @@ public class WidgetTests
     }
 
 
-    static AnimationClip Clip(float length, string evt = null, WrapMode wrap = WrapMode.Once)
+    // A legacy Animation with the given clips, built from a test prefab as the game's own prefabs carry them.
+    static Animation Animated(string name, params string[] clips)
     {
-        AnimationClip c = new AnimationClip { length = length, wrapMode = wrap };
-        if (evt != null)
-        {
-            c.events = new[] { new AnimationEvent { functionName = evt, time = length } };
-        }
-        return c;
+        WriteAsset("Test/" + name + ".prefab.json", "{ \"name\": \"" + name + "\", \"components\": [ { \"type\": \"Animation\","
+            + " \"fields\": { \"playAutomatically\": false, \"clips\": [ " + string.Join(", ", clips) + " ] } } ] }");
+        return ((GameObject)Object.Instantiate(Resources.Load("Test/" + name))).animation;
+    }
+
+    static string Clip(string name, float length, string evt = null, string wrap = "Once")
+    {
+        string len = length.ToString(System.Globalization.CultureInfo.InvariantCulture);
+        string events = evt == null ? "" : ", \"events\": [ { \"function\": \"" + evt + "\", \"time\": " + len + " } ]";
+        return "{ \"name\": \"" + name + "\", \"length\": " + len + ", \"wrapMode\": \"" + wrap + "\"" + events + " }";
     }
 
     // Test data, written where the program's Resources are read.
@@ -122,14 +127,11 @@ public class WidgetTests
     {
         Engine.StartLogin();
         Main.instance.mHorseLightMsgs.Add("default");
-        GameObject go = new GameObject("HorseLight");
-        Animation anim = go.AddComponent<Animation>();
-        anim.AddClip(Clip(0.5f, "OnShowBgDone"), "HorseLightShowBG");
-        for (int i = 1; i <= 4; i++)
-        {
-            anim.AddClip(Clip(1f, "OnShowMsgDone"), "HorseLightShowOneMsgX" + i);
-        }
-        anim.AddClip(Clip(0.5f, "OnHideBgDone"), "HorseLightHide");
+        Animation anim = Animated("HorseLight", Clip("HorseLightShowBG", 0.5f, "OnShowBgDone"),
+            Clip("HorseLightShowOneMsgX1", 1f, "OnShowMsgDone"), Clip("HorseLightShowOneMsgX2", 1f, "OnShowMsgDone"),
+            Clip("HorseLightShowOneMsgX3", 1f, "OnShowMsgDone"), Clip("HorseLightShowOneMsgX4", 1f, "OnShowMsgDone"),
+            Clip("HorseLightHide", 0.5f, "OnHideBgDone"));
+        GameObject go = anim.gameObject;
         PanelSGHorseLight light = go.AddComponent<PanelSGHorseLight>();
         light.msg = Add<UILabel>("msg", go);
         light.bgGo = new GameObject("bg");
@@ -140,10 +142,10 @@ public class WidgetTests
         PanelSGHorseLight.AddHorseLight(Enumerable.Range(0, 16).Select(i => "m" + i).ToList());
         Assert.Equal("m0", light.msg.text);
         Run(4);
-        Assert.True(anim.IsPlaying("HorseLightShowOneMsgX2"));
+        Assert.True(anim["HorseLightShowOneMsgX2"].enabled);
         Run(8);
         Assert.Equal("m1", light.msg.text);
-        Assert.True(anim.IsPlaying("HorseLightShowOneMsgX1"));
+        Assert.True(anim["HorseLightShowOneMsgX1"].enabled);
 
         Run(14 * 8);
         Assert.Equal("m15", light.msg.text);
@@ -159,10 +161,8 @@ public class WidgetTests
     public void WorldHorseLightShowsEachBroadcastForItsTime()
     {
         Engine.Reset();
-        GameObject go = new GameObject("World");
-        Animation anim = go.AddComponent<Animation>();
-        anim.AddClip(Clip(1f), "WorldHorseShow");
-        anim.AddClip(Clip(1f), "WorldHorseOut");
+        Animation anim = Animated("World", Clip("WorldHorseShow", 1f), Clip("WorldHorseOut", 1f));
+        GameObject go = anim.gameObject;
         PanelSGWorldHorseLight world = go.AddComponent<PanelSGWorldHorseLight>();
         world.labelMsg = Add<UILabel>("msg", go);
         world.spriteBG = Add<UISprite>("bg", go);
@@ -176,7 +176,7 @@ public class WidgetTests
         Assert.Equal("b", world.labelMsg.text);
         Run(41 * 2);
         Assert.False(world.spriteBG.gameObject.activeSelf);
-        Assert.True(anim.IsPlaying("WorldHorseOut"));
+        Assert.True(anim["WorldHorseOut"].enabled);
 
         world.AddWorldHorseLight("d");
         Run(80);
@@ -304,9 +304,9 @@ public class WidgetTests
         OneShowText text = OneShowText.NewInstance(parent, Vector3.zero, "hi", "OneShowText");
         Assert.Null(OneShowText.NewInstance(parent, Vector3.zero, "hi", "NoSuchClip"));
         Assert.Equal("+5", pop.Text.text);
-        Assert.True(money.animation.IsPlaying("UseMoney"));
+        Assert.True(money.animation["UseMoney"].enabled);
         Assert.Equal("Pass", pass.spriteShow.spriteName);
-        Assert.True(pass.animation.IsPlaying("OneSGSpriteShowAnimation1"));
+        Assert.True(pass.animation["OneSGSpriteShowAnimation1"].enabled);
 
         Run(7);
         Assert.True(money != null && text != null);
@@ -420,13 +420,12 @@ public class WidgetTests
         Near(15f, shot.transform.localPosition.x);
         Near(51f, shot.transform.localPosition.y);
 
-        GameObject fx = new GameObject("fx");
+        Animation anim = Animated("fx", Clip("Boom", 1f));
+        GameObject fx = anim.gameObject;
         fx.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
         ParticleSystem child = Add<ParticleSystem>("child", fx);
         fx.AddComponent<ParticleSystemScale>();
         child.gameObject.AddComponent<ParticleSystemIgnoreTime>();
-        Animation anim = fx.AddComponent<Animation>();
-        anim.AddClip(Clip(1f), "Boom");
         anim.Play("Boom");
         fx.AddComponent<AnimationPerfabScript>();
         Time.timeScale = 0f;
@@ -561,31 +560,33 @@ public class WidgetTests
     [Fact]
     public void PayAnswersUnpaidWithoutCreditAndShowsTheFailureTip()
     {
-        Engine.StartLogin();
-        AllowTip();
-        Object.Destroy(GameObject.Find("LoginUIRoot"));
-        Main.panelSGLogin = null;
-        new GameObject("MainMenuRoot");
-        Engine.Frames(1);
-        _QM4u account = new _QM4u();
-        account.SetInt("UID", 7);
-        Main._8kry._46Qc("Account", account);
-        Main._8kry._AzBj = new AccServantDpy();
-        _CTcn.ClearSendQueue();
+        GameServerStub.TcpGameServer server = NetworkTests.StartGame();
+        try
+        {
+            NetworkTests.LogIn();
+            AllowTip();
+            Object.Destroy(GameObject.Find("LoginUIRoot"));
+            Main.panelSGLogin = null;
+            new GameObject("MainMenuRoot");
+            Engine.Frames(1);
+            _QM4u account = new _QM4u();
+            account.SetInt("UID", 7);
+            Main._8kry._46Qc("Account", account);
 
-        BratavanSDK.Pay("gem6", "Gems", 6);
-        Assert.NotNull(Main.goWaitting);
-        Assert.True(Engine.RunUntil(() => Main.goWaitting == null, 1f));
-        Assert.Equal(0, _CTcn.QueuedCount);
-        Assert.Equal("支付失败", LastTip());
+            BratavanSDK.Pay("gem6", "Gems", 6);
+            Assert.NotNull(Main.goWaitting);
+            Assert.True(Engine.RunUntil(() => Main.goWaitting == null, 1f));
+            Assert.Equal("支付失败", LastTip());
 
-        Engine.Frames(40);
-        SignInSdk.PayAnswersPaid = true;
-        BratavanSDK.Pay("gem6", "Gems", 6);
-        Engine.Frames(2);
-        Assert.Equal(1, _CTcn.QueuedCount);
-        Assert.Equal("支付成功", LastTip());
-        _CTcn.ClearSendQueue();
+            Engine.Frames(40);
+            SignInSdk.PayAnswersPaid = true;
+            BratavanSDK.Pay("gem6", "Gems", 6);
+            Assert.True(Engine.RunUntil(() => server.LastCommand != null));
+            Assert.Equal("支付成功", LastTip());
+            Assert.StartsWith("{\"func\":88888,", server.LastCommand);
+            Assert.Single(server.Received, (ushort)RPC_Player_Enum.RPC_Player_SC_SendComman);
+        }
+        finally { NetworkTests.StopGame(server); }
     }
 
     [Fact]
@@ -648,9 +649,8 @@ public class WidgetTests
     public void AnimationIgronTimeRunsItsClipOnRealTime()
     {
         Engine.Reset();
-        GameObject go = new GameObject("ui");
-        Animation anim = go.AddComponent<Animation>();
-        anim.AddClip(Clip(2f, null, WrapMode.Loop), "Idle");
+        Animation anim = Animated("ui", Clip("Idle", 2f, null, "Loop"));
+        GameObject go = anim.gameObject;
         go.AddComponent<AnimationIgronTime>();
         Time.timeScale = 0f;
         Run(11, 0.1f);

@@ -20,11 +20,6 @@ namespace Dradenia.Network
 			return ( m_Mask & mask ) != 0;
 		}
 
-		public void Set(int mask)
-		{
-			m_Mask |= (ushort)mask;
-		}
-
 		public void Write(PacketBuff packetBuff)
 		{
 			packetBuff.Write(m_Mask);

@@ -23,7 +23,6 @@ namespace Dradenia.Network
 		private volatile bool closed;
 		private readonly object stateLock = new object();
 
-		public bool IsConnected { get { return connected; } }
 		public bool IsClosed { get { return closed; } }
 
 		public void _amTa()
@@ -211,11 +210,6 @@ namespace Dradenia.Network
 				sendQueue.AddRange( oldQueue );
 				oldQueue.Clear();
 			}
-		}
-
-		public static int QueuedCount
-		{
-			get { lock ( sendQueue ) { return sendQueue.Count + oldQueue.Count; } }
 		}
 
 		// Whatever is queued now belongs to no open connection: it waits for ReSendOldQueue.

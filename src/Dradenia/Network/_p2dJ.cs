@@ -28,14 +28,6 @@ namespace Dradenia.Network
 			}
 		}
 
-		public void ClearIncoming()
-		{
-			lock ( incoming )
-			{
-				incoming.Clear();
-			}
-		}
-
 		public void _m4x0()
 		{
 			while ( true )
@@ -140,11 +132,6 @@ namespace Dradenia.Network
 			{
 				objects.Remove( k );
 			}
-		}
-
-		public void ClearObjects()
-		{
-			objects.Clear();
 		}
 	}
 }
