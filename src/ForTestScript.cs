@@ -60,7 +60,6 @@ public class ForTestScript : MonoBehaviour
 			envs.Add(env);
 			
 		}
-		Logger.LogInfo("script environments=" + envs.Count);
 	}
 
 	

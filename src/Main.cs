@@ -230,10 +230,6 @@ public class Main : IgnoreTimeScale
                 DynScirptBehaviour._6bpG( "TestBgMap", gameObject.transform.parent );
             }
         }
-        else
-        {
-            Logger.LogWarning( "load Login/MainScene.jpg failed:" + www.error );
-        }
     }
 
     public void Start()
@@ -255,7 +251,6 @@ public class Main : IgnoreTimeScale
         int musicMute = PlayerPrefs.GetInt( SGP_BGM );
         mbMusicMute = musicMute == 1;
         musicSource.mute = mbMusicMute;
-        Logger.LogInfo( "sound mute=" + mbSoundMute + ",music mute=" + mbMusicMute );
 
         waittingConnectTime = -10000000000f;
         DynScirptBehaviour.Init();
@@ -268,7 +263,6 @@ public class Main : IgnoreTimeScale
             RPCBase_LoginService_S.RegisterRpcHashes();
             AccServantDpy_Client.RegisterRpcHashes();
             SGChat_Client.RegisterRpcHashes();
-            Logger.LogInfo( "rpc hashes registered=" + _8kry.ࡤ.Count );
             ResourceManager.Init();
             BratavanSDK.Init();
             Logger.LogWarning( "systemMemorySize=" + SystemInfo.systemMemorySize.ToString() );

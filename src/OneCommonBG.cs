@@ -35,8 +35,8 @@ public class OneCommonBG : MonoBehaviour
 			{
 				if(oneDynamicTexture != null)
 				{
-					// Hiding fades the texture and then destroys it; the reference reads null once
-					// it is destroyed. SetTexNull clears it during the fade.
+					// Hiding fades the texture and then destroys it, but the reference stays set;
+					// SetTexNull clears it.
 					oneDynamicTexture.Hide();
 				}
 			}
@@ -53,8 +53,8 @@ public class OneCommonBG : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Needed only while a hide is still fading, because show(true) creates a new texture only once
-	/// this reference is null.
+	/// Needed after a hide, because show(true) creates a new texture only once this reference is
+	/// null.
 	/// </summary>
 	public void SetTexNull()
 	{

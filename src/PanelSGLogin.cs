@@ -144,7 +144,6 @@ public partial class PanelSGLogin : MonoBehaviour
         else
         {
             // 显示第二张淡入过渡图片
-                Logger.LogInfo("splash loaded");
                 texFirst.material = new Material(Shader.Find("Unlit/Transparent Colored"));
                 texFirst.material.mainTexture = ResourceManager.LoadTextureFormBytes(www.bytes);
                 texFirst.gameObject.SetActive(true);
@@ -179,7 +178,6 @@ public partial class PanelSGLogin : MonoBehaviour
         yield return new WaitForSeconds(0.05f);
         panelMainGo.SetActive(true);
         noticeGo.SetActive(true);
-        Logger.LogInfo("main panel shown");
 
         Main.musicSource.Play();
     }

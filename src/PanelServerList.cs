@@ -164,8 +164,8 @@ public class PanelServerList : MonoBehaviour
             }
             gServerListScroll.Remove(0);
 
-            // The loop only drains key -1. If any other scroll value remains as a key, the lookup
-            // of -1 throws KeyNotFoundException as soon as -1 is no longer a key.
+            // The loop only drains key -1. If any other scroll value remains as a key, the loop
+            // never ends.
             while (gServerListScroll.Count > 0)
             {
 

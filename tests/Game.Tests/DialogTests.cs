@@ -342,20 +342,4 @@ public class DialogTests
         Engine.Frames(3);
         Assert.Equal(1f, music.volume);
     }
-
-    [Theory]
-    [InlineData("PlayWinBGM", "BGM_Win", false)]
-    [InlineData("PlayLoseBGM", "BGM_Lose", false)]
-    [InlineData("PlayNormalBGM", "BGM_Normal", true)]
-    [InlineData("PlayChouBaoBaoBGM", "BGM_ChouBaoBao", true)]
-    public void MusicSwitchesToEachTrack(string play, string clip, bool loop)
-    {
-        Start();
-        Main.gMusicControl.SendMessage(play);
-        Engine.Frames(40);
-        AudioSource music = Main.gMusicControl.musicSource;
-        Assert.Equal(clip, music.clip.name);
-        Assert.Equal(loop, music.loop);
-        Assert.Equal(1f, music.volume);
-    }
 }

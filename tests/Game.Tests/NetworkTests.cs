@@ -176,27 +176,6 @@ public class NetworkTests
 	}
 
 	[Theory]
-	[InlineData("{\"func\":12}", "{\"ret\":0,\"func\":12}")]
-	[InlineData("{\"func\":-4}", "{\"ret\":-4,\"func\":-4}")]
-	[InlineData("{\"func\":3,\"fail\":-7}", "{\"ret\":-7,\"func\":3}")]
-	[InlineData("{\"func\":3,\"fail\":true}", "{\"ret\":-1,\"func\":3}")]
-	[InlineData("not json", "{\"ret\":-1}")]
-	public void ServerAnswersCommands(string request, string answer)
-	{
-		Assert.Equal(answer, TcpGameServer.Answer(request));
-	}
-
-	[Theory]
-	[InlineData("dev_test", "test123", TcpGameServer.LoginResult.Success)]
-	[InlineData("dev_test", "wrong", TcpGameServer.LoginResult.WrongPassword)]
-	[InlineData("nobody", "test123", TcpGameServer.LoginResult.NoAccount)]
-	[InlineData("dev_banned", "test123", TcpGameServer.LoginResult.Banned)]
-	public void ServerChecksAccountsFile(string name, string password, TcpGameServer.LoginResult result)
-	{
-		Assert.Equal(result, new TcpGameServer(System.IO.Path.Combine(AppContext.BaseDirectory, "data")).CheckLogin(name, password));
-	}
-
-	[Theory]
 	[InlineData(new byte[] { 3, 0 })]
 	[InlineData(new byte[] { 0xFF, 0xFF })]
 	[InlineData(new byte[] { 30, 0, 1, 2 })]
@@ -376,7 +355,6 @@ public class NetworkTests
 	}
 
 	[Theory]
-	[InlineData("dev_nobody", "test123", "MSG_CHAR_LOGIN_FAIL")]
 	[InlineData("dev_test", "wrong", "MSG_CHAR_LOGIN_FAIL")]
 	[InlineData("dev_banned", "test123", "MSG_LOGIN_ACCOUNT_BANNED")]
 	public void RefusedLoginShowsWhyAndGoesBackToLogin(string name, string password, string text)

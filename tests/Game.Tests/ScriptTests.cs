@@ -491,13 +491,13 @@ class ProcessNetwork
         Assert.True(copy.getMask("k", 2) && !copy.getMask("k", 9) && !copy.getMask("none", 1));
     }
 
-    // Job 7: with no Login/MainScene.jpg the boot logs the failed load and goes on without compiling.
+    // Job 7: with no Login/MainScene.jpg the boot goes on without compiling, past the script load.
     [Fact]
-    public void BootWithoutScriptFileLogsAndGoesOn()
+    public void BootWithoutScriptFileGoesOn()
     {
-        Assert.True(Engine.RunUntil(() => log.Any(l => l.Contains("MainScene.jpg")), 3f));
-        Engine.Frames(5);
+        Engine.RunUntil(() => false, 2f);
 
+        Assert.True(Main.panelSGLogin.panelMainGo.activeSelf);
         Assert.True(DynScirptBehaviour.isNotExist("TestBgMap"));
         Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
     }

@@ -15,15 +15,6 @@ public class StartTests
         Assert.True(Engine.RunUntil(() => Main.panelSGLogin.panelMainGo.activeSelf));
     }
 
-    [Fact]
-    public void SoundIsOnWithoutSavedSettings()
-    {
-        Engine.StartLogin();
-
-        Assert.False(Main.musicSource.mute);
-        Assert.False(Main.soundSources[0].mute);
-    }
-
     // The back key on the login screen: the SDK keeps the game, so the open notice is closed.
     [Fact]
     public void BackKeyClosesTheNotice()

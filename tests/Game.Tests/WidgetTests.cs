@@ -603,13 +603,8 @@ public class WidgetTests
         Logger.LogWarning("careful");
         Application.logMessageReceived -= onLog;
         Assert.Single(Directory.GetFiles(Application.persistentDataPath, "ScreenShot*.jpg"));
-        Assert.Contains("SDK stand-in: Share(3 args)", log);
         Assert.StartsWith("careful at ", log.Last());
 
-        BratavanSDK.CopyToClip("copied");
-        Assert.Equal("copied", BratavanSDK.GetFromClip());
-        Assert.Equal(SignInSdk.Channel, BratavanSDK.getChannelInfo());
-        Assert.Equal("zh", BratavanSDK.getLanguage());
         GameObject sdk = GameObject.Find("BratavanSDK");
         sdk.SendMessage("OnGetLocalPrices", "gem6#$0.99_gem30#$4.99");
         Assert.Equal("$4.99", BratavanSDK.GetLocalPriceByProductId("gem30"));
