@@ -51,9 +51,12 @@ public sealed class Event
 }
 
 public sealed class GUILayoutOption { }
+// Nothing is drawn: the texts labelled during this frame's OnGUI are kept, in order, for a host or test to read.
 public static class GUILayout
 {
-    public static void Label(string text, params GUILayoutOption[] options) { }
+    internal static readonly List<string> s_labels = new();
+    public static IReadOnlyList<string> labels => s_labels;
+    public static void Label(string text, params GUILayoutOption[] options) => s_labels.Add(text);
 }
 
 public enum FullScreenMovieControlMode { Full = 0, Minimal = 1, CancelOnInput = 2, Hidden = 3 }

@@ -38,6 +38,8 @@ public static class Player
             foreach (var c in ActiveComponents()) if (IsLive(c)) Send(c, "Update");
             RunCoroutines(false);
             foreach (var c in ActiveComponents()) if (IsLive(c)) Send(c, "LateUpdate");
+            GUILayout.s_labels.Clear();
+            foreach (var c in ActiveComponents()) if (IsLive(c)) Send(c, "OnGUI");
             RunCoroutines(true);
             ProcessDestroys();
             while (s_loads.Count > 0)
@@ -73,7 +75,7 @@ public static class Player
         s_scene.Clear(); s_coroutines.Clear(); s_pendingDestroy.Clear(); s_timedDestroy.Clear();
         s_scenes.Clear(); s_loads.Clear(); s_posted.Clear();
         s_quit = false; s_inFrame = false;
-        Time.Reset(); Input.Reset(); Screen.Reset(); PlayerPrefs.Drop(); Resources.ClearCache(); AndroidJavaObject.ResetSdk();
+        Time.Reset(); Input.Reset(); GUILayout.s_labels.Clear(); Screen.Reset(); PlayerPrefs.Drop(); Resources.ClearCache(); AndroidJavaObject.ResetSdk();
         Application.loadedLevelName = "";
     }
 

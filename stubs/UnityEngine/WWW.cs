@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): WWW (http through HttpClient on a background task; file:// and
-// jar:file://<X>!/assets/<Y> read from disk), WWWForm and Caching.
+// jar:file://<X>!/assets/<Y> read from disk), WWWForm and Caching (what LoadFromCacheOrDownload fetched, kept
+// per URL and version under <persistentDataPath>/Caching).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -31,6 +32,7 @@ public sealed class WWW
     volatile float m_progress;
     byte[] m_bytes = new byte[0];
     string m_error;
+    string m_cacheFile;
 
     public string url { get; private set; }
     public bool isDone => m_done;
@@ -48,7 +50,14 @@ public sealed class WWW
     }
     public WWW(string url) => Start(url, null, null);
     public WWW(string url, WWWForm form) => Start(url, form != null ? form.data : null, form != null ? "application/x-www-form-urlencoded" : null);
-    public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) => new WWW(url);
+    WWW() { }
+    public static WWW LoadFromCacheOrDownload(string url, int version, uint crc)
+    {
+        var w = new WWW { m_cacheFile = Caching.FileOf(url, version) };
+        if (File.Exists(w.m_cacheFile)) { w.url = url; w.Finish(File.ReadAllBytes(w.m_cacheFile), null); }
+        else w.Start(url, null, null);
+        return w;
+    }
 
     void Start(string u, byte[] post, string contentType)
     {
@@ -109,6 +118,11 @@ public sealed class WWW
     {
         m_bytes = data ?? new byte[0];
         m_error = err;
+        if (err == null && m_cacheFile != null && !File.Exists(m_cacheFile))
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(m_cacheFile));
+            File.WriteAllBytes(m_cacheFile, m_bytes);
+        }
         m_progress = 1f;
         m_done = true;
     }
@@ -116,5 +130,11 @@ public sealed class WWW
 
 public static class Caching
 {
-    public static bool IsVersionCached(string url, int version) => false;
+    // One folder per URL (named by its hash), one file per version.
+    internal static string FileOf(string url, int version)
+    {
+        string key = Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(Encoding.UTF8.GetBytes(url)));
+        return Path.Combine(Application.persistentDataPath, "Caching", key, version.ToString());
+    }
+    public static bool IsVersionCached(string url, int version) => File.Exists(FileOf(url, version));
 }

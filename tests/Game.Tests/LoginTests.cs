@@ -204,6 +204,26 @@ public class LoginTests : IDisposable
 		Assert.Equal(2, Main._8kry._0IoU);
 	}
 
+	// The assets a start downloaded stay on the device: the next start asks nothing and fetches none again.
+	[Fact]
+	public void ASecondStartKeepsTheDownloadedAssets()
+	{
+		PanelSGLogin login = StartLogin();
+		Click("LoginUIRoot/PanelMain/ButtonEnterGame");
+		Assert.True(Wait(() => login.confrimUpdate.gameObject.activeSelf));
+		Click("LoginUIRoot/PanelConfrimUpdate/ButtonOK");
+		Assert.True(Wait(() => Main._8kry._AzBj != null));
+		string device = Application.persistentDataPath;
+		int fetched = http.Requested.Count(path => path.StartsWith("/assets/"));
+
+		login = StartLogin(() => Application.persistentDataPath = device);
+		Click("LoginUIRoot/PanelMain/ButtonEnterGame");
+		Assert.True(Wait(() => Main._8kry._AzBj != null));
+		Assert.False(login.confrimUpdate.gameObject.activeSelf);
+		Assert.Equal(2, fetched);
+		Assert.Equal(fetched, http.Requested.Count(path => path.StartsWith("/assets/")));
+	}
+
 	[Fact]
 	public void AClosedServerStopsThePlayerWithItsMessage()
 	{

@@ -462,6 +462,20 @@ public class WidgetTests
         Assert.True(effect == null);
     }
 
+    // DetectLeaks counts the scene's objects by type on each frame's OnGUI, the most numerous first.
+    [Fact]
+    public void DetectLeaksListsTheSceneTypesMostNumerousFirst()
+    {
+        Engine.StartLogin();
+        new GameObject("Leaks").AddComponent<DetectLeaks>();
+        Engine.Frames(1);
+
+        var rows = GUILayout.labels.Select(l => l.Split(": ")).Select(p => (type: p[0], count: int.Parse(p[1]))).ToList();
+        Assert.Contains(("UnityEngine.GameObject", Object.FindObjectsOfType(typeof(GameObject)).Length), rows);
+        Assert.Contains(("DetectLeaks", 1), rows);
+        Assert.Equal(rows.Select(r => r.count).OrderByDescending(c => c), rows.Select(r => r.count));
+    }
+
     // ---- 5. CSV tables ----
 
     [Fact]
