@@ -5,10 +5,10 @@ using System.IO;
 
 namespace UnityEngine;
 
-public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
-public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
-public enum SystemLanguage { Chinese = 6, English = 10, French = 14, German = 15, Japanese = 22, Korean = 23, Russian = 30, Spanish = 34, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
+public enum LogType { Error, Warning, Log, Exception }
+public enum RuntimePlatform { Android }
+public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
+public enum SystemLanguage { }
 
 public static class Application
 {
@@ -38,19 +38,17 @@ public static class Time
 {
     public static float time { get; private set; }
     public static float deltaTime { get; private set; }
-    public static float unscaledDeltaTime { get; private set; }
     public static float realtimeSinceStartup { get; private set; }
     public static float timeScale { get; set; } = 1f;
-    public static int frameCount { get; private set; }
+    internal static int frameCount;
     internal static void Advance(float dt)
     {
         frameCount++;
-        unscaledDeltaTime = dt;
         deltaTime = dt * timeScale;
         time += deltaTime;
         realtimeSinceStartup += dt;
     }
-    internal static void Reset() { time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = 0f; timeScale = 1f; frameCount = 0; }
+    internal static void Reset() { time = deltaTime = realtimeSinceStartup = 0f; timeScale = 1f; frameCount = 0; }
 }
 
 public static class Debug
@@ -63,27 +61,21 @@ public static class Debug
     }
     static string S(object o) => o == null ? "Null" : o.ToString();
     public static void Log(object message) => Write(LogType.Log, "[Log] ", S(message), null);
-    public static void Log(object message, Object context) => Log(message);
     public static void LogWarning(object message) => Write(LogType.Warning, "[Warning] ", S(message), null);
-    public static void LogWarning(object message, Object context) => LogWarning(message);
     public static void LogError(object message) => Write(LogType.Error, "[Error] ", S(message), null);
-    public static void LogError(object message, Object context) => LogError(message);
     public static void LogException(Exception exception) => Write(LogType.Exception, "Exception: ", exception.GetType().Name + ": " + exception.Message, exception.StackTrace);
-    public static void LogException(Exception exception, Object context) => LogException(exception);
 }
 
-public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
-public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
+public enum ScreenOrientation { }
+public static class SleepTimeout { public const int NeverSleep = -1; }
 
 public static class Screen
 {
     public static int width { get; private set; } = 960;
     public static int height { get; private set; } = 640;
-    public static bool fullScreen { get; set; } = true;
-    public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-    public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-    public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
-    internal static void Reset() { width = 960; height = 640; fullScreen = true; sleepTimeout = SleepTimeout.SystemSetting; orientation = ScreenOrientation.LandscapeLeft; }
+    public static int sleepTimeout { get; set; }
+    public static void SetResolution(int w, int h, bool full) { width = w; height = h; }
+    internal static void Reset() { width = 960; height = 640; }
 }
 
 public static class SystemInfo
@@ -95,7 +87,7 @@ public static class SystemInfo
 // Kept as JSON in <persistentDataPath>/PlayerPrefs.json: loaded on first use, written on Save.
 public static class PlayerPrefs
 {
-    sealed class Store { public Dictionary<string, int> ints { get; set; } = new(); public Dictionary<string, float> floats { get; set; } = new(); public Dictionary<string, string> strings { get; set; } = new(); }
+    sealed class Store { public Dictionary<string, int> ints { get; set; } = new(); public Dictionary<string, string> strings { get; set; } = new(); }
     static Store s_store;
     static readonly object s_lock = new object();
     static string FilePath => Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
@@ -113,14 +105,10 @@ public static class PlayerPrefs
             return s_store;
         }
     }
-    static void Remove(string key) { var d = Data; d.ints.Remove(key); d.floats.Remove(key); d.strings.Remove(key); }
+    static void Remove(string key) { var d = Data; d.ints.Remove(key); d.strings.Remove(key); }
     public static int GetInt(string key) => GetInt(key, 0);
     public static int GetInt(string key, int defaultValue) { lock (s_lock) return Data.ints.TryGetValue(key, out var v) ? v : defaultValue; }
     public static void SetInt(string key, int value) { lock (s_lock) { Remove(key); Data.ints[key] = value; } }
-    public static float GetFloat(string key) => GetFloat(key, 0f);
-    public static float GetFloat(string key, float defaultValue) { lock (s_lock) return Data.floats.TryGetValue(key, out var v) ? v : defaultValue; }
-    public static void SetFloat(string key, float value) { lock (s_lock) { Remove(key); Data.floats[key] = value; } }
-    public static string GetString(string key) => GetString(key, "");
     public static string GetString(string key, string defaultValue) { lock (s_lock) return Data.strings.TryGetValue(key, out var v) ? v : defaultValue; }
     public static void SetString(string key, string value) { lock (s_lock) { Remove(key); Data.strings[key] = value ?? ""; } }
     public static void Save()

@@ -11,21 +11,17 @@ public sealed class GameObject : Object
     internal bool m_activeSelf = true, m_isAsset, m_dontDestroy;
     readonly Transform m_transform;
 
-    public GameObject() : this("New Game Object") { }
-    public GameObject(string name, params Type[] components)
+    public GameObject(string name)
     {
         m_name = name;
         m_isAsset = Player.s_assetMode;
         m_transform = new Transform();
         Attach(m_transform);
         if (!m_isAsset) Player.s_scene.Add(this);
-        foreach (var t in components) AddComponent(t);
     }
 
     public Transform transform => m_transform;
     public GameObject gameObject => this;
-    public int layer { get; set; }
-    public string tag { get; set; } = "Untagged";
     public bool activeSelf => m_activeSelf;
     public bool activeInHierarchy
     {
@@ -37,9 +33,6 @@ public sealed class GameObject : Object
     }
 
     public Animation animation => GetComponent<Animation>();
-    public Collider collider => GetComponent<Collider>();
-    public Renderer renderer => GetComponent<Renderer>();
-    public AudioSource audio => GetComponent<AudioSource>();
 
     public void SetActive(bool value)
     {
@@ -53,8 +46,7 @@ public sealed class GameObject : Object
     public Component AddComponent(Type type)
     {
         foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-            foreach (var req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                if (req != null && GetComponent(req) == null) AddComponent(req);
+            if (GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
         var c = (Component)Activator.CreateInstance(type, true);
         Attach(c);
         if (!m_isAsset && activeInHierarchy) Player.Awaken(c);
@@ -77,23 +69,11 @@ public sealed class GameObject : Object
         foreach (var c in m_components) if (c is T t && !c.m_destroyed) l.Add(t);
         return l.ToArray();
     }
-    public Component[] GetComponents(Type type)
-    {
-        var l = new List<Component>();
-        foreach (var c in m_components) if (type.IsInstanceOfType(c) && !c.m_destroyed) l.Add(c);
-        return l.ToArray();
-    }
     internal void Collect(Type type, bool includeInactive, List<Component> into)
     {
         if (!includeInactive && !activeInHierarchy) return;
         foreach (var c in m_components) if (type.IsInstanceOfType(c) && !c.m_destroyed) into.Add(c);
         foreach (var ch in m_transform.m_children.ToArray()) ch.m_go.Collect(type, includeInactive, into);
-    }
-    public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-    {
-        var l = new List<Component>();
-        Collect(type, includeInactive, l);
-        return l.ToArray();
     }
     public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
     public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -109,15 +89,6 @@ public sealed class GameObject : Object
         return l.Count > 0 ? l[0] : null;
     }
     public T GetComponentInChildren<T>() => (T)(object)GetComponentInChildren(typeof(T));
-    public T GetComponentInParent<T>()
-    {
-        for (var t = m_transform; t != null; t = t.m_parent)
-        {
-            var c = t.m_go.GetComponent<T>();
-            if (c != null) return c;
-        }
-        return default(T);
-    }
 
     public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
     public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);

@@ -25,8 +25,6 @@ public class MonoBehaviour : Behaviour
         return Player.StartCoroutine(this, (IEnumerator)result, methodName);
     }
     public void StopCoroutine(string methodName) => Player.StopCoroutines(this, c => c.m_methodName == methodName);
-    public void StopCoroutine(IEnumerator routine) => Player.StopCoroutines(this, c => c.m_stack.Count > 0 && c.m_root == routine);
-    public void StopCoroutine(Coroutine routine) => Player.StopCoroutines(this, c => c == routine);
     public void StopAllCoroutines() => Player.StopCoroutines(this, c => true);
 }
 
@@ -36,7 +34,6 @@ public sealed class Coroutine : YieldInstruction
 {
     internal MonoBehaviour m_owner;
     internal string m_methodName;
-    internal IEnumerator m_root;
     internal readonly Stack<IEnumerator> m_stack = new();
     internal object m_wait;
     internal int m_readyFrame;

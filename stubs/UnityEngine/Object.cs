@@ -33,9 +33,7 @@ public class Object
     public static void Destroy(Object obj) => Player.Destroy(obj, 0f);
     public static void Destroy(Object obj, float t) => Player.Destroy(obj, t);
     public static void DestroyObject(Object obj) => Player.Destroy(obj, 0f);
-    public static void DestroyObject(Object obj, float t) => Player.Destroy(obj, t);
     public static void DontDestroyOnLoad(Object target) => Player.DontDestroyOnLoad(target);
-    public static Object Instantiate(Object original) => Player.Instantiate(original, null, null);
     public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Player.Instantiate(original, position, rotation);
     public static T Instantiate<T>(T original) where T : Object { return (T)Player.Instantiate(original, null, null); }
     public static Object[] FindObjectsOfType(Type type) => Player.FindObjectsOfType(type).ToArray();
@@ -48,26 +46,16 @@ public class Component : Object
 
     public GameObject gameObject => m_go;
     public Transform transform => m_go != null ? m_go.transform : null;
-    public string tag { get => m_go.tag; set => m_go.tag = value; }
 
     // Unity 4 shortcut properties.
     public Animation animation => GetComponent<Animation>();
     public Collider collider => GetComponent<Collider>();
-    public Renderer renderer => GetComponent<Renderer>();
-    public AudioSource audio => GetComponent<AudioSource>();
 
     public T GetComponent<T>() => m_go.GetComponent<T>();
-    public Component GetComponent(Type type) => m_go.GetComponent(type);
-    public T[] GetComponents<T>() => m_go.GetComponents<T>();
     public T GetComponentInChildren<T>() => m_go.GetComponentInChildren<T>();
     public T[] GetComponentsInChildren<T>() => m_go.GetComponentsInChildren<T>(false);
     public T[] GetComponentsInChildren<T>(bool includeInactive) => m_go.GetComponentsInChildren<T>(includeInactive);
-    public T GetComponentInParent<T>() => m_go.GetComponentInParent<T>();
 
-    public void SendMessage(string methodName) => m_go.SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-    public void SendMessage(string methodName, object value) => m_go.SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-    public void SendMessage(string methodName, SendMessageOptions options) => m_go.SendMessage(methodName, null, options);
-    public void SendMessage(string methodName, object value, SendMessageOptions options) => m_go.SendMessage(methodName, value, options);
 }
 
 public class Behaviour : Component
@@ -95,11 +83,7 @@ public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 public sealed class RequireComponent : Attribute
 {
-    public Type m_Type0, m_Type1, m_Type2;
+    public Type m_Type0;
     public RequireComponent(Type requiredComponent) => m_Type0 = requiredComponent;
-    public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-    public RequireComponent(Type a, Type b, Type c) { m_Type0 = a; m_Type1 = b; m_Type2 = c; }
 }
 [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-[AttributeUsage(AttributeTargets.Class)]
-public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } public AddComponentMenu(string menuName, int order) { } }

@@ -217,7 +217,7 @@ public static class Player
     internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
     {
         if (routine == null || !CanStartCoroutine(owner)) return null;
-        var co = new Coroutine { m_owner = owner, m_methodName = name, m_root = routine };
+        var co = new Coroutine { m_owner = owner, m_methodName = name };
         co.m_stack.Push(routine);
         s_coroutines.Add(co);
         co.Step();
@@ -409,7 +409,7 @@ public static class Player
 
     static GameObject CloneTree(GameObject src, Transform parent, Dictionary<object, object> map)
     {
-        var g = new GameObject(src.m_name) { layer = src.layer, tag = src.tag };
+        var g = new GameObject(src.m_name);
         g.m_activeSelf = src.m_activeSelf;
         map[src] = g; map[src.transform] = g.transform;
         var t = g.transform;

@@ -1,17 +1,15 @@
 // Stand-in for the Unity engine (UnityEngine): builds prefab assets from <path>.prefab.json files.
 //
 // Format (DESIGN.md section 3):
-//   { "name": "X", "active": true, "position": [x,y,z], "rotation": [ex,ey,ez], "scale": [x,y,z],
+//   { "name": "X", "active": true, "position": [x,y,z],
 //     "components": [ { "type": "TypeName", "enabled": true, "fields": { "f": literal, ... } } ],
 //     "children": [ { ...same shape... } ] }
 // "type" is a component class: simple name, full name ("UnityEngine.AudioSource") or nested ("Outer+Inner").
 // "fields" sets fields (public or not, searched up the class chain) or, failing that, writable properties.
-// Literals: numbers, strings, bools; enum names as strings (or numbers); [x,y] / [x,y,z] / [x,y,z,w] for
-// Vector2/3/4, Color ([r,g,b] or [r,g,b,a]), Rect ([x,y,w,h]) and Quaternion (Euler angles); JSON arrays for
-// T[] and List<T>; a JSON object for a serializable class (its fields by name).
+// Literals: numbers, strings, bools; enum names as strings (or numbers); [x,y,z] for a Vector3; JSON arrays
+// for T[] and List<T>; a JSON object for a serializable class (its fields by name).
 // A GameObject/Transform/Component field takes a path from the prefab root ("" or "." = root, "A/B" = child
 // path) and gets that object or its component of the field's type; arrays of such paths for T[] / List<T>.
-// Other asset fields (AudioClip, Texture, TextAsset...) take a Resources path; Shader a shader name.
 // Legacy Animation:
 //   { "type": "Animation", "fields": { "playAutomatically": true, "wrapMode": "Once",
 //     "clips": [ { "name": "OneTipsTop", "length": 2.0, "wrapMode": "Once",
@@ -53,12 +51,8 @@ static class PrefabLoader
     {
         var g = new GameObject(e.TryGetProperty("name", out var n) ? n.GetString() : "GameObject");
         if (e.TryGetProperty("active", out var a)) g.m_activeSelf = a.GetBoolean();
-        if (e.TryGetProperty("layer", out var l)) g.layer = l.GetInt32();
-        if (e.TryGetProperty("tag", out var tg)) g.tag = tg.GetString();
         var t = g.transform;
         if (e.TryGetProperty("position", out var p)) t.localPosition = (Vector3)Convert(p, typeof(Vector3), null);
-        if (e.TryGetProperty("rotation", out var r)) t.localRotation = (Quaternion)Convert(r, typeof(Quaternion), null);
-        if (e.TryGetProperty("scale", out var s)) t.localScale = (Vector3)Convert(s, typeof(Vector3), null);
         if (parent != null) { t.m_parent = parent; parent.m_children.Add(t); }
         if (e.TryGetProperty("components", out var comps))
             foreach (var c in comps.EnumerateArray())
@@ -138,17 +132,7 @@ static class PrefabLoader
             object raw = e.ValueKind == JsonValueKind.String ? (object)e.GetString() : e.GetDouble();
             return System.Convert.ChangeType(raw, type, CultureInfo.InvariantCulture);
         }
-        if (type == typeof(Vector2)) { var v = Floats(e); return new Vector2(v[0], v[1]); }
         if (type == typeof(Vector3)) { var v = Floats(e); return new Vector3(v[0], v[1], v[2]); }
-        if (type == typeof(Vector4)) { var v = Floats(e); return new Vector4(v[0], v[1], v[2], v[3]); }
-        if (type == typeof(Rect)) { var v = Floats(e); return new Rect(v[0], v[1], v[2], v[3]); }
-        if (type == typeof(Quaternion)) { var v = Floats(e); return Quaternion.Euler(v[0], v[1], v[2]); }
-        if (type == typeof(Color))
-        {
-            var v = Floats(e);
-            return new Color(v[0], v[1], v[2], e.GetArrayLength() > 3 ? v[3] : 1f);
-        }
-        if (type == typeof(Color32)) return (Color32)(Color)Convert(e, typeof(Color), root);
         if (type.IsArray)
         {
             var et = type.GetElementType();
@@ -163,11 +147,6 @@ static class PrefabLoader
             var list = (IList)Activator.CreateInstance(type);
             foreach (var x in e.EnumerateArray()) list.Add(Convert(x, et, root));
             return list;
-        }
-        if (e.ValueKind == JsonValueKind.String)
-        {
-            if (type == typeof(Shader)) return Shader.Find(e.GetString());
-            if (typeof(Object).IsAssignableFrom(type)) return Resources.Load(e.GetString(), type);
         }
         if (e.ValueKind == JsonValueKind.Object)
         {

@@ -1,11 +1,10 @@
 // Stand-in for the Unity engine (UnityEngine): Transform hierarchy with real local/world math.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine;
 
-public class Transform : Component, IEnumerable
+public class Transform : Component
 {
     internal Transform m_parent;
     internal readonly List<Transform> m_children = new();
@@ -41,29 +40,26 @@ public class Transform : Component, IEnumerable
     }
     static float Div(float a, float b) => b == 0f ? 0f : a / b;
 
-
-    public Transform parent { get => m_parent; set => SetParent(value, true); }
     public Transform root { get { var t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
     public int childCount => m_children.Count;
     public Transform GetChild(int index) => m_children[index];
-    public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.m_parent) if (t == p) return true; return false; }
 
-    public void SetParent(Transform p) => SetParent(p, true);
-    public void SetParent(Transform p, bool worldPositionStays)
+    // A new parent keeps the world position, rotation and scale, as in Unity.
+    public Transform parent
     {
-        if (p == m_parent) return;
-        if (p != null && p.IsChildOf(this)) { Debug.LogError("Cannot make a transform a child of itself"); return; }
-        Vector3 wp = position, ws = lossyScale; Quaternion wr = rotation;
-        Player.ChangeActivation(m_go, () =>
+        get => m_parent;
+        set
         {
-            if (m_parent != null) m_parent.m_children.Remove(this);
-            m_parent = p;
-            if (p != null) p.m_children.Add(this);
-        });
-        if (worldPositionStays)
-        {
+            if (value == m_parent) return;
+            Vector3 wp = position, ws = lossyScale; Quaternion wr = rotation;
+            Player.ChangeActivation(m_go, () =>
+            {
+                if (m_parent != null) m_parent.m_children.Remove(this);
+                m_parent = value;
+                if (value != null) value.m_children.Add(this);
+            });
             position = wp; rotation = wr;
-            var ps = p == null ? Vector3.one : p.lossyScale;
+            var ps = value == null ? Vector3.one : value.lossyScale;
             m_scale = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
         }
     }
@@ -81,6 +77,4 @@ public class Transform : Component, IEnumerable
         }
         return t;
     }
-
-    public IEnumerator GetEnumerator() => m_children.ToArray().GetEnumerator();
 }

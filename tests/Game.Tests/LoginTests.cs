@@ -153,7 +153,7 @@ public class LoginTests : IDisposable
 		Assert.Equal("雷霆", login.selectServerName.text);
 		Assert.Equal(12, PlayerPrefs.GetInt("sgLoginServerId"));
 		Assert.Equal(12, PlayerPrefs.GetInt("sgLastLoginServerId"));
-		Assert.Equal("雷霆", PlayerPrefs.GetString("sgLastLoginServer"));
+		Assert.Equal("雷霆", PlayerPrefs.GetString("sgLastLoginServer", ""));
 		Assert.Equal(12, Main._8kry._0IoU);
 		Assert.Equal("127.0.0.1", Main._8kry.serverIP);
 		Assert.Equal(http.TcpPort, Main._8kry.serverPort);
@@ -470,7 +470,7 @@ public class LoginTests : IDisposable
 		Click(panel.transform.Find(button));
 		Click(panel.transform.Find("ButtonHK"));
 
-		Assert.Equal(language, PlayerPrefs.GetString("SelectLanguage"));
+		Assert.Equal(language, PlayerPrefs.GetString("SelectLanguage", ""));
 		Assert.True(Wait(() => login.confrimUpdate.gameObject.activeSelf && panel == null));
 		Assert.Equal(1, http.Requested.Count(p => p == "/serverstate.json"));
 	}

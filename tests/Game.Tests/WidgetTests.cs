@@ -266,7 +266,7 @@ public class WidgetTests
     {
         Engine.StartLogin();
         Input.mousePosition = new Vector3(580, 330, 0);
-        Add<ShowClickEffect>("button").SendMessage("OnClick");
+        Add<ShowClickEffect>("button").gameObject.SendMessage("OnClick");
         GameObject effect = GameObject.Find("ClickEffect(Clone)");
         Assert.Equal(new Vector3(100, 10, 0), effect.GetComponentInChildren<UISprite>().transform.localPosition);
         Engine.Frames(13);
@@ -288,7 +288,7 @@ public class WidgetTests
         Assert.False(ani.labelFont[3].gameObject.activeSelf);
         Assert.Equal(24f, ani.spritemMask[4].GetComponent<TweenPosition>().delay);
 
-        ani.SendMessage("OnClick");
+        ani.gameObject.SendMessage("OnClick");
         Engine.Frames(4);
         Assert.True(ani == null);
     }
@@ -649,7 +649,7 @@ public class WidgetTests
 
         service.Close();
         Assert.False(view.visible);
-        service.transform.Find("ButtonClose").SendMessage("OnClick");
+        service.transform.Find("ButtonClose").gameObject.SendMessage("OnClick");
         Engine.Frames(5);
         Assert.True(view == null && service == null);
     }
