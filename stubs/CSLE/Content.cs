@@ -6,7 +6,7 @@ using System.Text;
 
 namespace CSLE
 {
-    public enum TokenType { UNKNOWN, KEYWORD, PUNCTUATION, IDENTIFIER, TYPE, COMMENT, VALUE, STRING }
+    public enum TokenType { UNKNOWN, KEYWORD, PUNCTUATION, IDENTIFIER, TYPE, VALUE, STRING }
 
     public struct Token
     {
@@ -72,12 +72,6 @@ namespace CSLE
         public CLS_Content(CLS_Environment environment) { this.environment = environment; }
 
         public void DefineAndSet(string name, CLType type, object value) { values[name] = new Value(type, value); }
-
-        public Value Get(string name)
-        {
-            Value v;
-            return values.TryGetValue(name, out v) ? v : null;
-        }
 
         // Runs one call with its name on the stack; a failing call stays on the stack for DumpStack.
         internal Value Track(string what, Func<Value> call)

@@ -95,17 +95,12 @@ public class AndroidJavaObject : IDisposable
         object r = m_isActivity ? SignInSdk.Call(methodName, args ?? new object[0]) : null;
         return r is ReturnType t ? t : default(ReturnType);
     }
-    public void CallStatic(string methodName, params object[] args) => Call(methodName, args);
-    public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) => Call<ReturnType>(methodName, args);
-    public FieldType Get<FieldType>(string fieldName) => default(FieldType);
-    public void Set<FieldType>(string fieldName, FieldType val) { }
     public FieldType GetStatic<FieldType>(string fieldName)
     {
         if (m_className == "com.unity3d.player.UnityPlayer" && fieldName == "currentActivity" && typeof(FieldType) == typeof(AndroidJavaObject))
             return (FieldType)(object)new AndroidJavaObject("android.app.Activity") { m_isActivity = true };
         return default(FieldType);
     }
-    public void SetStatic<FieldType>(string fieldName, FieldType val) { }
     public void Dispose() { }
 }
 

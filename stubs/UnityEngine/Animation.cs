@@ -6,15 +6,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine;
 
-public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+public enum WrapMode { Once, Loop }
 
 public sealed class AnimationEvent
 {
-    public string functionName, stringParameter;
-    public float time, floatParameter;
-    public int intParameter;
-    public Object objectReferenceParameter;
+    public string functionName;
+    public float time;
     string function { set => functionName = value; }
 }
 
@@ -33,9 +30,6 @@ public sealed class AnimationState
     public AnimationClip clip { get; internal set; }
     public string name { get; set; }
     public bool enabled { get; set; }
-    public float speed { get; set; } = 1f;
-    public float weight { get; set; } = 1f;
-    public int layer { get; set; }
     public WrapMode wrapMode { get; set; }
     public float length => clip != null ? clip.length : 0f;
     public float time { get => m_time; set { m_time = value; if (value <= 0f) m_eventTime = -1f; } }
@@ -47,12 +41,10 @@ public sealed class Animation : Behaviour, IEnumerable
     [SerializeField] AnimationClip[] clips = new AnimationClip[0];
     [SerializeField] AnimationClip m_clip;
     [SerializeField] bool m_playAutomatically = true;
-    [SerializeField] WrapMode m_wrapMode;
     List<AnimationState> m_states;
 
     public AnimationClip clip { get => m_clip ?? (clips.Length > 0 ? clips[0] : null); set => m_clip = value; }
     public bool playAutomatically { get => m_playAutomatically; set => m_playAutomatically = value; }
-    public WrapMode wrapMode { get => m_wrapMode; set { m_wrapMode = value; if (m_states != null) foreach (var s in m_states) s.wrapMode = value; } }
 
     List<AnimationState> States
     {
@@ -69,7 +61,7 @@ public sealed class Animation : Behaviour, IEnumerable
     }
     AnimationState AddState(AnimationClip c, string name)
     {
-        var s = new AnimationState { m_owner = this, clip = c, name = name, wrapMode = c.wrapMode != WrapMode.Default ? c.wrapMode : m_wrapMode };
+        var s = new AnimationState { m_owner = this, clip = c, name = name, wrapMode = c.wrapMode };
         m_states.Add(s);
         return s;
     }
@@ -83,8 +75,7 @@ public sealed class Animation : Behaviour, IEnumerable
     public bool isPlaying => States.Exists(s => s.enabled);
 
     public bool Play() { var c = clip; return c != null && Play(States.Exists(s => s.name == c.name) ? c.name : States[0].name); }
-    public bool Play(string animation) => Play(animation, PlayMode.StopSameLayer);
-    public bool Play(string animation, PlayMode mode)
+    public bool Play(string animation)
     {
         var st = this[animation];
         if (st == null) { Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!"); return false; }
@@ -92,10 +83,7 @@ public sealed class Animation : Behaviour, IEnumerable
         st.enabled = true;
         return true;
     }
-    public void Stop() { foreach (var s in States) { s.enabled = false; s.time = 0f; } }
-    public void Stop(string name) { var s = this[name]; if (s != null) { s.enabled = false; s.time = 0f; } }
     public void Rewind() { foreach (var s in States) s.time = 0f; }
-    public void Rewind(string name) { var s = this[name]; if (s != null) s.time = 0f; }
     public void Sample() { }
 
     void OnEnable() { if (m_playAutomatically && clip != null && !isPlaying) Play(); }
@@ -105,7 +93,7 @@ public sealed class Animation : Behaviour, IEnumerable
         foreach (var s in States.ToArray())
         {
             if (!s.enabled) continue;
-            s.time = s.time + Time.deltaTime * s.speed;
+            s.time = s.time + Time.deltaTime;
             Advance(s);
         }
     }
@@ -114,14 +102,13 @@ public sealed class Animation : Behaviour, IEnumerable
     void Advance(AnimationState s)
     {
         float len = s.length;
-        bool loop = s.wrapMode == WrapMode.Loop || s.wrapMode == WrapMode.PingPong;
+        bool loop = s.wrapMode == WrapMode.Loop;
         for (int guard = 0; guard < 1000 && s.enabled; guard++)
         {
             float upTo = Math.Min(s.time, len);
             Fire(s, upTo);
             if (s.time < len) return;
             if (loop && len > 0f) { s.time = s.time - len; s.m_eventTime = -1f; continue; }
-            if (s.wrapMode == WrapMode.ClampForever) { s.time = len; return; }
             s.enabled = false;
             s.time = 0f;
         }

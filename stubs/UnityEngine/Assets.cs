@@ -5,21 +5,19 @@ using System.Text;
 
 namespace UnityEngine;
 
-public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12, RGBA4444 = 13, ETC_RGB4 = 34 }
-public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
+public enum TextureFormat { RGB24, RGBA32 }
+public enum TextureWrapMode { }
 
 public class Texture : Object
 {
     public virtual int width { get; set; } = 2;
     public virtual int height { get; set; } = 2;
-    public TextureWrapMode wrapMode { get; set; }
 }
 
 public class Texture2D : Texture
 {
-    public TextureFormat format { get; private set; } = TextureFormat.RGBA32;
     public Texture2D(int width, int height) { this.width = width; this.height = height; }
-    public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) => this.format = format;
+    public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
     public bool LoadImage(byte[] data)
     {
         if (data == null || data.Length < 24) return false;
@@ -58,16 +56,11 @@ public class Texture2D : Texture
     }
     public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
     public void Apply() { }
-    public void Apply(bool updateMipmaps) { }
-    public byte[] EncodeToJPG() => new byte[0];
     public byte[] EncodeToJPG(int quality) => new byte[0];
 }
 
-public class RenderTexture : Texture
-{
-    public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
-}
-public class Texture3D : Texture { public Texture3D(int width, int height, int depth, TextureFormat format, bool mipmap) { this.width = width; this.height = height; } }
+public class RenderTexture : Texture { }
+public class Texture3D : Texture { }
 
 public class Shader : Object
 {
@@ -79,7 +72,6 @@ public class Material : Object
     public Material(Shader shader) { this.shader = shader; m_name = shader != null ? shader.name : ""; }
     public Shader shader { get; set; }
     public Texture mainTexture { get; set; }
-    public Color color { get; set; } = Color.white;
 }
 
 public class Sprite : Object { }
@@ -89,9 +81,7 @@ public class Mesh : Object { }
 public class TextAsset : Object
 {
     byte[] m_bytes;
-    public TextAsset() => m_bytes = new byte[0];
     internal TextAsset(string name, byte[] data) { m_name = name; m_bytes = data; }
-    public byte[] bytes => m_bytes;
     public string text
     {
         get
@@ -107,13 +97,6 @@ public class TextAsset : Object
 public class AudioClip : Object
 {
     public float length { get; internal set; }
-    public int samples { get; internal set; }
-    public int channels { get; internal set; } = 1;
-    public int frequency { get; internal set; } = 44100;
-    public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool _3D, bool stream)
-    {
-        return new AudioClip { m_name = name, samples = lengthSamples, channels = channels, frequency = frequency, length = frequency > 0 ? (float)lengthSamples / frequency : 0f };
-    }
     // Reads the length from a RIFF/WAVE header: data size / byte rate.
     internal static AudioClip FromWav(string name, byte[] d)
     {
@@ -125,17 +108,11 @@ public class AudioClip : Object
             {
                 string id = Encoding.ASCII.GetString(d, i, 4);
                 int size = BitConverter.ToInt32(d, i + 4);
-                if (id == "fmt ")
-                {
-                    clip.channels = BitConverter.ToInt16(d, i + 10);
-                    clip.frequency = BitConverter.ToInt32(d, i + 12);
-                    byteRate = BitConverter.ToInt32(d, i + 16);
-                }
+                if (id == "fmt ") byteRate = BitConverter.ToInt32(d, i + 16);
                 else if (id == "data" && byteRate > 0)
                 {
                     size = Math.Min(size, d.Length - i - 8);
                     clip.length = (float)size / byteRate;
-                    clip.samples = (int)(clip.length * clip.frequency);
                     break;
                 }
                 i += 8 + size + (size & 1);

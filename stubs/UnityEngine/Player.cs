@@ -101,8 +101,6 @@ public static class Player
 
     static object Arg(Type p, object value)
     {
-        if (value is AnimationEvent ae && p != typeof(AnimationEvent))
-            value = p == typeof(string) ? ae.stringParameter : p == typeof(float) ? ae.floatParameter : p == typeof(int) ? (object)ae.intParameter : ae.objectReferenceParameter;
         if (value == null) return p.IsValueType ? Activator.CreateInstance(p) : null;
         if (p.IsInstanceOfType(value)) return value;
         if (value is IConvertible && typeof(IConvertible).IsAssignableFrom(p) && !p.IsEnum) return Convert.ChangeType(value, p);

@@ -11,9 +11,9 @@
 // A GameObject/Transform/Component field takes a path from the prefab root ("" or "." = root, "A/B" = child
 // path) and gets that object or its component of the field's type; arrays of such paths for T[] / List<T>.
 // Legacy Animation:
-//   { "type": "Animation", "fields": { "playAutomatically": true, "wrapMode": "Once",
+//   { "type": "Animation", "fields": { "playAutomatically": true,
 //     "clips": [ { "name": "OneTipsTop", "length": 2.0, "wrapMode": "Once",
-//                  "events": [ { "function": "OnAniEnd", "time": 1.0, "stringParameter": "x" } ] } ] } }
+//                  "events": [ { "function": "OnAniEnd", "time": 1.0 } ] } ] } }
 // Prefab assets are not scene objects: no messages, not found by GameObject.Find, not destroyed by LoadLevel.
 using System;
 using System.Collections;

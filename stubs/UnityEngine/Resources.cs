@@ -12,7 +12,6 @@ public static class Resources
     internal static void ClearCache() { lock (s_cache) s_cache.Clear(); }
 
     public static Object Load(string path) => Load(path, typeof(Object));
-    public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
     public static Object Load(string path, Type systemTypeInstance)
     {
         if (string.IsNullOrEmpty(path)) return null;
