@@ -39,7 +39,6 @@ public class UICheckbox : MonoBehaviour
 {
     public bool startsChecked = true;
     public Transform radioButtonRoot;
-    public bool optionCanBeNone = false;
     public GameObject eventReceiver;
     public string functionName = "OnActivate";
 
@@ -49,7 +48,7 @@ public class UICheckbox : MonoBehaviour
     public bool isChecked
     {
         get { return mChecked; }
-        set { if (radioButtonRoot == null || value || optionCanBeNone || !mStarted) Set(value); }
+        set { if (radioButtonRoot == null || value || !mStarted) Set(value); }
     }
 
     void Start()
@@ -84,7 +83,7 @@ public class UICheckbox : MonoBehaviour
 
 public class UIInput : MonoBehaviour
 {
-    public enum KeyboardType { Default }
+    public enum KeyboardType { }
     public delegate char Validator(string currentText, char nextChar);
     public delegate void OnSubmit(string inputString);
 

@@ -1,21 +1,12 @@
-// Stand-in for NGUI 2.x: UIGrid (really lays out its children), UITable, UIDraggablePanel, the
-// scroll bar and slider, ActiveAnimation and the drag/spring helpers (plain).
+// Stand-in for NGUI 2.x: UIGrid (really lays out its active children in a row, in name order),
+// UIDraggablePanel and the scroll bar; the other layout types are plain classes the game names.
 using System.Collections.Generic;
-using AnimationOrTween;
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
-    public enum Arrangement { Horizontal, Vertical }
-
-    public Arrangement arrangement = Arrangement.Horizontal;
-    public int maxPerLine = 0;
     public float cellWidth = 200f;
-    public float cellHeight = 200f;
     public bool repositionNow = false;
-    // NGUI's default is false; the game's grids all sort by name, so the stand-in sorts unless told not to.
-    public bool sorted = true;
-    public bool hideInactive = true;
 
     bool mStarted;
 
@@ -29,8 +20,6 @@ public class UIGrid : MonoBehaviour
             Reposition();
         }
     }
-
-    public static int SortByName(Transform a, Transform b) { return string.Compare(a.name, b.name); }
 
     // Project-added: with immediately, lays out now even before Start; otherwise on the next Update.
     public void Reposition(bool immediately)
@@ -51,18 +40,13 @@ public class UIGrid : MonoBehaviour
         for (int i = 0; i < myTrans.childCount; ++i)
         {
             Transform t = myTrans.GetChild(i);
-            if (t != null && (!hideInactive || NGUITools.GetActive(t.gameObject))) list.Add(t);
+            if (NGUITools.GetActive(t.gameObject)) list.Add(t);
         }
-        if (sorted) list.Sort(SortByName);
+        list.Sort((a, b) => string.Compare(a.name, b.name));
 
-        int x = 0, y = 0;
-        foreach (Transform t in list)
+        for (int x = 0; x < list.Count; x++)
         {
-            float depth = t.localPosition.z;
-            t.localPosition = arrangement == Arrangement.Horizontal
-                ? new Vector3(cellWidth * x, -cellHeight * y, depth)
-                : new Vector3(cellWidth * y, -cellHeight * x, depth);
-            if (++x >= maxPerLine && maxPerLine > 0) { x = 0; ++y; }
+            list[x].localPosition = new Vector3(cellWidth * x, 0f, list[x].localPosition.z);
         }
 
         UIDraggablePanel drag = NGUITools.FindInParents<UIDraggablePanel>(gameObject);
@@ -70,11 +54,7 @@ public class UIGrid : MonoBehaviour
     }
 }
 
-public class UITable : MonoBehaviour
-{
-    public bool repositionNow = false;
-    public void Reposition() { }
-}
+public class UITable : MonoBehaviour { }
 
 public class UIDraggablePanel : MonoBehaviour
 {

@@ -1,14 +1,13 @@
 // Stand-in for NGUI 2.x: NGUITools, IgnoreTimeScale, the AnimationOrTween enums and the small
 // helper types (NGUIMath, NGUIDebug, Localization, BMFont, ByteReader, ...) that the game names.
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace AnimationOrTween
 {
-    public enum Trigger { OnClick, OnHover, OnPress, OnHoverTrue, OnHoverFalse, OnPressTrue, OnPressFalse, OnActivate, OnActivateTrue, OnActivateFalse, OnDoubleClick, OnSelect, OnSelectTrue, OnSelectFalse }
-    public enum Direction { Reverse = -1, Toggle = 0, Forward = 1 }
-    public enum EnableCondition { DoNothing = 0, EnableThenPlay, IgnoreDisabledState }
-    public enum DisableCondition { DisableAfterReverse = -1, DoNotDisable = 0, DisableAfterForward = 1 }
+    public enum Trigger { }
+    public enum Direction { }
+    public enum EnableCondition { }
+    public enum DisableCondition { }
 }
 
 public static class NGUITools
@@ -86,16 +85,16 @@ public class Localization : MonoBehaviour { }
 public class UILocalize : MonoBehaviour { }
 public class UIAtlas : MonoBehaviour
 {
-    public enum Coordinates { Pixels, TexCoords }
+    public enum Coordinates { }
 }
 public class UIFont : MonoBehaviour
 {
-    public enum Alignment { Left, Center, Right }
-    public enum SymbolStyle { None, Uncolored, Colored }
+    public enum Alignment { }
+    public enum SymbolStyle { }
 }
 public class UIDrawCall : MonoBehaviour
 {
-    public enum Clipping { None, HardClip, AlphaClip, SoftClip }
+    public enum Clipping { }
 }
 public class UIGeometry { }
 public class BMFont { }

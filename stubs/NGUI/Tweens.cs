@@ -6,7 +6,7 @@ using UnityEngine;
 public abstract class UITweener : IgnoreTimeScale
 {
     public enum Method { Linear, EaseIn, EaseOut }
-    public enum Style { Once }
+    public enum Style { }
     public delegate void OnFinished(UITweener tween);
 
     public Method method = Method.Linear;

@@ -15,8 +15,8 @@ namespace Spine
     public class Event { }
     public class EventData { }
     public class TrackEntry { }
-    public enum AttachmentType { region, regionsequence, boundingbox, mesh, skinnedmesh }
-    public enum Format { Alpha, Intensity, LuminanceAlpha, RGB565, RGBA4444, RGB888, RGBA8888 }
+    public enum AttachmentType { }
+    public enum Format { }
 
     public class AnimationState
     {

@@ -26,7 +26,6 @@ public class UniWebView : MonoBehaviour
     readonly List<string> mHistory = new List<string>();
 
     public bool visible { get; private set; }
-    public bool toolBarShown { get; private set; }
 
     void Start() { if (loadOnStart) Load(); }
 
@@ -48,8 +47,8 @@ public class UniWebView : MonoBehaviour
 
     public void Show() { visible = true; }
     public void Hide() { visible = false; }
-    public void ShowToolBar(bool animate) { toolBarShown = true; }
-    public void HideToolBar(bool animate) { toolBarShown = false; }
+    public void ShowToolBar(bool animate) { }
+    public void HideToolBar(bool animate) { }
 
     // Nothing is loaded, so going back returns to the first page.
     public bool CanGoBack() { return mHistory.Count > 1; }
@@ -66,15 +65,7 @@ public class UniWebView : MonoBehaviour
 
 public class UniWebViewEdgeInsets
 {
-    public int top, left, bottom, right;
-
-    public UniWebViewEdgeInsets(int aTop, int aLeft, int aBottom, int aRight)
-    {
-        top = aTop;
-        left = aLeft;
-        bottom = aBottom;
-        right = aRight;
-    }
+    public UniWebViewEdgeInsets(int aTop, int aLeft, int aBottom, int aRight) { }
 }
 
 // A message from the page; the game reads its path.

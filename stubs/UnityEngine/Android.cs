@@ -2,7 +2,6 @@
 // current activity, which stands in for the sign-in SDK plug-in (DESIGN.md section 5): it answers as the plug-in
 // does, by SendMessage to the active GameObject "BratavanSDK" on the next frame. It passes no login by itself.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
 

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): Object, Component, Behaviour and the script attributes.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine;
 

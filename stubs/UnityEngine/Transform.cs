@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine): Transform hierarchy with real local/world math.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine;
