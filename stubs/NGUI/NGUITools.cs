@@ -92,10 +92,7 @@ public class UIFont : MonoBehaviour
     public enum Alignment { }
     public enum SymbolStyle { }
 }
-public class UIDrawCall : MonoBehaviour
-{
-    public enum Clipping { }
-}
+public class UIDrawCall : MonoBehaviour { }
 public class UIGeometry { }
 public class BMFont { }
 public class BMGlyph { }

@@ -75,10 +75,7 @@ public class UIAnchor : MonoBehaviour
     public enum Side { }
 }
 
-public class UIStretch : MonoBehaviour
-{
-    public enum Style { }
-}
+public class UIStretch : MonoBehaviour { }
 
 public class UIPanelAlpha : MonoBehaviour { }
 public class UIOrthoCamera : MonoBehaviour { }

@@ -5,7 +5,7 @@ using System.Text;
 
 namespace UnityEngine;
 
-public enum TextureFormat { RGB24, RGBA32 }
+public enum TextureFormat { RGB24 }
 public enum TextureWrapMode { }
 
 public class Texture : Object
