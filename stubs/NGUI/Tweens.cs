@@ -10,7 +10,6 @@ public abstract class UITweener : IgnoreTimeScale
     public delegate void OnFinished(UITweener tween);
 
     public Method method = Method.Linear;
-    public bool ignoreTimeScale = true;
     public float delay = 0f;
     public float duration = 1f;
     public int tweenGroup = 0;
@@ -42,8 +41,9 @@ public abstract class UITweener : IgnoreTimeScale
     // Plays once: forward from 0 to 1, or backward from 1 to 0, then finishes and disables itself.
     protected void Update()
     {
-        float delta = ignoreTimeScale ? UpdateRealTimeDelta() : Time.deltaTime;
-        float time = ignoreTimeScale ? realTime : Time.time;
+        // Tweens run on real time, whatever Time.timeScale is.
+        float delta = UpdateRealTimeDelta();
+        float time = realTime;
         if (!mStarted)
         {
             mStarted = true;

@@ -16,11 +16,11 @@ public static class SignInSdk
     static int s_acctType;
     // Only a test may set this: Pay then answers paid ("success"); otherwise it answers unpaid ("faild").
     public static bool PayAnswersPaid { get; set; }
-    public static string Clipboard { get; set; } = "";
-    public static string Uid { get { Load(); return s_uid; } }
-    public static string Password { get { Load(); return s_password; } }
-    public static string Channel { get { Load(); return s_channel; } }
-    public static int AcctType { get { Load(); return s_acctType; } }
+    static string Clipboard = "";
+    static string Uid { get { Load(); return s_uid; } }
+    static string Password { get { Load(); return s_password; } }
+    static string Channel { get { Load(); return s_channel; } }
+    static int AcctType { get { Load(); return s_acctType; } }
 
     public static void SetAccount(string uid, string password, string channel, int acctType)
     {

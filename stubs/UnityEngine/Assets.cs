@@ -69,8 +69,7 @@ public class Shader : Object
 
 public class Material : Object
 {
-    public Material(Shader shader) { this.shader = shader; m_name = shader != null ? shader.name : ""; }
-    public Shader shader { get; set; }
+    public Material(Shader shader) { m_name = shader != null ? shader.name : ""; }
     public Texture mainTexture { get; set; }
 }
 
