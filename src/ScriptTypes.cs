@@ -29,7 +29,6 @@ public class SwitchPanel
 {
     public enum MoveEff
     {
-        None,
     }
 
     public class parentTransform

@@ -5,7 +5,6 @@ public class UIManager : MonoBehaviour
 {
     public enum PanelType
     {
-        None,
     }
 
     public static UIManager instance = null;
