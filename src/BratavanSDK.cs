@@ -387,6 +387,7 @@ public class BratavanSDK : MonoBehaviour
             toShareW, toShareH), 0, 0, false);
         mTexture.Apply();
         byte[] bytes = mTexture.EncodeToJPG(qualityJPG);
+        Destroy(mTexture);
         File.WriteAllBytes(path, bytes);
 
         return path;
@@ -782,9 +783,12 @@ public class WebViewService : MonoBehaviour
                 {
                     GameObject mainMenuRoot = GameObject.Find("MainMenuRoot");
 
-                    webViewGo.transform.parent = mainMenuRoot.transform;
-                    webViewGo.transform.localScale = new Vector3(1, 1, 1);
-                    webViewGo.transform.localPosition = new Vector3(0, 0, -3500);
+                    if (mainMenuRoot != null)
+                    {
+                        webViewGo.transform.parent = mainMenuRoot.transform;
+                        webViewGo.transform.localScale = new Vector3(1, 1, 1);
+                        webViewGo.transform.localPosition = new Vector3(0, 0, -3500);
+                    }
                 }
 
                 WebViewService wvs =  webViewGo.GetComponent<WebViewService>();

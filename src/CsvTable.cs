@@ -146,8 +146,8 @@ public class CsvTable : object {
                         && columns.ContainsKey(column)) == true)) {
             string[] row = rows[key];
             int index = columns[column];
-            // The row needs as many fields as the header for this column index to exist.
-            string value = row[index];
+            // A row shorter than the header has no value for a column past its end.
+            string value = index < row.Length ? row[index] : null;
             if (!string.IsNullOrEmpty(value)) {
                 return value;
             }
@@ -161,7 +161,7 @@ public class CsvTable : object {
                         && columns.ContainsKey(column)) == true)) {
             string[] row = rows[key];
             int index = columns[column];
-            string value = row[index];
+            string value = index < row.Length ? row[index] : null;
             if (!string.IsNullOrEmpty(value)) {
                 // A non-numeric cell throws FormatException; a missing or empty value returns 0.
                 return System.Convert.ToInt32(value);

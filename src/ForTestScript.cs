@@ -2055,7 +2055,7 @@ public class ForTestScript : MonoBehaviour
 			Dictionary<string,IList<Token>> argv=new Dictionary<string, IList<Token>>();
 			
 			// The text is tokenized here, before it is added to the file map, so a tokenizer
-			// exception skips the compile but still ends with compileDone set to true.
+			// exception skips the compile but is logged, and still ends with compileDone set to true.
 			var parsed=envs[0].tokenParser.Parse(exp);
 
 			
@@ -2063,11 +2063,12 @@ public class ForTestScript : MonoBehaviour
 			envs[0].Project_Compile(argv, false);
 			
 		}
-		catch(Exception)
-		{}
-		// compileDone is set back to true even when compilation threw, because the empty catch
-		// swallows every exception. A caller polling this flag learns only that the attempt has
-		// ended, not that it succeeded.
+		catch(Exception e)
+		{
+			Debug.LogError(e.ToString());
+		}
+		// compileDone is set back to true even when compilation threw, after the error is logged.
+		// A caller polling this flag learns only that the attempt has ended, not that it succeeded.
 		compileDone = true;
 		
 	}

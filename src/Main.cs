@@ -389,9 +389,12 @@ public class Main : IgnoreTimeScale
         else
         {
             GameObject mainMenuRoot = GameObject.Find( "MainMenuRoot" );
-            messageBoxGo.transform.parent = mainMenuRoot.transform;
-            messageBoxGo.transform.localScale = new Vector3( 1f, 1f, 1f );
-            messageBoxGo.transform.localPosition = new Vector3( 0f, 0f, -3000f );
+            if ( mainMenuRoot != null )
+            {
+                messageBoxGo.transform.parent = mainMenuRoot.transform;
+                messageBoxGo.transform.localScale = new Vector3( 1f, 1f, 1f );
+                messageBoxGo.transform.localPosition = new Vector3( 0f, 0f, -3000f );
+            }
         }
     }
 
@@ -736,6 +739,7 @@ public class Main : IgnoreTimeScale
                 waittingConnectLoginSuccess = false;
                 _8kry._oJkZ.__rN5();
                 _W_TH( string.Empty, _8kry._mIjp( "MSG_OFFLINE_MSG" ), _8kry._mIjp( "MSG_OFFLINE_BUTTON_RECONNECT" ), _8kry._mIjp( "MSG_OFFLINE_BUTTON_BACK2LOGIN" ), new MessageBox2.OnConfirm( _qQQO ), new MessageBox2.OnCancel( _oNor ) );
+                yield break;
             }
         }
 

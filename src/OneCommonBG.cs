@@ -35,8 +35,8 @@ public class OneCommonBG : MonoBehaviour
 			{
 				if(oneDynamicTexture != null)
 				{
-					// Hiding fades the texture and then destroys it, but the reference stays set;
-					// SetTexNull clears it.
+					// Hiding fades the texture, where it fades, and then destroys it, but the reference
+					// stays set; SetTexNull clears it.
 					oneDynamicTexture.Hide();
 				}
 			}

@@ -104,8 +104,7 @@ public class OneDynamicTexture : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Without a fade tween (alpha false, or no TweenAlpha), Hide does nothing and the object is
-	/// never destroyed.
+	/// Without a fade tween (alpha false, or no TweenAlpha), Hide destroys the object at once.
 	/// </summary>
 	public void Hide()
 	{
@@ -114,6 +113,10 @@ public class OneDynamicTexture : MonoBehaviour
 			tA.onFinished = this.OnFinished;
 			// Plays the fade in reverse; OnFinished then destroys the object.
 			tA.Play(false);
+		}
+		else
+		{
+			GameObject.Destroy(gameObject);
 		}
 	}
 
@@ -130,6 +133,10 @@ public class OneDynamicTexture : MonoBehaviour
 			tA.duration = duration;
 			tA.onFinished = this.OnFinished;
 			tA.Play(false);
+		}
+		else
+		{
+			GameObject.Destroy(gameObject, delay);
 		}
 	}
 

@@ -70,6 +70,7 @@ public class RenderTextureRoot : MonoBehaviour {
 		if(clone==null)
 		{
 			Logger.LogWarning("RenderTextureRoot:Load faild");
+			dic.Remove(key);
 			return 0;
 		}
 		
@@ -77,6 +78,7 @@ public class RenderTextureRoot : MonoBehaviour {
 		if(clone==null)
 		{
 			Logger.LogWarning("RenderTextureRoot:Instantiate faild");
+			dic.Remove(key);
 			return 0;
 		}
 

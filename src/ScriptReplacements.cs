@@ -496,21 +496,20 @@ public class _hx4i
     /// <param name="types">The data types to store.</param>
     public _hx4i(DynObjectDataType types = DynObjectDataType.DT_ALL)
     {
-        // OR with a flag is nonzero whenever that flag is nonzero, so these tests hold for every
-        // argument, and every dictionary is allocated whatever types are passed.
-        if ((types | DynObjectDataType.DT_INT) > 0)
+        // Only the dictionaries for the types passed are allocated.
+        if ((types & DynObjectDataType.DT_INT) > 0)
         {
             this.intValues = new Dictionary<string, int>();
         }
-        if ((types | DynObjectDataType.DT_STRING) > 0)
+        if ((types & DynObjectDataType.DT_STRING) > 0)
         {
             this.stringValues = new Dictionary<string, string>();
         }
-        if ((types | DynObjectDataType.DT_OBJECT) > 0)
+        if ((types & DynObjectDataType.DT_OBJECT) > 0)
         {
             this.objectValues = new Dictionary<string, object>();
         }
-        if ((types | DynObjectDataType.DT_FLOAT) > 0)
+        if ((types & DynObjectDataType.DT_FLOAT) > 0)
         {
             this.floatValues = new Dictionary<string, float>();
         }

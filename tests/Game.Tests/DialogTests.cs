@@ -146,7 +146,7 @@ public class DialogTests
         Assert.Empty(Under<OneTipsTop>(Root));
         Assert.Equal("提示", tip.labelTips.text);
         Assert.Equal(-5200f, tip.transform.localPosition.z);
-        Assert.Equal(new Vector3(374, 8 / 30f * 33 + 100, 1), tip.bg.transform.localScale);
+        Assert.Equal(new Vector3(374, "提示".Length / 30f * 33 + 100, 1), tip.bg.transform.localScale);
 
         Engine.Frames(33);
         Main._SrE4("top");
@@ -170,6 +170,10 @@ public class DialogTests
         Engine.Frames(1);
         Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(OneTipsBox)));
         Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(OneTipsTop)));
+        // A box is still shown, on its own.
+        Main._dOPq("n");
+        Assert.Null(Main.messageBoxGo.transform.parent);
+        Assert.Equal("n", Label("Content"));
 
         // Nothing shown, so the once-a-second limit is not used up.
         GameObject menu = new GameObject("MainMenuRoot");

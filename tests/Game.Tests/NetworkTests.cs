@@ -42,7 +42,7 @@ public class NetworkTests
 		{
 			b.Write(true); b.Write((byte)7); b.Write((ushort)65000); b.Write(123456789u); b.Write((short)-3);
 			b.Write(-70000); b.Write(-5L); b.Write(1.5f); b.Write(2.25); b.Write("héllo");
-			b.Write(new List<string> { "a", "bc" }); b.Write(new List<ushort> { 1, 2 }); b.Write(new List<bool> { true, false });
+			b.Write(new List<string> { "a", null, "bc" }); b.Write(new List<ushort> { 1, 2 }); b.Write(new List<bool> { true, false });
 			b.Write(new Dictionary<uint, int> { { 4, -4 } }); b.Write(new Dictionary<uint, string> { { 9, "nine" } });
 			b.Write(new byte[] { 1, 2, 3 }); b.Write<RPCNetID>(new RPCNetID(3, 44)); b.Write<RPCMask>(new RPCMask(6));
 			b.Write(new List<RPCNetID> { new RPCNetID(1, 2) });
@@ -55,7 +55,7 @@ public class NetworkTests
 		List<string> ls = new List<string>(); List<ushort> lu = new List<ushort>(); List<bool> lb = new List<bool>();
 		Dictionary<uint, int> di = new Dictionary<uint, int>(); Dictionary<uint, string> ds = new Dictionary<uint, string>();
 		r.Read(ref ls); r.Read(ref lu); r.Read(ref lb); r.Read(ref di); r.Read(ref ds);
-		Assert.Equal(new[] { "a", "bc" }, ls); Assert.Equal(new ushort[] { 1, 2 }, lu); Assert.Equal(new[] { true, false }, lb);
+		Assert.Equal(new[] { "a", "", "bc" }, ls); Assert.Equal(new ushort[] { 1, 2 }, lu); Assert.Equal(new[] { true, false }, lb);
 		Assert.Equal(-4, di[4]); Assert.Equal("nine", ds[9]);
 		byte[] bytes; r.Read(out bytes);
 		RPCNetID id = new RPCNetID(); RPCMask mask = new RPCMask(); List<RPCNetID> ids = new List<RPCNetID>();
@@ -392,6 +392,24 @@ public class NetworkTests
 			Assert.True(Engine.RunUntil(() => Main._8kry._AzBj != first));
 			Assert.Equal(first.m_Instance, Main._8kry._AzBj.m_Instance);
 			Assert.Equal(1f, UnityEngine.Time.timeScale);
+		}
+		finally { StopGame(server); }
+	}
+
+	[Fact]
+	public void DataSyncTimeoutOffersReconnectOnce()
+	{
+		TcpGameServer server = StartGame();
+		try
+		{
+			LogIn();
+			Assert.True(Engine.RunUntil(() => BoxText() != null, 35f));
+			Assert.Equal(Main._8kry._mIjp("MSG_OFFLINE_MSG"), BoxText());
+			UnityEngine.GameObject box = Main.messageBoxGo;
+			// Time goes on again (the game's scripts may resume it), but the wait is over.
+			UnityEngine.Time.timeScale = 1f;
+			Engine.Frames(31 * 30);
+			Assert.Same(box, Main.messageBoxGo);
 		}
 		finally { StopGame(server); }
 	}

@@ -404,6 +404,15 @@ public class WidgetTests
         Assert.True(dyn == null);
         bg.show = true;
         Assert.NotNull(bg.GetComponentInChildren<OneDynamicTexture>());
+
+        // Without the fade, hiding removes the background at once.
+        OneCommonBG plain = Add<OneCommonBG>("plain");
+        plain.alpha = false;
+        plain.show = true;
+        Engine.Frames(2);
+        plain.show = false;
+        Engine.Frames(1);
+        Assert.Null(plain.GetComponentInChildren<OneDynamicTexture>());
     }
 
     [Fact]
@@ -482,16 +491,18 @@ public class WidgetTests
     public void CsvTableReadsByOneOrTwoKeysWithDefaults()
     {
         Engine.Reset();
-        WriteAsset("CSV/WidgetTest.csv", "id,lv,name,count\n1,1,\"Sword\",5\n2,1,Shield,\n1,2,Axe,x\n");
+        WriteAsset("CSV/WidgetTest.csv", "id,lv,name,count\n1,1,\"Sword\",5\n2,1,Shield,\n1,2,Axe,x\n4,1\n");
         CsvTable one = new CsvTable("WidgetTest", "id");
         Assert.Equal("Sword", one.GetString("1", "name"));
         Assert.Equal(5, one.GetInt("1", "count"));
         Assert.Equal(0, one.GetInt("2", "count"));
         Assert.Empty(one.GetString("3", "name"));
         Assert.Empty(one.GetString("1", "nope"));
-        Assert.Equal(new List<int> { 1, 2 }, one.GetKeys());
+        Assert.Empty(one.GetString("4", "name"));
+        Assert.Equal(new List<int> { 1, 2, 4 }, one.GetKeys());
         one.SetInt("9", 4);
         Assert.Equal(4, one.GetInt("9", "lv"));
+        Assert.Equal(0, one.GetInt("9", "count"));
 
         CsvTable two = new CsvTable("WidgetTest", "id", "lv");
         Assert.Equal("Axe", two.GetString("1_2", "name"));
@@ -652,6 +663,11 @@ public class WidgetTests
         service.transform.Find("ButtonClose").gameObject.SendMessage("OnClick");
         Engine.Frames(5);
         Assert.True(view == null && service == null);
+
+        // With neither root, the page still opens, on its own.
+        GameObject.Find("LoginUIRoot").SetActive(false);
+        WebViewService.OpenURL("http://127.0.0.1:8080/notice.html");
+        Assert.Null(((WebViewService)Object.FindObjectsOfType(typeof(WebViewService)).Single()).transform.parent);
     }
 
     [Fact]

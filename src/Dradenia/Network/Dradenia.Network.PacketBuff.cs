@@ -127,7 +127,10 @@ namespace Dradenia.Network
         /// </summary>
         public static void ClearPool()
         {
-            m_Instance_Pool.Clear();
+            lock (m_Instance_Pool)
+            {
+                m_Instance_Pool.Clear();
+            }
         }
 
         //得到包的容量
@@ -349,7 +352,7 @@ namespace Dradenia.Network
         /// </summary>
         public void Write(string val)
         {
-            ushort size = (ushort)val.Length;
+            ushort size = (ushort)(val == null ? 0 : val.Length);
             Write(size);
             WriteLittleUniNull(val);
         }
