@@ -10,7 +10,7 @@ public class AccServantDpy : AccServantDpy_Client
 	#region CallbackFunctions
 		public override void CB_SendComman(string strJson)
 		{
-			Hashtable hashResult = _jWV9._SqaK(strJson) as Hashtable;
+			Hashtable hashResult = JsonParser._SqaK(strJson) as Hashtable;
 			if (hashResult != null)
 			{
 				int returnVal = Convert.ToInt32(hashResult["ret"]);

@@ -59,7 +59,7 @@ public class BratavanSDK : MonoBehaviour
     {
         Main._8kry._OKh5.Login(
             0u, loginName, loginPassword, false, Main._8kry._0dnq, Main._8kry._0IoU,
-            _L4iz._jZRl(1000000, 200000000)); 
+            GameData._jZRl(1000000, 200000000)); 
     }
 
     protected IEnumerator WaitLoginPanelAndShowLoading()
@@ -176,7 +176,7 @@ public class BratavanSDK : MonoBehaviour
             Main._IRna("MSG_PAY_SUCCESS");
             Main._8kry._AzBj.SendComman(
                 "{\"func\":88888,\"money\":"
-                + _L4iz._jZRl(1, 10000) + "}");
+                + GameData._jZRl(1, 10000) + "}");
         }
         else if (result.CompareTo("cancel") == 0)
         { 
@@ -193,7 +193,7 @@ public class BratavanSDK : MonoBehaviour
         {
             Main._8kry._AzBj.SendComman(
                 "{\"func\":88888,\"money\":"
-                + _L4iz._jZRl(1, 10000) + "}");
+                + GameData._jZRl(1, 10000) + "}");
         }
     }
     
@@ -201,7 +201,7 @@ public class BratavanSDK : MonoBehaviour
     {
         Main._8kry._AzBj.SendComman(
             "{\"func\":88888,\"money\":"
-            + _L4iz._jZRl(1, 10000) + "}");
+            + GameData._jZRl(1, 10000) + "}");
     }
 
     //通知弹窗提示
@@ -283,7 +283,7 @@ public class BratavanSDK : MonoBehaviour
         return plugin.Call<string>("getLanguage");
     }
     public static void Pay(string product_id,string product_name,int price){
-        _QM4u a = Main._8kry._401g("Account", null) as _QM4u;
+        NetDataObject a = Main._8kry._401g("Account", null) as NetDataObject;
         if (a == null)
         {
             Logger.LogWarning("Pay null");
@@ -303,7 +303,7 @@ public class BratavanSDK : MonoBehaviour
 
     public static void LogAccount(string logType)
     {
-        _QM4u userAccount = Main._8kry._401g("Account", null) as _QM4u;
+        NetDataObject userAccount = Main._8kry._401g("Account", null) as NetDataObject;
         if (userAccount == null)
         {
             Logger.LogWarning("LogAccount null");
@@ -326,8 +326,8 @@ public class BratavanSDK : MonoBehaviour
             = userAccount._KQ0G("money", 0);
         int diamond //（充值币）
             = userAccount._KQ0G("gmoney", 0) + userAccount._KQ0G("gmoneyFree", 0);
-        _QM4u allyUser
-           = Main._8kry._401g("Ally", null) as _QM4u;
+        NetDataObject allyUser
+           = Main._8kry._401g("Ally", null) as NetDataObject;
         string gongHui 
             = allyUser != null ?
             allyUser._nRWe("Name", string.Empty)

@@ -4,7 +4,7 @@ public class ButtonRecoonect : MonoBehaviour {
 
 	void OnClickReconnect()
 	{
-		Dradenia.Network._CTcn.ClearSendQueue();
+		Dradenia.Network.TcpManager.ClearSendQueue();
 		Main._qQQO();
 	}
 }

@@ -15,7 +15,7 @@ public partial class DynScirptBehaviour : MonoBehaviour
 	public delegate void OnEvenFloat(float    p0);
 	public delegate void OnEvenBool(bool     p0);
 
-	public delegate void OnEvenDynObject(_hx4i p0);
+	public delegate void OnEvenDynObject(DynamicObject p0);
 
 	#region 成员变量
 
@@ -53,7 +53,7 @@ public partial class DynScirptBehaviour : MonoBehaviour
 
 	Dictionary<string, bool> m_mapBool = null;
 
-	private _sIQM m_fer = null;
+	private DynScriptInstance m_fer = null;
 
 
 	private float m_fTime      = 0.0f;
@@ -270,7 +270,7 @@ public partial class DynScirptBehaviour : MonoBehaviour
 		{
 			// The script layer is bound to scriptFileName, which therefore must be set on the
 			// prefab before Awake.
-			m_fer = new _sIQM(scriptFileName, this);
+			m_fer = new DynScriptInstance(scriptFileName, this);
 		}
 	}
 

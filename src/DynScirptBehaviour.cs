@@ -56,7 +56,7 @@ public partial class DynScirptBehaviour : MonoBehaviour
 
 		m_scriptBehaviors.Clear();
 
-		_QM4u._LxRZ();
+		NetDataObject._LxRZ();
 	}
 
 	public static void _6bpG(string strPanleName)

@@ -9,7 +9,7 @@ using System.Threading;
 public class DynScriptThread
 {
     public int iValue;
-    public _hx4i doValue;
+    public DynamicObject doValue;
 
     public float fValue;
     public bool bValue;

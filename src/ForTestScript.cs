@@ -89,8 +89,8 @@ public class ForTestScript : MonoBehaviour
 	/// </summary>
 	private static void init(CLS_Environment env)
 	{
-		env.RegType( RegHelper_Type.MakeType(typeof(System.Collections.Generic.KeyValuePair<int,_QM4u>),"System.Collections.Generic.KeyValuePair<int,_QM4u>") );
-		env.RegType( RegHelper_Type.MakeType(typeof(System.Collections.Generic.KeyValuePair<int,_hx4i>),"System.Collections.Generic.KeyValuePair<int,_hx4i>") );
+		env.RegType( RegHelper_Type.MakeType(typeof(System.Collections.Generic.KeyValuePair<int,NetDataObject>),"System.Collections.Generic.KeyValuePair<int,_QM4u>") );
+		env.RegType( RegHelper_Type.MakeType(typeof(System.Collections.Generic.KeyValuePair<int,DynamicObject>),"System.Collections.Generic.KeyValuePair<int,_hx4i>") );
 		env.RegType( RegHelper_Type.MakeType(typeof(System.Collections.Generic.KeyValuePair<string,System.Collections.Hashtable>),"System.Collections.Generic.KeyValuePair<string,Hashtable>") );
 		 
 		 
@@ -132,17 +132,17 @@ public class ForTestScript : MonoBehaviour
 		
 		env.RegType(RegHelper_Type.MakeType(typeof(System.Object),"object"));
 		env.RegType(	RegHelper_Type.MakeType(
-				typeof(_QM4u)
+				typeof(NetDataObject)
 				,"_QM4u"
 				)
 			);
 		env.RegType(	RegHelper_Type.MakeType(
-				typeof(System.Collections.Generic.Dictionary<int,_QM4u>)
+				typeof(System.Collections.Generic.Dictionary<int,NetDataObject>)
 				,"Dictionary<int,_QM4u>"
 				)
 			);
 		env.RegType(	RegHelper_Type.MakeType(
-				typeof(System.Collections.Generic.Dictionary<int,_hx4i>)
+				typeof(System.Collections.Generic.Dictionary<int,DynamicObject>)
 				,"Dictionary<int,_hx4i>"
 				)
 			);
@@ -157,12 +157,12 @@ public class ForTestScript : MonoBehaviour
 				)
 			);
 		env.RegType(	RegHelper_Type.MakeType(
-				typeof(List<_QM4u>)
+				typeof(List<NetDataObject>)
 				,"List<_QM4u>"
 				)
 			);
 		env.RegType(	RegHelper_Type.MakeType(
-				typeof(_QM4u[])
+				typeof(NetDataObject[])
 				,"_QM4u[]"
 				)
 			);
@@ -172,12 +172,12 @@ public class ForTestScript : MonoBehaviour
 				)
 			);
 		env.RegType(	RegHelper_Type.MakeType(
-				typeof(_hx4i)
+				typeof(DynamicObject)
 				,"_hx4i"
 				)
 			);
 		env.RegType(	RegHelper_Type.MakeType(
-				typeof(List<_hx4i>)
+				typeof(List<DynamicObject>)
 				,"List<_hx4i>"
 				)
 			);
@@ -293,7 +293,7 @@ public class ForTestScript : MonoBehaviour
 				)
 			);
 		env.RegType(	RegHelper_Type.MakeType(
-				typeof(Dradenia.Math._VJgY)
+				typeof(Dradenia.Math.PacketCipher)
 				,"_VJgY"
 				)
 			);
@@ -328,7 +328,7 @@ public class ForTestScript : MonoBehaviour
 				)
 			);
 		env.RegType(	RegHelper_Type.MakeType(
-				typeof(Dradenia.Network._p2dJ)
+				typeof(Dradenia.Network.RPCNetMgr)
 				,"_p2dJ"
 				)
 			);
@@ -363,7 +363,7 @@ public class ForTestScript : MonoBehaviour
 				)
 			);
 		env.RegType(	RegHelper_Type.MakeType(
-				typeof(Dradenia.Network._CTcn)
+				typeof(Dradenia.Network.TcpManager)
 				,"_CTcn"
 				)
 			);
@@ -560,12 +560,12 @@ public class ForTestScript : MonoBehaviour
 				)
 			);
 		env.RegType(	RegHelper_Type.MakeType(
-				typeof(System.Collections.Generic.SortedDictionary<int,_QM4u>)
+				typeof(System.Collections.Generic.SortedDictionary<int,NetDataObject>)
 				,"SortedDictionary<int,_QM4u>"
 				)
 			);
 		env.RegType(	RegHelper_Type.MakeType(
-				typeof(System.Collections.Generic.SortedDictionary<int,_hx4i>)
+				typeof(System.Collections.Generic.SortedDictionary<int,DynamicObject>)
 				,"SortedDictionary<int,_hx4i>"
 				)
 			);
@@ -1384,7 +1384,7 @@ public class ForTestScript : MonoBehaviour
 				)
 			);
 		env.RegType(	RegHelper_Type.MakeType(
-				typeof(_jWV9)
+				typeof(JsonParser)
 				,"_jWV9"
 				)
 			);
@@ -1541,7 +1541,7 @@ public class ForTestScript : MonoBehaviour
 				)
 			);
 		env.RegType(	RegHelper_Type.MakeType(
-				typeof(_L4iz)
+				typeof(GameData)
 				,"_L4iz"
 				)
 			);
@@ -1566,7 +1566,7 @@ public class ForTestScript : MonoBehaviour
 				)
 			);
 		env.RegType(	RegHelper_Type.MakeType(
-				typeof(_sIQM)
+				typeof(DynScriptInstance)
 				,"_sIQM"
 				)
 			);
@@ -1945,7 +1945,7 @@ public class ForTestScript : MonoBehaviour
 				,"MessageBox.OnPopupConfirm"
 		));
 		// One delegate type is registered for each event payload shape: int, float, bool, string,
-		// lists, maps, none and _hx4i. Scripts can hook only the shapes listed here.
+		// lists, maps, none and DynamicObject. Scripts can hook only the shapes listed here.
 		env.RegType(new RegHelper_DeleAction<System.Int32>(
 				typeof(DynScirptBehaviour.OnEvenInt)
 				,"DynScirptBehaviour.OnEvenInt"
@@ -1982,7 +1982,7 @@ public class ForTestScript : MonoBehaviour
 				typeof(DynScirptBehaviour.OnEvenVoid)
 				,"DynScirptBehaviour.OnEvenVoid"
 		));
-		env.RegType(new RegHelper_DeleAction<_hx4i>(
+		env.RegType(new RegHelper_DeleAction<DynamicObject>(
 				typeof(DynScirptBehaviour.OnEvenDynObject)
 				,"DynScirptBehaviour.OnEvenDynObject"
 		));

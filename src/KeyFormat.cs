@@ -21,7 +21,7 @@ public static class KeyFormat
 
     public static DateTime ToDateTime( uint time )
     {
-        return _L4iz._ulpH( time );
+        return GameData._ulpH( time );
     }
 }
 

@@ -24,7 +24,7 @@ public class LoginService : RPCBase_LoginService_S
 				Main._8kry._oJkZ.__rN5();
 				break;
 			case LoginResultEnum.LOGIN_SUCCESSED:
-				_L4iz.ࠉ = DateTime.Now;
+				GameData.ࠉ = DateTime.Now;
 				Main._8kry._OKh5.GetServiceTime();
 				if (Main.panelSGLogin != null && Main.panelSGLogin.downloadAndLoading != null)
 				{
@@ -33,7 +33,7 @@ public class LoginService : RPCBase_LoginService_S
 				Main._L8Nw();
 				return;
 			case LoginResultEnum.LOGIN_OLD_SESSION:
-				Dradenia.Network._CTcn.ClearSendQueue();
+				Dradenia.Network.TcpManager.ClearSendQueue();
 				Main._qQQO();
 				return;
 			case LoginResultEnum.LOGIN_FAILED_BANNED:
@@ -83,12 +83,12 @@ public class LoginService : RPCBase_LoginService_S
 	{
 		DateTime now = DateTime.Now;
 		Logger.LogInfo("CB_GetServiceTime now time:" + now.ToString());
-		Logger.LogInfo("CB_GetServiceTime diffFromService=" + _L4iz.jm.ToString());
-		_L4iz.jm = 0L;
-		DateTime serviceDateTime = _L4iz._ulpH(serviceTime);
+		Logger.LogInfo("CB_GetServiceTime diffFromService=" + GameData.jm.ToString());
+		GameData.jm = 0L;
+		DateTime serviceDateTime = GameData._ulpH(serviceTime);
 		Logger.LogInfo("CB_GetServiceTime service time:" + serviceDateTime.ToString());
-		_L4iz.jm = _L4iz.ࠉ.Ticks - serviceDateTime.Ticks;
-		Logger.LogInfo("CB_GetServiceTime service time:" + serviceDateTime.ToString() + ",client time:" + _L4iz.ࠉ.ToString() + ",diff" + _L4iz.jm);
+		GameData.jm = GameData.ࠉ.Ticks - serviceDateTime.Ticks;
+		Logger.LogInfo("CB_GetServiceTime service time:" + serviceDateTime.ToString() + ",client time:" + GameData.ࠉ.ToString() + ",diff" + GameData.jm);
 	}
 
 	public override void CB_ReciveMessage(List<string> text, List<ushort> messageType)

@@ -34,7 +34,7 @@ public class Main : IgnoreTimeScale
     public static MusicControl gMusicControl;
 
     [System.Reflection.Obfuscation( Exclude=true )]
-    public static _L4iz _8kry = new _L4iz();
+    public static GameData _8kry = new GameData();
 
     public static Main instance;
     public Dradenia.Network.RPCContext m_Context = new Dradenia.Network.RPCContext();
@@ -280,7 +280,7 @@ public class Main : IgnoreTimeScale
 
     void OnApplicationQuit()
     {
-        Dradenia.Network._p2dJ.GetInstance().isRunning = false;
+        Dradenia.Network.RPCNetMgr.GetInstance().isRunning = false;
         _8kry._oJkZ.__rN5();
     }
 
@@ -654,12 +654,12 @@ public class Main : IgnoreTimeScale
     public static void _oNor()
     {
         isClickBackToLogin = true;
-        Dradenia.Network._CTcn.ClearSendQueue();
+        Dradenia.Network.TcpManager.ClearSendQueue();
         Time.timeScale = 1f;
         PlayerPrefs.Save();
         Logger.LogInfo( "__rN5-Main _oNor()" );
         _8kry._oJkZ.__rN5();
-        _8kry._oJkZ = new Dradenia.Network._CTcn();
+        _8kry._oJkZ = new Dradenia.Network.TcpManager();
         Logger.LogInfo( "_oNor===========================================================" );
         musicSource = null;
         gMusicControl = null;
@@ -687,7 +687,7 @@ public class Main : IgnoreTimeScale
         PlayerPrefs.Save();
         Logger.LogInfo( "__rN5-_qQQO()" );
         _8kry._oJkZ.__rN5();
-        _8kry._oJkZ = new Dradenia.Network._CTcn();
+        _8kry._oJkZ = new Dradenia.Network.TcpManager();
         _8kry._oJkZ._amTa();
         Logger.LogInfo( "_qQQO===========================================================" );
         instance.StartCoroutine( "_nL9Y" );
@@ -743,7 +743,7 @@ public class Main : IgnoreTimeScale
             }
         }
 
-        Dradenia.Network._CTcn.ReSendOldQueue();
+        Dradenia.Network.TcpManager.ReSendOldQueue();
         _8kry._AzBj.ResendLastComman();
         waittingConnectLoginSuccess = false;
         isClickBackToLogin = false;
@@ -858,7 +858,7 @@ public class Main : IgnoreTimeScale
 
     void LateUpdate()
     {
-        Dradenia.Network._p2dJ.GetInstance()._m4x0();
+        Dradenia.Network.RPCNetMgr.GetInstance()._m4x0();
         _8kry._oJkZ.SendToService();
 
         float timeTemp = UpdateRealTimeDelta();
@@ -1669,7 +1669,7 @@ public class Main : IgnoreTimeScale
             if ( chat != null )
             {
                 Logger.LogInfo("json=" + chat.json);
-                var args = _jWV9._SqaK( chat.json ) as Hashtable;
+                var args = JsonParser._SqaK( chat.json ) as Hashtable;
                 if ( args != null )
                 {
                     DynScirptBehaviour._intF._NLSW( "CB_SendChat", args );
@@ -1780,7 +1780,7 @@ public class Main : IgnoreTimeScale
     [System.Reflection.Obfuscation( Exclude=true )]
     void OnMiPushRequestSucc( string jsonData )
     {
-        Hashtable args = _jWV9._SqaK( jsonData ) as Hashtable;
+        Hashtable args = JsonParser._SqaK( jsonData ) as Hashtable;
         if ( args == null )
         {
             Logger.LogWarning( "Unable to parse Json string:" + jsonData );

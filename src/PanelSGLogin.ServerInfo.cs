@@ -16,7 +16,7 @@ public partial class PanelSGLogin : MonoBehaviour
         yield return www;
         Main._jl3e();
 
-        Hashtable info = string.IsNullOrEmpty(www.error) ? _jWV9._SqaK(www.text) as Hashtable : null;
+        Hashtable info = string.IsNullOrEmpty(www.error) ? JsonParser._SqaK(www.text) as Hashtable : null;
         if (info == null)
         {
             Logger.LogWarning("GetServerInfo faild:" + www.error);
@@ -95,7 +95,7 @@ public partial class PanelSGLogin : MonoBehaviour
         yield return www;
         Main._jl3e();
 
-        Hashtable states = string.IsNullOrEmpty(www.error) ? _jWV9._SqaK(www.text) as Hashtable : null;
+        Hashtable states = string.IsNullOrEmpty(www.error) ? JsonParser._SqaK(www.text) as Hashtable : null;
         Hashtable state = states != null ? states[_selectedServer.id.ToString()] as Hashtable : null;
         if (state == null)
         {

@@ -215,7 +215,7 @@ public partial class PanelSGLogin : MonoBehaviour
 
     void DoSwitch()
     {
-        Dradenia.Network._CTcn.ClearSendQueue();
+        Dradenia.Network.TcpManager.ClearSendQueue();
         
         Main.isClickBackToLogin = false;
 

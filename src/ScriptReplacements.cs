@@ -5,26 +5,26 @@ using UnityEngine;
 
 // ReSharper disable all InconsistentNaming
 
-public class _QM4u
+public class NetDataObject
 {
     public int ClassId;
     private Hashtable data;
 
     public string NetId = "0,0";
 
-    public _QM4u()
+    public NetDataObject()
     {
         this.data = new Hashtable();
     }
 
-    public _QM4u(Hashtable source)
+    public NetDataObject(Hashtable source)
     {
         this.NetId = (string) source["RPCNetID"];
         this.ClassId = Convert.ToInt32(source["ClassID"]);
         this.data = source;
     }
 
-    private static Dictionary<string, _QM4u> cache = new Dictionary<string, _QM4u>();
+    private static Dictionary<string, NetDataObject> cache = new Dictionary<string, NetDataObject>();
 
     public string _nRWe(string key, string defaultValue = "")
     {
@@ -377,9 +377,9 @@ public class _QM4u
         return false;
     }
 
-    public _QM4u Clone()
+    public NetDataObject Clone()
     {
-        _QM4u copy = new _QM4u();
+        NetDataObject copy = new NetDataObject();
         copy.ClassId = this.ClassId;
         // The clone gets a fixed id and is never put in the cache.
         copy.NetId = "clone";
@@ -401,7 +401,7 @@ public class _QM4u
         Logger.LogInfo(text);
     }
 
-    public static _QM4u GetOrCreate(Hashtable source)
+    public static NetDataObject GetOrCreate(Hashtable source)
     {
         string netId = (string) source["RPCNetID"];
         // Data without an id is neither cached nor turned into an object.
@@ -412,7 +412,7 @@ public class _QM4u
 
         if (cache.ContainsKey(netId))
         {
-            _QM4u existing = cache[netId];
+            NetDataObject existing = cache[netId];
             if (existing == null)
                 return null;
 
@@ -423,7 +423,7 @@ public class _QM4u
                 cache.Remove(netId);
                 // This constructor stores the source table itself, not a copy, so later changes on
                 // either side are visible to both.
-                existing = new _QM4u(source);
+                existing = new NetDataObject(source);
                 cache.Add(netId, existing);
             }
             else
@@ -435,7 +435,7 @@ public class _QM4u
             return existing;
         }
 
-        _QM4u created = new _QM4u(source);
+        NetDataObject created = new NetDataObject(source);
         cache.Add(netId, created);
 
         return created;
@@ -446,7 +446,7 @@ public class _QM4u
         cache.Clear();
     }
 
-    public static void Delete(_QM4u netObject)
+    public static void Delete(NetDataObject netObject)
     {
         if (cache.ContainsKey(netObject.NetId))
             cache.Remove(netObject.NetId);
@@ -455,23 +455,23 @@ public class _QM4u
         netObject = null;
     }
 
-    private static int CompareByName(_QM4u first, _QM4u second)
+    private static int CompareByName(NetDataObject first, NetDataObject second)
     {
         // A missing sort name reads as the default string, so these objects sort together.
         return string.Compare(first._nRWe(("SortName")), second._nRWe(("SortName")));
     }
 
-    private static int CompareByNameDescending(_QM4u first, _QM4u second)
+    private static int CompareByNameDescending(NetDataObject first, NetDataObject second)
     {
         return string.Compare(second._nRWe(("SortName")), first._nRWe(("SortName")));
     }
 
-    public static void SortByName(List<_QM4u> list)
+    public static void SortByName(List<NetDataObject> list)
     {
         list.Sort(CompareByName);
     }
 
-    public static void SortByNameDescending(List<_QM4u> list)
+    public static void SortByNameDescending(List<NetDataObject> list)
     {
         list.Sort(CompareByNameDescending);
     }
@@ -480,7 +480,7 @@ public class _QM4u
 /// <summary>
 /// Storage class used for arbitrary server data.
 /// </summary>
-public class _hx4i
+public class DynamicObject
 { 
     #region Member Variables
     private Dictionary<string, int> intValues;
@@ -491,10 +491,10 @@ public class _hx4i
   
     #region Constructors
     /// <summary>
-    /// Creates a new _hx4i instance with the specified types. Combine the enum options to add the types.
+    /// Creates a new DynamicObject instance with the specified types. Combine the enum options to add the types.
     /// </summary>
     /// <param name="types">The data types to store.</param>
-    public _hx4i(DynObjectDataType types = DynObjectDataType.DT_ALL)
+    public DynamicObject(DynObjectDataType types = DynObjectDataType.DT_ALL)
     {
         // Only the dictionaries for the types passed are allocated.
         if ((types & DynObjectDataType.DT_INT) > 0)
@@ -516,19 +516,19 @@ public class _hx4i
     }
 
     /// <summary>
-    /// Creates a new _hx4i instance with the specified types. Combine the enum options to add the types.
+    /// Creates a new DynamicObject instance with the specified types. Combine the enum options to add the types.
     /// </summary>
     /// <param name="types">The data types to store.</param>
-    /// <returns>a _hx4i</returns>
-    public static _hx4i NewInstance(DynObjectDataType types = DynObjectDataType.DT_ALL)
+    /// <returns>a DynamicObject</returns>
+    public static DynamicObject NewInstance(DynObjectDataType types = DynObjectDataType.DT_ALL)
     {
-        return new _hx4i(types);
+        return new DynamicObject(types);
     }
   
     /// <summary>
     /// Creates a clone of the object.
     /// </summary>
-    public _hx4i Clone()
+    public DynamicObject Clone()
     {
         // The type set is rebuilt from which dictionaries exist, so the copy has the same stores
         // as the source.
@@ -549,7 +549,7 @@ public class _hx4i
         {
             types |= DynObjectDataType.DT_FLOAT;
         }
-        _hx4i newone = new _hx4i(types);
+        DynamicObject newone = new DynamicObject(types);
         if (this.intValues != null)
         {
             foreach (KeyValuePair<string, int> integer in this.intValues)

@@ -7,7 +7,7 @@ public class ShowLoading : MonoBehaviour {
     void OnClick()
     {
         Logger.LogInfo("ShowLoading:OnClick");
-        _QM4u player = Main._8kry._401g("Account") as _QM4u;
+        NetDataObject player = Main._8kry._401g("Account") as NetDataObject;
         // Shows loading only when the account exists and its "LV" value is at least lv. Otherwise
         // the click does nothing.
         if(player!=null && player._KQ0G("LV")>=lv)

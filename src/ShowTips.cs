@@ -45,7 +45,7 @@ public class ShowTips : MonoBehaviour
     {
         get
         {
-            _QM4u p = Main._8kry._401g("Account") as _QM4u;
+            NetDataObject p = Main._8kry._401g("Account") as NetDataObject;
             // False when there is no account. True once the "LV" value reaches reqLv.
             return p != null && p._KQ0G("LV") >= reqLv;
         }

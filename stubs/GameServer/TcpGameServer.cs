@@ -238,9 +238,9 @@ namespace GameServerStub
 			try
 			{
 				PacketBuff pb;
-				while ( ( pb = _CTcn.ReadPacket( s.socket ) ) != null )
+				while ( ( pb = TcpManager.ReadPacket( s.socket ) ) != null )
 				{
-					if ( !_p2dJ.Open( pb, 0 ) )
+					if ( !RPCNetMgr.Open( pb, 0 ) )
 					{
 						Log( "CRC error, RPCID=" + pb.m_Header.m_RPCID );
 						continue;
@@ -425,7 +425,7 @@ namespace GameServerStub
 		private void Send(Session s, PacketBuff pb)
 		{
 			pb.WritePackSize();
-			_CTcn.Seal( pb, 0 );
+			TcpManager.Seal( pb, 0 );
 			try
 			{
 				lock ( s )

@@ -30,7 +30,7 @@ public static class Engine
         Application.persistentDataPath = Path.Combine(Root, Guid.NewGuid().ToString("N"));
         // As in a new process: the game's statics start over.
         Main._8kry._oJkZ.__rN5();
-        Main._8kry = new _L4iz();
+        Main._8kry = new GameData();
         Main.isClickBackToLogin = false;
         SetStatic(typeof(Main), "isSTC", false);
         SetStatic(typeof(PanelSGLogin), "_isFirstAssetBundleLoaded", false);

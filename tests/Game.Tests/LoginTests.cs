@@ -500,7 +500,7 @@ public class LoginTests : IDisposable
 	public void ShowLoadingButtonNeedsTheAccountLevel(int level, bool shows)
 	{
 		StartLogin();
-		_QM4u account = new _QM4u();
+		NetDataObject account = new NetDataObject();
 		account.SetInt("LV", level);
 		Main._8kry._46Qc("Account", account);
 		GameObject button = new GameObject("ButtonShowLoading");

@@ -26,10 +26,10 @@ public class NetworkTests
 		return pb;
 	}
 
-	// The packet sealed (encrypt, CRC) and copied into a buffer of its size, as _CTcn reads it.
+	// The packet sealed (encrypt, CRC) and copied into a buffer of its size, as TcpManager reads it.
 	static PacketBuff Received(PacketBuff sent, uint key = 0, bool seal = true)
 	{
-		if (seal) _CTcn.Seal(sent, key);
+		if (seal) TcpManager.Seal(sent, key);
 		PacketBuff pb = new PacketBuff(sent.GetSize());
 		pb.SetData(sent.GetData(), sent.GetSize(), sent.GetSize());
 		return pb;
@@ -48,7 +48,7 @@ public class NetworkTests
 			b.Write(new List<RPCNetID> { new RPCNetID(1, 2) });
 		});
 		PacketBuff r = Received(pb);
-		Assert.True(_p2dJ.Open(r, 0));
+		Assert.True(RPCNetMgr.Open(r, 0));
 		bool bo = false; byte by = 0; ushort us = 0; uint ui = 0; short sh = 0; int i = 0; long l = 0; float f = 0; double d = 0; string s = null;
 		r.Read(ref bo); r.Read(ref by); r.Read(ref us); r.Read(ref ui); r.Read(ref sh); r.Read(ref i); r.Read(ref l); r.Read(ref f); r.Read(ref d); r.Read(ref s);
 		Assert.Equal((true, (byte)7, (ushort)65000, 123456789u, (short)-3, -70000, -5L, 1.5f, 2.25, "héllo"), (bo, by, us, ui, sh, i, l, f, d, s));
@@ -70,7 +70,7 @@ public class NetworkTests
 	public void CountReadFromAShortPacketFails()
 	{
 		PacketBuff r = Received(Packet(1, b => b.Write(1000u)));
-		Assert.True(_p2dJ.Open(r, 0));
+		Assert.True(RPCNetMgr.Open(r, 0));
 		List<int> list = new List<int>();
 		Assert.Throws<ArgumentOutOfRangeException>(() => r.Read(ref list));
 	}
@@ -79,9 +79,9 @@ public class NetworkTests
 	public void CrcDetectsAChangedByte()
 	{
 		PacketBuff r = Received(Packet(2902, b => b.Write((ushort)0)));
-		Assert.True(_p2dJ.Open(r, 0));
+		Assert.True(RPCNetMgr.Open(r, 0));
 		r.GetData()[r.GetSize() - 1] ^= 0x10;
-		Assert.False(_p2dJ.Open(r, 0));
+		Assert.False(RPCNetMgr.Open(r, 0));
 		Assert.Equal(0xCBF43926u, CRC.CRC32(System.Text.Encoding.ASCII.GetBytes("123456789"), 0, 9));
 	}
 
@@ -94,7 +94,7 @@ public class NetworkTests
 		byte[] plain = (byte[])pb.GetData().Clone();
 		PacketBuff r = Received(pb, key);
 		Assert.Equal(key == 0, plain.AsSpan(8, pb.GetSize() - 8).SequenceEqual(r.GetData().AsSpan(8, pb.GetSize() - 8)));
-		Assert.True(_p2dJ.Open(r, key));
+		Assert.True(RPCNetMgr.Open(r, key));
 		string s = null;
 		r.Read(ref s);
 		Assert.Equal("account name and password", s);
@@ -165,14 +165,14 @@ public class NetworkTests
 			}
 		});
 		PacketBuff r = Received(pb);
-		Assert.True(_p2dJ.Open(r, 0));
+		Assert.True(RPCNetMgr.Open(r, 0));
 		NetGroup group = new NetGroup();
 		r.Read<NetGroup>(ref group);
 		Assert.Equal(2, group.GetCount());
 		Assert.Equal("{\"n\":72}", group.GetChild<SGChat>(1).json);
-		Assert.Same(group.GetChild(0), _p2dJ.GetInstance().FindObject(new RPCNetID(2, 71)));
-		_p2dJ.GetInstance().DestoryObject(group.GetChild(0));
-		Assert.Null(_p2dJ.GetInstance().FindObject(new RPCNetID(2, 71)));
+		Assert.Same(group.GetChild(0), RPCNetMgr.GetInstance().FindObject(new RPCNetID(2, 71)));
+		RPCNetMgr.GetInstance().DestoryObject(group.GetChild(0));
+		Assert.Null(RPCNetMgr.GetInstance().FindObject(new RPCNetID(2, 71)));
 	}
 
 	[Theory]
@@ -190,7 +190,7 @@ public class NetworkTests
 			{
 				client.Send(bytes);
 				client.Shutdown(SocketShutdown.Send);
-				Assert.ThrowsAny<Exception>(() => _CTcn.ReadPacket(server));
+				Assert.ThrowsAny<Exception>(() => TcpManager.ReadPacket(server));
 			}
 		}
 		listener.Stop();
@@ -216,7 +216,7 @@ public class NetworkTests
 	[Fact]
 	public void DispatchDropsBadCrcAndGoesOnAfterAFaultyHandler()
 	{
-		_p2dJ pump = _p2dJ.GetInstance();
+		RPCNetMgr pump = RPCNetMgr.GetInstance();
 		pump._m4x0();
 		Probe probe = new Probe();
 		RPCNetID id = new RPCNetID(9, 1);
@@ -237,11 +237,11 @@ public class NetworkTests
 	[Fact]
 	public void ConnectionClosedByUsIsQuietAndDropIsReported()
 	{
-		_p2dJ pump = _p2dJ.GetInstance();
+		RPCNetMgr pump = RPCNetMgr.GetInstance();
 		Main.flagBackToLogin = false;
 		Probe probe = new Probe();
 		pump.AddObject(probe, new RPCNetID(9, 3));
-		_CTcn closed = new _CTcn();
+		TcpManager closed = new TcpManager();
 		closed.SendToService();
 		closed.__rN5();
 		closed.__rN5();
@@ -250,7 +250,7 @@ public class NetworkTests
 		pump._m4x0();
 		Assert.Empty(probe.calls);
 		Assert.False(Main.flagBackToLogin);
-		pump.Enqueue(new _CTcn(), null);
+		pump.Enqueue(new TcpManager(), null);
 		pump._m4x0();
 		Assert.True(Main.flagBackToLogin);
 		Main.flagBackToLogin = false;
@@ -262,9 +262,9 @@ public class NetworkTests
 	{
 		TcpGameServer server = new TcpGameServer();
 		Main._8kry.serverPort = server.Start(0);
-		_p2dJ.GetInstance().isRunning = true;
-		_CTcn.ClearSendQueue();
-		_CTcn conn = new _CTcn();
+		RPCNetMgr.GetInstance().isRunning = true;
+		TcpManager.ClearSendQueue();
+		TcpManager conn = new TcpManager();
 		try
 		{
 			conn._FNTG(Packet((ushort)RPC_Player_Enum.RPC_Player_SC_Heartbeat, b => b.Write<RPCNetID>(new RPCNetID(1, 1))), true);
@@ -273,7 +273,7 @@ public class NetworkTests
 			Assert.True(SpinWait.SpinUntil(() => conn.ro, 5000));
 			conn._FNTG(Packet((ushort)RPC_MessageService_Enum.RPC_MessageService_SC_GetServiceTime), true);
 			conn.SendToService();
-			_CTcn.ReSendOldQueue();
+			TcpManager.ReSendOldQueue();
 			conn.SendToService();
 			Assert.True(SpinWait.SpinUntil(() => server.Received.Count == 2, 5000));
 			Assert.Equal(new ushort[] { (ushort)RPC_MessageService_Enum.RPC_MessageService_SC_GetServiceTime, (ushort)RPC_Player_Enum.RPC_Player_SC_Heartbeat }, server.Received.ToArray());
@@ -295,11 +295,11 @@ public class NetworkTests
 		if (Main.messageBoxGo) UnityEngine.Object.Destroy(Main.messageBoxGo);
 		Main.messageBoxGo = null;
 		Engine.Frames(1);
-		_p2dJ.GetInstance()._m4x0();
+		RPCNetMgr.GetInstance()._m4x0();
 		Main.inShowTimeOut = false;
 		Main.flagBackToLogin = false;
-		_p2dJ.GetInstance().isRunning = true;
-		_CTcn.ClearSendQueue();
+		RPCNetMgr.GetInstance().isRunning = true;
+		TcpManager.ClearSendQueue();
 		TcpGameServer server = new TcpGameServer(System.IO.Path.Combine(AppContext.BaseDirectory, "data"));
 		Main._8kry.serverIP = "127.0.0.1";
 		Main._8kry.serverPort = server.Start(0);
@@ -312,7 +312,7 @@ public class NetworkTests
 	{
 		Main._8kry._oJkZ.__rN5();
 		server.Stop();
-		_CTcn.ClearSendQueue();
+		TcpManager.ClearSendQueue();
 		Main.inShowTimeOut = false;
 		UnityEngine.Time.timeScale = 1f;
 	}
@@ -343,12 +343,12 @@ public class NetworkTests
 		TcpGameServer server = StartGame();
 		try
 		{
-			_L4iz.jm = long.MaxValue;
+			GameData.jm = long.MaxValue;
 			AccServantDpy player = LogIn();
 			Assert.True(Main.gPlayerConnected && Main._8kry._oJkZ.ro);
 			Assert.True(player.m_Instance.IsValid());
-			Assert.Same(player, _p2dJ.GetInstance().FindObject(player.m_Instance));
-			Assert.True(System.Math.Abs(_L4iz.jm) < 2 * TimeSpan.TicksPerSecond);
+			Assert.Same(player, RPCNetMgr.GetInstance().FindObject(player.m_Instance));
+			Assert.True(System.Math.Abs(GameData.jm) < 2 * TimeSpan.TicksPerSecond);
 			Assert.Null(BoxText());
 		}
 		finally { StopGame(server); }
@@ -366,7 +366,7 @@ public class NetworkTests
 			Assert.True(Engine.RunUntil(() => BoxText() != null));
 			Assert.Equal(Main._8kry._mIjp(text), BoxText());
 			Assert.Null(Main._8kry._AzBj);
-			_CTcn refused = Main._8kry._oJkZ;
+			TcpManager refused = Main._8kry._oJkZ;
 			Assert.True(refused.IsClosed);
 			Click("ButtonOK");
 			Engine.Frames(3);

@@ -48,7 +48,7 @@ class ScriptTestPanel
     {
         DynScriptThread t = new DynScriptThread();
         t.iCount = (int)count;
-        t.doValue = new _hx4i();
+        t.doValue = new DynamicObject();
         t.doValue.SetInt(""sleep"", (int)sleep);
         t.onEvenDynObject += d => { if (++tries <= (int)fails) throw new Exception(""try "" + tries); };
         Thread th = DynScriptThread.NewThread(t);
@@ -324,13 +324,13 @@ class ProcessNetwork
         Assert.True(DynScirptBehaviour.isNotExist("ScriptTestPanel"));
 
         DynScirptBehaviour again = OpenPanel();
-        _QM4u.GetOrCreate(new Hashtable { { "RPCNetID", "1,2" }, { "ClassID", 3 } });
+        NetDataObject.GetOrCreate(new Hashtable { { "RPCNetID", "1,2" }, { "ClassID", 3 } });
         DynScirptBehaviour.Init();
         Engine.Frames(1);
         Assert.True(again == null);
         Assert.True(DynScirptBehaviour.isNotExist("ScriptTestPanel"));
-        Assert.NotSame(_QM4u.GetOrCreate(new Hashtable { { "RPCNetID", "1,2" }, { "ClassID", 3 } }),
-            _QM4u.GetOrCreate(new Hashtable { { "RPCNetID", "1,2" }, { "ClassID", 4 } }));
+        Assert.NotSame(NetDataObject.GetOrCreate(new Hashtable { { "RPCNetID", "1,2" }, { "ClassID", 3 } }),
+            NetDataObject.GetOrCreate(new Hashtable { { "RPCNetID", "1,2" }, { "ClassID", 4 } }));
     }
 
     // Job 4: _W_27 plays the open tweens backwards, waits for them, then hides (keepInMemory) or
@@ -444,17 +444,17 @@ class ProcessNetwork
         Assert.True(DateTime.Now - start >= TimeSpan.FromMilliseconds(200 * (Math.Min(fails, count) - 1) + 500 * sleep));
     }
 
-    // Job 6: the global NetObject (_QM4u): cached by net id (merged, rebuilt on a new class id),
+    // Job 6: the NetDataObject (script keyword _QM4u): cached by net id (merged, rebuilt on a new class id),
     // 63-bit large flags, tables with time left, the mask compared as text, a clone sharing tables.
     [Fact]
     public void NetObjectCachesFlagsTablesMasksAndClones()
     {
-        _QM4u first = _QM4u.GetOrCreate(new Hashtable { { "RPCNetID", "5,1" }, { "ClassID", 2 }, { "a", 1 } });
-        _QM4u merged = _QM4u.GetOrCreate(new Hashtable { { "RPCNetID", "5,1" }, { "ClassID", 2 }, { "b", 2 } });
+        NetDataObject first = NetDataObject.GetOrCreate(new Hashtable { { "RPCNetID", "5,1" }, { "ClassID", 2 }, { "a", 1 } });
+        NetDataObject merged = NetDataObject.GetOrCreate(new Hashtable { { "RPCNetID", "5,1" }, { "ClassID", 2 }, { "b", 2 } });
         Assert.Same(first, merged);
         Assert.Equal((1, 2), (merged._KQ0G("a"), merged._KQ0G("b")));
-        Assert.Null(_QM4u.GetOrCreate(new Hashtable { { "ClassID", 2 } }));
-        _QM4u rebuilt = _QM4u.GetOrCreate(new Hashtable { { "RPCNetID", "5,1" }, { "ClassID", 3 } });
+        Assert.Null(NetDataObject.GetOrCreate(new Hashtable { { "ClassID", 2 } }));
+        NetDataObject rebuilt = NetDataObject.GetOrCreate(new Hashtable { { "RPCNetID", "5,1" }, { "ClassID", 3 } });
         Assert.NotSame(first, rebuilt);
         Assert.Equal(0, rebuilt._KQ0G("a"));
 
@@ -469,22 +469,22 @@ class ProcessNetwork
         Assert.Equal(new[] { 1, 7, 3 }, rebuilt.GetRpcMask());
         Assert.False(rebuilt.HasRpcMask(7));
 
-        _QM4u copy = rebuilt.Clone();
+        NetDataObject copy = rebuilt.Clone();
         copy.SetTableInt("t", "x", 9);
         Assert.Equal(("clone", 9), (copy.NetId, rebuilt.GetTableInt("t", "x")));
     }
 
-    // Job 6: the DynamicObject (_hx4i) keeps one store per type; getMask tests bits; a clone copies every store.
+    // Job 6: the DynamicObject (script keyword _hx4i) keeps one store per type; getMask tests bits; a clone copies every store.
     [Fact]
     public void DynamicObjectKeepsTypedStoresAndClones()
     {
-        _hx4i dyn = _hx4i.NewInstance();
+        DynamicObject dyn = DynamicObject.NewInstance();
         dyn.SetInt("k", 6);
         dyn.SetString("k", "six");
         dyn.SetFloat("k", 0.5f);
         dyn.SetObject("k", dyn);
 
-        _hx4i copy = dyn.Clone();
+        DynamicObject copy = dyn.Clone();
         dyn.SetInt("k", 1);
 
         Assert.Equal((6, "six", 0.5f, (object)dyn), (copy.GetInt("k"), copy.GetString("k"), copy.GetFloat("k"), copy.GetObject("k")));

@@ -233,7 +233,7 @@ public class WidgetTests
     {
         Engine.StartLogin();
         AllowTip();
-        _QM4u account = new _QM4u();
+        NetDataObject account = new NetDataObject();
         account.SetInt("LV", 5);
         Main._8kry._46Qc("Account", account);
         GameObject go = new GameObject("menu");
@@ -594,7 +594,7 @@ public class WidgetTests
             Main.panelSGLogin = null;
             new GameObject("MainMenuRoot");
             Engine.Frames(1);
-            _QM4u account = new _QM4u();
+            NetDataObject account = new NetDataObject();
             account.SetInt("UID", 7);
             Main._8kry._46Qc("Account", account);
 

@@ -29,17 +29,17 @@ namespace Dradenia.Network
             buff.Read<RPCNetID>(ref m_Instance);
             if (m_Instance.IsValid())
             {
-                NetObject ins = _p2dJ.GetInstance().FindObject(m_Instance);
+                NetObject ins = RPCNetMgr.GetInstance().FindObject(m_Instance);
 
                 if (ins == null)
                 {
-                    _p2dJ.GetInstance().AddObject(this, m_Instance);
+                    RPCNetMgr.GetInstance().AddObject(this, m_Instance);
                 }
                 else if (ins.m_ClassID != m_ClassID || ins != this)
                 {
                     //如果同一个ID，但是包内的对象和管理器里的类型不匹配
-                    _p2dJ.GetInstance().DestoryObject(ins);
-                    _p2dJ.GetInstance().AddObject(this, m_Instance);
+                    RPCNetMgr.GetInstance().DestoryObject(ins);
+                    RPCNetMgr.GetInstance().AddObject(this, m_Instance);
                 }
             }
 

@@ -22,7 +22,7 @@ namespace Dradenia.Network
 			ushort destSize = (ushort)(packetBuff.GetSize()-PREFIX_SIZE);
 			byte[] bData = new byte[destSize];
 			Array.Copy(packetBuff.GetData(),PREFIX_SIZE,bData,0,destSize);
-			_VJgY._vGqg(ref bData,destSize,key);
+			PacketCipher._vGqg(ref bData,destSize,key);
 			bData.CopyTo(packetBuff.GetData(), PREFIX_SIZE);
 		}
 		
@@ -36,7 +36,7 @@ namespace Dradenia.Network
 			ushort destSize = (ushort)(packetBuff.GetSize()-PREFIX_SIZE);
 			byte[] bData = new byte[destSize];
 			Array.Copy(packetBuff.GetData(),PREFIX_SIZE,bData,0,destSize);
-			_VJgY._FPI4(ref bData,destSize,key);
+			PacketCipher._FPI4(ref bData,destSize,key);
 			bData.CopyTo(packetBuff.GetData(), PREFIX_SIZE);
 		}
 		

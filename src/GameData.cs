@@ -8,7 +8,7 @@ using Dradenia.Network;
 /// The game's data store behind Main._8kry: texts and settings from the CSV tables, the named values
 /// the game and its scripts keep, the selected server and the connection objects.
 /// </summary>
-public class _L4iz
+public class GameData
 {
     // Time of the last successful login, and the client-minus-server clock difference in ticks.
     public static DateTime ࠉ;
@@ -26,7 +26,7 @@ public class _L4iz
 
     // RPC id -> registered hash.
     public Dictionary<int, uint> ࡤ = new Dictionary<int, uint>();
-    public _CTcn _oJkZ = new _CTcn();
+    public TcpManager _oJkZ = new TcpManager();
     public LoginService _OKh5 = new LoginService();
     public AccServantDpy _AzBj = null;
     public WaitList waitList = new WaitList();

@@ -5,12 +5,12 @@ using UnityEngine;
 using CSLE;
 
 
-public class _sIQM : _6lUv
+public class DynScriptInstance : IDynScriptInstance
 {
     CSLE.ICLS_Type scriptType;
     CSLE.SInstance instance;
 
-    public _sIQM(string typeName, DynScirptBehaviour behaviour)
+    public DynScriptInstance(string typeName, DynScirptBehaviour behaviour)
     {
         // Environments are searched in list order and the first one that knows the type wins; its
         // content is the one every later call runs in.

@@ -3,7 +3,7 @@ namespace Dradenia.Math
 	// The packet cipher: a keyed, length-preserving transform of d[0..len) in place. A xorshift
 	// key stream is added to each byte and chained through the previous output byte, so _FPI4
 	// undoes _vGqg with the same key. Key 0 leaves the data alone.
-	public class _VJgY
+	public class PacketCipher
 	{
 		private static uint Next(uint s)
 		{

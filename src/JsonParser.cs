@@ -3,7 +3,7 @@ using System.Collections;
 using System.Text.Json;
 
 /// <summary>JSON text to Hashtable (objects), ArrayList (arrays), double, string, bool or null.</summary>
-public class _jWV9
+public class JsonParser
 {
     /// <summary>Null when the text is not JSON.</summary>
     public static object _SqaK( string json )

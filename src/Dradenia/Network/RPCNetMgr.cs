@@ -4,27 +4,27 @@ using System.Collections.Generic;
 namespace Dradenia.Network
 {
 	// The receive pump (dispatches on the main thread) and the registry of net objects by
-	// RPCNetID (also called RPCNetMgr).
-	public class _p2dJ
+	// RPCNetID.
+	public class RPCNetMgr
 	{
-		private static readonly _p2dJ instance = new _p2dJ();
+		private static readonly RPCNetMgr instance = new RPCNetMgr();
 
 		public bool isRunning = true;
 
 		// A null packet marks its connection as dropped by the server.
-		private readonly Queue<KeyValuePair<_CTcn, PacketBuff>> incoming = new Queue<KeyValuePair<_CTcn, PacketBuff>>();
+		private readonly Queue<KeyValuePair<TcpManager, PacketBuff>> incoming = new Queue<KeyValuePair<TcpManager, PacketBuff>>();
 		private readonly Dictionary<RPCNetID, NetObject> objects = new Dictionary<RPCNetID, NetObject>();
 
-		public static _p2dJ GetInstance()
+		public static RPCNetMgr GetInstance()
 		{
 			return instance;
 		}
 
-		public void Enqueue(_CTcn connection, PacketBuff packetBuff)
+		public void Enqueue(TcpManager connection, PacketBuff packetBuff)
 		{
 			lock ( incoming )
 			{
-				incoming.Enqueue( new KeyValuePair<_CTcn, PacketBuff>( connection, packetBuff ) );
+				incoming.Enqueue( new KeyValuePair<TcpManager, PacketBuff>( connection, packetBuff ) );
 			}
 		}
 
@@ -32,7 +32,7 @@ namespace Dradenia.Network
 		{
 			while ( true )
 			{
-				KeyValuePair<_CTcn, PacketBuff> item;
+				KeyValuePair<TcpManager, PacketBuff> item;
 				lock ( incoming )
 				{
 					if ( incoming.Count == 0 )
@@ -41,7 +41,7 @@ namespace Dradenia.Network
 					}
 					item = incoming.Dequeue();
 				}
-				_CTcn connection = item.Key;
+				TcpManager connection = item.Key;
 				if ( connection != null && connection.IsClosed )
 				{
 					continue;

@@ -6,9 +6,9 @@ using System.Threading;
 
 namespace Dradenia.Network
 {
-	// The TCP connection to the game server (also called TcpManager). Packets are u16-framed
-	// (G1); a background thread reads them for _p2dJ, the main thread sends the static queue.
-	public class _CTcn
+	// The TCP connection to the game server. Packets are u16-framed; a background thread reads
+	// them for RPCNetMgr, the main thread sends the static queue.
+	public class TcpManager
 	{
 		private static readonly List<PacketBuff> sendQueue = new List<PacketBuff>();
 		// Packets left unsent when a connection closed, sent again after the next login.
@@ -40,7 +40,7 @@ namespace Dradenia.Network
 			int port = Main._8kry.serverPort;
 			Thread thread = new Thread( () => Run( ip, port ) );
 			thread.IsBackground = true;
-			thread.Name = "_CTcn " + ip + ":" + port;
+			thread.Name = "TcpManager " + ip + ":" + port;
 			thread.Start();
 		}
 
@@ -53,7 +53,7 @@ namespace Dradenia.Network
 			}
 			catch ( Exception e )
 			{
-				Logger.LogWarning( "_CTcn: connect to " + ip + ":" + port + " failed: " + e.Message );
+				Logger.LogWarning( "TcpManager: connect to " + ip + ":" + port + " failed: " + e.Message );
 				return;
 			}
 			lock ( stateLock )
@@ -68,24 +68,24 @@ namespace Dradenia.Network
 				ro = true;
 				Main.gPlayerConnected = true;
 			}
-			Logger.LogInfo( "_CTcn: connected to " + ip + ":" + port );
+			Logger.LogInfo( "TcpManager: connected to " + ip + ":" + port );
 			try
 			{
-				while ( _p2dJ.GetInstance().isRunning && !closed )
+				while ( RPCNetMgr.GetInstance().isRunning && !closed )
 				{
 					PacketBuff pb = ReadPacket( s );
 					if ( pb == null )
 					{
 						break;
 					}
-					_p2dJ.GetInstance().Enqueue( this, pb );
+					RPCNetMgr.GetInstance().Enqueue( this, pb );
 				}
 			}
 			catch ( Exception e )
 			{
 				if ( !closed )
 				{
-					Logger.LogWarning( "_CTcn: read failed: " + e.Message );
+					Logger.LogWarning( "TcpManager: read failed: " + e.Message );
 				}
 			}
 			lock ( stateLock )
@@ -99,9 +99,9 @@ namespace Dradenia.Network
 				KeepUnsent();
 			}
 			s.Close();
-			if ( _p2dJ.GetInstance().isRunning )
+			if ( RPCNetMgr.GetInstance().isRunning )
 			{
-				_p2dJ.GetInstance().Enqueue( this, null );
+				RPCNetMgr.GetInstance().Enqueue( this, null );
 			}
 		}
 
@@ -112,7 +112,7 @@ namespace Dradenia.Network
 			{
 				return;
 			}
-			Logger.LogWarning( "_CTcn: connection lost" );
+			Logger.LogWarning( "TcpManager: connection lost" );
 			Main.gPlayerConnected = false;
 			Main.flagBackToLogin = true;
 		}
@@ -187,7 +187,7 @@ namespace Dradenia.Network
 				}
 				catch ( Exception e )
 				{
-					Logger.LogWarning( "_CTcn: send failed: " + e.Message );
+					Logger.LogWarning( "TcpManager: send failed: " + e.Message );
 					socket.Close();
 				}
 				sendQueue.RemoveRange( 0, sent );
