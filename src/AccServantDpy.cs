@@ -34,7 +34,7 @@ public class AccServantDpy : AccServantDpy_Client
 
 		public override void CB_Heartbeat()
 		{
-			Main.instance.StopCoroutine("_zYxA");
+			Main.instance.StopCoroutine("HeartbeatTimeout");
 		}
 	#endregion
 }

@@ -53,7 +53,7 @@ public partial class DynScirptBehaviour : MonoBehaviour
 
 	Dictionary<string, bool> m_mapBool = null;
 
-	private DynScriptInstance m_fer = null;
+	private DynScriptInstance m_scriptInstance = null;
 
 
 	private float m_fTime      = 0.0f;
@@ -63,7 +63,7 @@ public partial class DynScirptBehaviour : MonoBehaviour
 	public bool                enableOnDrag = false;
 
     #endregion
-    public  void _ny8d        (Hashtable rawData) { m_fer._ny8d        (rawData); }
+    public  void _ny8d        (Hashtable rawData) { m_scriptInstance._ny8d        (rawData); }
 }
 
 
@@ -257,28 +257,28 @@ public partial class DynScirptBehaviour : MonoBehaviour
             m_fUpdateFPS = -1.0f;
 		}
 
-		// Awake normally creates m_fer first; this check covers the case where it is missing.
-		if(m_fer != null)
+		// Awake normally creates m_scriptInstance first; this check covers the case where it is missing.
+		if(m_scriptInstance != null)
 			{
-                m_fer._ZXR4 ();
+                m_scriptInstance._ZXR4 ();
 			}
 		}
 
     void Awake()
     {
-		if(m_fer == null)
+		if(m_scriptInstance == null)
 		{
 			// The script layer is bound to scriptFileName, which therefore must be set on the
 			// prefab before Awake.
-			m_fer = new DynScriptInstance(scriptFileName, this);
+			m_scriptInstance = new DynScriptInstance(scriptFileName, this);
 		}
 	}
 
     void OnDestroy()
     {
-		if(m_fer != null)
+		if(m_scriptInstance != null)
 		{
-			m_fer._zuF0();
+			m_scriptInstance._zuF0();
 		}
 	}
 
@@ -290,7 +290,7 @@ public partial class DynScirptBehaviour : MonoBehaviour
             m_fTime += UnityEngine.Time.deltaTime;
             if(m_fTime > m_fUpdateFPS)
             {
-				m_fer.Update(m_fTime);
+				m_scriptInstance.Update(m_fTime);
 				m_fTime = 0.0f;
             }
 		}
@@ -303,27 +303,27 @@ public partial class DynScirptBehaviour : MonoBehaviour
 		// Drag is forwarded only when enabled, so panels do not react to drags by default.
 		if(enableOnDrag)
 		{
-			m_fer._Xzhg(delta);
+			m_scriptInstance._Xzhg(delta);
 		}
 	}
 
     [System.Reflection.Obfuscation(Exclude = true)]
 	public void OnClickMessage(string strFuncName)
 	{			
-        m_fer._qi6M(strFuncName);		
+        m_scriptInstance._qi6M(strFuncName);		
 	}
 
     void OnEnable()
     {
-		if(m_fer != null)
+		if(m_scriptInstance != null)
 		{
-			m_fer._wDWi();
+			m_scriptInstance._wDWi();
 		}
 	}
     void OnDisable()
     {
-        // No null check, unlike OnEnable: m_fer is expected to exist from Awake.
-        m_fer._sWY2();
+        // No null check, unlike OnEnable: m_scriptInstance is expected to exist from Awake.
+        m_scriptInstance._sWY2();
     }
 
 
@@ -336,7 +336,7 @@ public partial class DynScirptBehaviour : MonoBehaviour
     [System.Reflection.Obfuscation(Exclude = true)]
     void OnClick()
     {
-		m_fer._1Ayc();
+		m_scriptInstance._1Ayc();
     }
 
     [System.Reflection.Obfuscation(Exclude = true)]
@@ -422,53 +422,53 @@ public partial class DynScirptBehaviour : MonoBehaviour
 
 	public void _NLSW(string strFuncName)
 	{
-		m_fer._NLSW(strFuncName);
+		m_scriptInstance._NLSW(strFuncName);
 	}
 
     public void _NLSW(string funcName, object par0)
     {
-        m_fer._uudu(funcName, par0);
+        m_scriptInstance._uudu(funcName, par0);
     }
     
     
     public void _NLSW(string funcName, object par0, object par1)
     {
-        m_fer._nRLm(funcName, par0, par1);
+        m_scriptInstance._nRLm(funcName, par0, par1);
     }
 
     public void _NLSW(string funcName, object par0, object par1, object par2)
     {
-        m_fer._dfcI(funcName, par0, par1, par2);
+        m_scriptInstance._dfcI(funcName, par0, par1, par2);
     }
 
     public void _NLSW(string funcName, object par0, object par1, object par2, object par3)
     {
-        m_fer._uJ2i(funcName, par0, par1, par2, par3);
+        m_scriptInstance._uJ2i(funcName, par0, par1, par2, par3);
     }
 
     public void _NLSW(string funcName, object par0, object par1, object par2, object par3, object par4)
     {
-        m_fer._XyJc(funcName, par0, par1, par2, par3, par4);
+        m_scriptInstance._XyJc(funcName, par0, par1, par2, par3, par4);
     }
 
     public void _NLSW(string funcName, object par0, object par1, object par2, object par3, object par4, object par5)
     {
-        m_fer._uCqN(funcName, par0, par1, par2, par3, par4, par5);
+        m_scriptInstance._uCqN(funcName, par0, par1, par2, par3, par4, par5);
     }
 
     public void _NLSW(string funcName, object par0, object par1, object par2, object par3, object par4, object par5, object par6)
     {
-        m_fer._B4fL(funcName, par0, par1, par2, par3, par4, par5, par6);
+        m_scriptInstance._B4fL(funcName, par0, par1, par2, par3, par4, par5, par6);
     }
 
     public void _NLSW(string funcName, object par0, object par1, object par2, object par3, object par4, object par5, object par6, object par7)
     {
-        m_fer._qpl5(funcName, par0, par1, par2, par3, par4, par5, par6, par7);
+        m_scriptInstance._qpl5(funcName, par0, par1, par2, par3, par4, par5, par6, par7);
     }
 
     public void _NLSW(string funcName, object par0, object par1, object par2, object par3, object par4, object par5, object par6, object par7, object par8)
     {
-        m_fer._eWXo(funcName, par0, par1, par2, par3, par4, par5, par6, par7, par8);
+        m_scriptInstance._eWXo(funcName, par0, par1, par2, par3, par4, par5, par6, par7, par8);
     }
 
     /// <summary>
@@ -479,7 +479,7 @@ public partial class DynScirptBehaviour : MonoBehaviour
     {
 		if(this.gameObject.activeInHierarchy)
 		{
-			StartCoroutine(_Qhyh(strFuncName, time));
+			StartCoroutine(CallAfterDelay(strFuncName, time));
 		}
 		else
 		{
@@ -487,18 +487,18 @@ public partial class DynScirptBehaviour : MonoBehaviour
 		}
 	}
     
-    protected IEnumerator _Qhyh(string strFuncName, float time)
+    protected IEnumerator CallAfterDelay(string strFuncName, float time)
     {
         // WaitForSeconds uses scaled time, so a zero time scale holds the call back.
         yield return new WaitForSeconds(time);
-        m_fer._NLSW(strFuncName);
+        m_scriptInstance._NLSW(strFuncName);
     }
 
     public void _2HR6(string funcName, object par0, float time)
     {
 		if(this.gameObject.activeInHierarchy)
 		{
-			StartCoroutine(_Qhyh(funcName, par0, time));
+			StartCoroutine(CallAfterDelay(funcName, par0, time));
 		}
 		else
 		{
@@ -506,17 +506,17 @@ public partial class DynScirptBehaviour : MonoBehaviour
 		}
     }
     
-    protected IEnumerator _Qhyh(string funcName, object par0, float time)
+    protected IEnumerator CallAfterDelay(string funcName, object par0, float time)
     {
         yield return new WaitForSeconds(time);
-        m_fer._uudu(funcName, par0);
+        m_scriptInstance._uudu(funcName, par0);
     }
 
     public void _2HR6(string funcName, object par0, object par1, float time)
     {
 		if(this.gameObject.activeInHierarchy)
 		{
-			StartCoroutine(_Qhyh(funcName, par0, par1, time));
+			StartCoroutine(CallAfterDelay(funcName, par0, par1, time));
 		}
 		else
 		{
@@ -524,17 +524,17 @@ public partial class DynScirptBehaviour : MonoBehaviour
 		}
     }
     
-    protected IEnumerator _Qhyh(string funcName, object par0, object par1, float time)
+    protected IEnumerator CallAfterDelay(string funcName, object par0, object par1, float time)
     {
         yield return new WaitForSeconds(time);
-        m_fer._nRLm(funcName, par0, par1);
+        m_scriptInstance._nRLm(funcName, par0, par1);
     }
 
     public void _2HR6(string funcName, object par0, object par1, object par2, float time)
     {
 		if(this.gameObject.activeInHierarchy)
 		{
-			StartCoroutine(_Qhyh(funcName, par0, par1, par2, time));
+			StartCoroutine(CallAfterDelay(funcName, par0, par1, par2, time));
 		}
 		else
 		{
@@ -542,17 +542,17 @@ public partial class DynScirptBehaviour : MonoBehaviour
 		}
     }
     
-    protected IEnumerator _Qhyh(string funcName, object par0, object par1, object par2, float time)
+    protected IEnumerator CallAfterDelay(string funcName, object par0, object par1, object par2, float time)
     {
         yield return new WaitForSeconds(time);
-        m_fer._dfcI(funcName, par0, par1, par2);
+        m_scriptInstance._dfcI(funcName, par0, par1, par2);
     }
 
     public void _2HR6(string funcName, object par0, object par1, object par2, object par3, float time)
     {
 		if(this.gameObject.activeInHierarchy)
 		{
-			StartCoroutine(_Qhyh(funcName, par0, par1, par2, par3, time));
+			StartCoroutine(CallAfterDelay(funcName, par0, par1, par2, par3, time));
 		}
 		else
 		{
@@ -560,17 +560,17 @@ public partial class DynScirptBehaviour : MonoBehaviour
 		}
     }
     
-    protected IEnumerator _Qhyh(string funcName, object par0, object par1, object par2, object par3, float time)
+    protected IEnumerator CallAfterDelay(string funcName, object par0, object par1, object par2, object par3, float time)
     {
         yield return new WaitForSeconds(time);
-        m_fer._uJ2i(funcName, par0, par1, par2, par3);
+        m_scriptInstance._uJ2i(funcName, par0, par1, par2, par3);
     }
 
     public void _2HR6(string funcName, object par0, object par1, object par2, object par3, object par4, float time)
     {
 		if(this.gameObject.activeInHierarchy)
 		{
-			StartCoroutine(_Qhyh(funcName, par0, par1, par2, par3, par4, time));
+			StartCoroutine(CallAfterDelay(funcName, par0, par1, par2, par3, par4, time));
 		}
 		else
 		{
@@ -578,17 +578,17 @@ public partial class DynScirptBehaviour : MonoBehaviour
 		}
     }
     
-    protected IEnumerator _Qhyh(string funcName, object par0, object par1, object par2, object par3, object par4, float time)
+    protected IEnumerator CallAfterDelay(string funcName, object par0, object par1, object par2, object par3, object par4, float time)
     {
         yield return new WaitForSeconds(time);
-        m_fer._XyJc(funcName, par0, par1, par2, par3, par4);
+        m_scriptInstance._XyJc(funcName, par0, par1, par2, par3, par4);
     }
 
     public void _2HR6(string funcName, object par0, object par1, object par2, object par3, object par4, object par5, float time)
     {
 		if(this.gameObject.activeInHierarchy)
 		{
-			StartCoroutine(_Qhyh(funcName, par0, par1, par2, par3, par4, par5, time));
+			StartCoroutine(CallAfterDelay(funcName, par0, par1, par2, par3, par4, par5, time));
 		}
 		else
 		{
@@ -596,17 +596,17 @@ public partial class DynScirptBehaviour : MonoBehaviour
 		}
     }
     
-    protected IEnumerator _Qhyh(string funcName, object par0, object par1, object par2, object par3, object par4, object par5, float time)
+    protected IEnumerator CallAfterDelay(string funcName, object par0, object par1, object par2, object par3, object par4, object par5, float time)
     {
         yield return new WaitForSeconds(time);
-        m_fer._uCqN(funcName, par0, par1, par2, par3, par4, par5);
+        m_scriptInstance._uCqN(funcName, par0, par1, par2, par3, par4, par5);
     }
 
     public void _2HR6(string funcName, object par0, object par1, object par2, object par3, object par4, object par5, object par6, float time)
     {
 		if(this.gameObject.activeInHierarchy)
 		{
-			StartCoroutine(_Qhyh(funcName, par0, par1, par2, par3, par4, par5, par6, time));
+			StartCoroutine(CallAfterDelay(funcName, par0, par1, par2, par3, par4, par5, par6, time));
 		}
 		else
 		{
@@ -614,17 +614,17 @@ public partial class DynScirptBehaviour : MonoBehaviour
 		}
     }
     
-    protected IEnumerator _Qhyh(string funcName, object par0, object par1, object par2, object par3, object par4, object par5, object par6, float time)
+    protected IEnumerator CallAfterDelay(string funcName, object par0, object par1, object par2, object par3, object par4, object par5, object par6, float time)
     {
         yield return new WaitForSeconds(time);
-        m_fer._B4fL(funcName, par0, par1, par2, par3, par4, par5, par6);
+        m_scriptInstance._B4fL(funcName, par0, par1, par2, par3, par4, par5, par6);
     }
 
     public void _2HR6(string funcName, object par0, object par1, object par2, object par3, object par4, object par5, object par6, object par7, float time)
     {
 		if(this.gameObject.activeInHierarchy)
 		{
-			StartCoroutine(_Qhyh(funcName, par0, par1, par2, par3, par4, par5, par6, par7, time));
+			StartCoroutine(CallAfterDelay(funcName, par0, par1, par2, par3, par4, par5, par6, par7, time));
 		}
 		else
 		{
@@ -632,17 +632,17 @@ public partial class DynScirptBehaviour : MonoBehaviour
 		}
     }
     
-    protected IEnumerator _Qhyh(string funcName, object par0, object par1, object par2, object par3, object par4, object par5, object par6, object par7, float time)
+    protected IEnumerator CallAfterDelay(string funcName, object par0, object par1, object par2, object par3, object par4, object par5, object par6, object par7, float time)
     {
         yield return new WaitForSeconds(time);
-        m_fer._qpl5(funcName, par0, par1, par2, par3, par4, par5, par6, par7);
+        m_scriptInstance._qpl5(funcName, par0, par1, par2, par3, par4, par5, par6, par7);
     }
 
     public void _2HR6(string funcName, object par0, object par1, object par2, object par3, object par4, object par5, object par6, object par7, object par8, float time)
     {
 		if(this.gameObject.activeInHierarchy)
 		{
-			StartCoroutine(_Qhyh(funcName, par0, par1, par2, par3, par4, par5, par6, par7, par8, time));
+			StartCoroutine(CallAfterDelay(funcName, par0, par1, par2, par3, par4, par5, par6, par7, par8, time));
 		}
 		else
 		{
@@ -650,16 +650,16 @@ public partial class DynScirptBehaviour : MonoBehaviour
 		}
     }
     
-    protected IEnumerator _Qhyh(string funcName, object par0, object par1, object par2, object par3, object par4, object par5, object par6, object par7, object par8, float time)
+    protected IEnumerator CallAfterDelay(string funcName, object par0, object par1, object par2, object par3, object par4, object par5, object par6, object par7, object par8, float time)
     {
         yield return new WaitForSeconds(time);
-        m_fer._eWXo(funcName, par0, par1, par2, par3, par4, par5, par6, par7, par8);
+        m_scriptInstance._eWXo(funcName, par0, par1, par2, par3, par4, par5, par6, par7, par8);
     }
 
 	#endregion
 	//NGUI inherits
 	public void OnPress(bool isPressed)
 	{
-		m_fer._mZv4 (isPressed);
+		m_scriptInstance._mZv4 (isPressed);
 	}
 }

@@ -149,7 +149,7 @@ public partial class DynScirptBehaviour : MonoBehaviour
 						tween.Play(false);
 					}
 				}
-				script.StartCoroutine("_1iw2");
+				script.StartCoroutine("HideWhenCloseTweensDone");
 			}
 			else
 			{
@@ -162,7 +162,7 @@ public partial class DynScirptBehaviour : MonoBehaviour
 	/// Waits until no group-1 tween is still enabled, polling every 0.05 seconds, then hides or
 	/// destroys the panel depending on keepInMemory.
 	/// </summary>
-	protected IEnumerator _1iw2()
+	protected IEnumerator HideWhenCloseTweensDone()
 	{
 		UITweener[] tweens = GetComponentsInChildren<UITweener>();
 		if (tweens != null)

@@ -671,7 +671,7 @@ public class Main : IgnoreTimeScale
     public static void _qQQO()
     {
         _BJOj( -1f, true );
-        instance.StopCoroutine( "_nL9Y" );
+        instance.StopCoroutine( "WaitForDataSync" );
         waittingConnectLoginSuccess = true;
 
         GameObject battleField = GameObject.Find( "BattleField" );
@@ -690,10 +690,10 @@ public class Main : IgnoreTimeScale
         _8kry._oJkZ = new Dradenia.Network.TcpManager();
         _8kry._oJkZ._amTa();
         Logger.LogInfo( "_qQQO===========================================================" );
-        instance.StartCoroutine( "_nL9Y" );
+        instance.StartCoroutine( "WaitForDataSync" );
     }
 
-    IEnumerator _nL9Y()
+    IEnumerator WaitForDataSync()
     {
         PanelDownloadAndLoading.waittingDataSynFromServer = true;
         float timeout = 10f;
@@ -710,7 +710,7 @@ public class Main : IgnoreTimeScale
                 timeout = 30f;
                 Time.timeScale = 0f;
                 waittingConnectLoginSuccess = false;
-                StopCoroutine( "_zYxA" );
+                StopCoroutine( "HeartbeatTimeout" );
                 waittingConnectTime = 0f;
                 reConnectInterval = -1f;
                 _8kry._oJkZ.__rN5();
@@ -733,7 +733,7 @@ public class Main : IgnoreTimeScale
                 _jl3e( false );
                 timeout = 30f;
                 Time.timeScale = 0f;
-                StopCoroutine( "_zYxA" );
+                StopCoroutine( "HeartbeatTimeout" );
                 waittingConnectTime = 0f;
                 reConnectInterval = -1f;
                 waittingConnectLoginSuccess = false;
@@ -777,7 +777,7 @@ public class Main : IgnoreTimeScale
                     _jl3e( false );
                 }
                 
-                StopCoroutine( "_zYxA" );
+                StopCoroutine( "HeartbeatTimeout" );
                 waittingConnectTime = 0;
                 reConnectInterval = -1f;
                 Time.timeScale = 0f;
@@ -806,7 +806,7 @@ public class Main : IgnoreTimeScale
         if ( reConnectInterval > 0f && waittingConnectTime >= reConnectInterval )
         {
             _8kry._AzBj.Heartbeat();
-            StartCoroutine( "_zYxA" );
+            StartCoroutine( "HeartbeatTimeout" );
         }
         
 
@@ -849,7 +849,7 @@ public class Main : IgnoreTimeScale
         }
     }
 
-    IEnumerator _zYxA()
+    IEnumerator HeartbeatTimeout()
     {
         yield return new WaitForSeconds( reConnectTime );
         _8kry._oJkZ.__rN5();
@@ -1414,12 +1414,12 @@ public class Main : IgnoreTimeScale
         if ( Time.timeScale > 0.00001f )
         {
             _1AKF = false;
-            instance.StopCoroutine("_TwCG");
-			instance.StartCoroutine( "_TwCG", 0.4f );
+            instance.StopCoroutine("EnableClickAfter");
+			instance.StartCoroutine( "EnableClickAfter", 0.4f );
         }
     }
 
-    IEnumerator _TwCG( float iTime )
+    IEnumerator EnableClickAfter( float iTime )
     {
 		yield return new WaitForSeconds( iTime );
         _1AKF = true;
@@ -1456,7 +1456,7 @@ public class Main : IgnoreTimeScale
         if ( _mhdw != null )
             return;
 
-        instance.StartCoroutine( "_Q74n", 0f );
+        instance.StartCoroutine( "UnloadUnusedAssetsAfter", 0f );
     }
 
     public static void UnloadUnusedAssets( float delayTime )
@@ -1464,15 +1464,15 @@ public class Main : IgnoreTimeScale
         if ( _mhdw != null )
             return;
 
-        instance.StartCoroutine( "_Q74n", delayTime );
+        instance.StartCoroutine( "UnloadUnusedAssetsAfter", delayTime );
     }
 
-    IEnumerator _Q74n( float delay )
+    IEnumerator UnloadUnusedAssetsAfter( float delay )
     {
         if ( _mhdw != null )
             yield break;
 
-        Logger.LogInfo( "_Q74n:start" );
+        Logger.LogInfo( "UnloadUnusedAssetsAfter:start" );
 
         if ( delay > 0 )
         {
@@ -1492,7 +1492,7 @@ public class Main : IgnoreTimeScale
         }
 
         _mhdw = null;
-        Logger.LogInfo( "_Q74n:end" );
+        Logger.LogInfo( "UnloadUnusedAssetsAfter:end" );
     }
 
     public static void _fdgm()
