@@ -88,7 +88,7 @@ public class BratavanSDK : MonoBehaviour
         if (Application.platform == RuntimePlatform.Android)
         {
             mInstance = new GameObject("BratavanSDK").
-                AddComponent<BratavanSDK>() as BratavanSDK;
+                AddComponent<BratavanSDK>();
             if (plugin != null)
                 plugin.Call("Init");
             else
@@ -589,8 +589,7 @@ public class WebViewService : MonoBehaviour
         cmdData += "}";
 
         // OnReceivedMessageFromUnity("PayEnd", {"param1" : "Unity", "param2" : "46"})
-        string strCmd = "OnReceivedMessageFromUnity(\"" + EscapeJs(cmd) + "\"," + cmdData + ")";
-        return strCmd;
+        return "OnReceivedMessageFromUnity(\"" + EscapeJs(cmd) + "\"," + cmdData + ")";
     }
 
     private void CreateWebView()

@@ -36,9 +36,9 @@ public class CsvTable : object {
             asset = bundle.Load(filename) as UnityEngine.TextAsset;
         }
         if ((asset == null)) { 
-            Logger.LogInfo((("load" + filename) 
-                            + "from bundle faild,and try load from Resources"));
-            asset = UnityEngine.Resources.Load(("CSV/" + filename)) as UnityEngine.TextAsset;
+            Logger.LogInfo(("load" + filename) 
+                            + "from bundle faild,and try load from Resources");
+            asset = UnityEngine.Resources.Load("CSV/" + filename) as UnityEngine.TextAsset;
         }
         if ((asset == null)) {
             return;
@@ -68,8 +68,8 @@ public class CsvTable : object {
             }
         }
         else {
-            Logger.LogWarning((("load" + filename) 
-                            + "faild for first line empty"));
+            Logger.LogWarning(("load" + filename) 
+                            + "faild for first line empty");
             return;
         }
         // Indexes are equal when both names are the same, and also when neither name is found.
@@ -85,7 +85,7 @@ public class CsvTable : object {
                         rows.Add(key, fields);
                     }
                     else {
-                        Logger.LogWarning(("dulpucate key=" + key));
+                        Logger.LogWarning("dulpucate key=" + key);
                     }
                 }
             }
@@ -101,7 +101,7 @@ public class CsvTable : object {
                         rows.Add(key, fields);
                     }
                     else {
-                        Logger.LogWarning(("dulpucate key=" + key));
+                        Logger.LogWarning("dulpucate key=" + key);
                     }
                 }
             }
@@ -114,7 +114,7 @@ public class CsvTable : object {
         System.Collections.Generic.Dictionary<string, string[]>.KeyCollection.Enumerator keys 
                  = rows.Keys.GetEnumerator();
         while (keys.MoveNext()) {
-            string key = ((string)(keys.Current));
+            string key = keys.Current;
             // Every key must parse as an integer; a composite key such as "12_3" throws
             // FormatException.
             result.Add(System.Convert.ToInt32(key));
@@ -128,7 +128,7 @@ public class CsvTable : object {
         System.Collections.Generic.Dictionary<string, string[]>.KeyCollection.Enumerator keys 
                  = rows.Keys.GetEnumerator();
         while (keys.MoveNext()) {
-            string key = ((string)(keys.Current));
+            string key = keys.Current;
             char[] separator = new char[] {
                     '_'};
             // Keys that do not split into exactly two parts are skipped. Two keys with the same

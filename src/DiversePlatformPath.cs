@@ -8,24 +8,20 @@ public class DiversePlatformPath
     /// </summary>
     public static string GetCustomFacePath()
     {
-        string path = Application.dataPath;
-        return path + "/";   
+        return Application.dataPath + "/";   
     }
     public static string GetPhotoPath()
     {
-        string path = Application.dataPath;
-        return path + "/";   
+        return Application.dataPath + "/";   
     }
     public static string GetLocalDataPath()
     {
-        string path = Application.persistentDataPath;
-        return path + "/";  
+        return Application.persistentDataPath + "/";  
     }
 
     public static string GetStreamingAssetsPath()
     {
         // Points inside the archive at dataPath rather than at a folder on disk.
-        string path = "jar:file://" + Application.dataPath + "!/assets/";
-        return path;
+        return "jar:file://" + Application.dataPath + "!/assets/";
     }		
 }

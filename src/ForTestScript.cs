@@ -48,7 +48,7 @@ public class ForTestScript : MonoBehaviour
 		// coreCount is never used once Start runs. On a device that reports zero processors the
 		// loop below adds no environment, and testExpression and testClass would then throw on
 		// envs[0].
-		coreCount = (SystemInfo.processorCount);
+		coreCount = SystemInfo.processorCount;
 		// Clearing first keeps the pool at exactly one environment per core if Start runs again
 		// after Init rebuilt the object, since envs is static and outlives the destroyed instance.
 		envs.Clear();

@@ -57,8 +57,7 @@ public class LoginService : RPCBase_LoginService_S
 
 	public override void CB_SynPlayer(NetObject player, uint iServerTime)
 	{
-		AccServantDpy servant = (AccServantDpy)player;
-		Main._8kry._AzBj = servant;
+		Main._8kry._AzBj = (AccServantDpy)player;
 		Main._pxjO(iServerTime);
 		GameObject loginRoot = GameObject.Find("LoginUIRoot");
 		if (loginRoot != null)

@@ -1256,7 +1256,7 @@ public class Main : IgnoreTimeScale
         string s = string.Empty;
         foreach ( var pair in data )
         {
-            s += ("("+pair.Key );
+            s += "("+pair.Key;
             s += "," + pair.Value +")";
         }
 
@@ -1296,8 +1296,7 @@ public class Main : IgnoreTimeScale
     public static Vector3 _9Ay2( GameObject iFrom, GameObject iTo )
     {
         Vector3 worldPos = iFrom.transform.parent.TransformPoint( iFrom.transform.localPosition );
-        Vector3 localPos = iTo.transform.parent.InverseTransformPoint( worldPos );
-        return localPos;
+        return iTo.transform.parent.InverseTransformPoint( worldPos );
     }
 
     public static void _V6tk( GameObject go, int group = 0, bool includeChildren = true, bool includeInactive = true, bool resetOnPlay = false )

@@ -26,7 +26,7 @@ public class PanelOffset : MonoBehaviour {
 
 	private void OnStart(){
 		// Half the extra width beyond a 960x640 layout, in 640-high units; 1136x640 gives 88.
-		float add = ((Screen.width - 960.0f * (((float)Screen.height / 640.0f))) / 2.0f) * 640.0f / (float)Screen.height;
+		float add = ((Screen.width - 960.0f * ((float)Screen.height / 640.0f)) / 2.0f) * 640.0f / (float)Screen.height;
 		// Screens narrower than 3:2 keep their position.
 		if (((float)Screen.width / (float)Screen.height) < 1.5f) {
 			return;

@@ -25,7 +25,7 @@ public class PanelOffsetBoxCollider : MonoBehaviour {
 	private void OnStart(){
 		// Half the width beyond 960x640, in 640-high units; negative on narrower screens, e.g.
 		// 1024x768 gives about -53.
-		float add = ((Screen.width - 960.0f * (((float)Screen.height / 640.0f))) / 2.0f) * 640.0f / (float)Screen.height;
+		float add = ((Screen.width - 960.0f * ((float)Screen.height / 640.0f)) / 2.0f) * 640.0f / (float)Screen.height;
 		// OnlyZoomIn skips wider screens and OnlyZoomOut skips narrower ones; the 0.001 margin
 		// lets an exact 3:2 screen through.
 		if (ost == OffsetScaleType.OnlyZoomIn && add > 0.001f) {

@@ -25,7 +25,7 @@ public class PanelOffsetDrag : MonoBehaviour {
 	
 	private void OnStart(){
 		// Half the width beyond 960x640 in 640-high units, e.g. 1136x640 gives 88.
-		float add = ((Screen.width - 960.0f * (((float)Screen.height / 640.0f))) / 2.0f) * 640.0f / (float)Screen.height;
+		float add = ((Screen.width - 960.0f * ((float)Screen.height / 640.0f)) / 2.0f) * 640.0f / (float)Screen.height;
 		if (ost == OffsetScaleType.OnlyZoomIn && add > 0.001f) {
 			return;
 		}

@@ -25,7 +25,7 @@ public class PanelOffsetGrid : MonoBehaviour {
 	
 	private void OnStart(){
 		// Half the extra width beyond 960x640, in 640-high units.
-		float add = ((Screen.width - 960.0f * (((float)Screen.height / 640.0f))) / 2.0f) * 640.0f / (float)Screen.height;
+		float add = ((Screen.width - 960.0f * ((float)Screen.height / 640.0f)) / 2.0f) * 640.0f / (float)Screen.height;
 		if (ost == OffsetScaleType.OnlyZoomIn && add > 0.001f) {
 			return;
 		}

@@ -34,9 +34,9 @@ public class PanelOffsetIpad : MonoBehaviour {
 	private void OnStart(){
 		// Horizontal margin beyond 960x640 in 640-high units; negative below 3:2, e.g. 1024x768
 		// gives about -53.
-		float add = ((Screen.width - 960.0f * (((float)Screen.height / 640.0f))) / 2.0f) * 640.0f / (float)Screen.height;
+		float add = ((Screen.width - 960.0f * ((float)Screen.height / 640.0f)) / 2.0f) * 640.0f / (float)Screen.height;
 		// Vertical margin beyond 960x640 in 960-wide units, e.g. 1024x768 gives 40.
-		float addY = ((Screen.height - 640.0f * (((float)Screen.width / 960.0f))) / 2.0f) * 960.0f / (float)Screen.width;
+		float addY = ((Screen.height - 640.0f * ((float)Screen.width / 960.0f)) / 2.0f) * 960.0f / (float)Screen.width;
 		// Only screens narrower than 3:2 move; wider ones keep their position.
 		if (((float)Screen.width / (float)Screen.height) < 1.5f) {
 			if(isChangeX){

@@ -46,7 +46,7 @@ abstract public class SGChat_Client : NetObject
 
 	public override void UpdateAttribute(PacketBuff packetBuff)
 	{
-	    if (!m_InitMask.IsUpdated(2))
+	    if (!m_InitMask.IsUpdated((int)UpdateMask.jsonMask))
 	    {
 	        return;
 	    }

@@ -458,12 +458,12 @@ public class NetDataObject
     private static int CompareByName(NetDataObject first, NetDataObject second)
     {
         // A missing sort name reads as the default string, so these objects sort together.
-        return string.Compare(first._nRWe(("SortName")), second._nRWe(("SortName")));
+        return string.Compare(first._nRWe("SortName"), second._nRWe("SortName"));
     }
 
     private static int CompareByNameDescending(NetDataObject first, NetDataObject second)
     {
-        return string.Compare(second._nRWe(("SortName")), first._nRWe(("SortName")));
+        return string.Compare(second._nRWe("SortName"), first._nRWe("SortName"));
     }
 
     public static void SortByName(List<NetDataObject> list)

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): AndroidJavaObject/AndroidJavaClass. The only Java object is the
-// current activity, which stands in for the sign-in SDK plug-in (DESIGN.md section 5): it answers as the plug-in
+// current activity, which stands in for the sign-in SDK plug-in: it answers as the plug-in
 // does, by SendMessage to the active GameObject "BratavanSDK" on the next frame. It passes no login by itself.
 using System;
 using System.IO;

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): builds prefab assets from <path>.prefab.json files.
 //
-// Format (DESIGN.md section 3):
+// Format:
 //   { "name": "X", "active": true, "position": [x,y,z],
 //     "components": [ { "type": "TypeName", "enabled": true, "fields": { "f": literal, ... } } ],
 //     "children": [ { ...same shape... } ] }

@@ -445,7 +445,7 @@ namespace Dradenia.Network
         public void Write(byte val)
         {
             DestinationCheck(1);
-            m_DataBuff[m_ReadOffset] = (byte)val;
+            m_DataBuff[m_ReadOffset] = val;
             UpDateSize(1);
         }
 
@@ -454,7 +454,7 @@ namespace Dradenia.Network
         /// </summary>
         public void Read(ref byte val)
         {
-            val = (byte)m_DataBuff[m_ReadOffset];
+            val = m_DataBuff[m_ReadOffset];
             m_ReadOffset++;
         }
 

@@ -102,7 +102,7 @@ namespace Dradenia.Network
 				destData = new byte[destSize];
 			}
 			int iDestDestStartIndex = 10;
-			ushort decodedSize = (ushort)(destSize-8);
+			ushort decodedSize = (ushort)(destSize-PREFIX_SIZE);
 			byte[] bData = new byte[decodedSize];
 
 			int srcSize = packetBuff.GetSize()-iDestDestStartIndex;
