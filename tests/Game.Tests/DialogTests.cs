@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 5: dialogs, tips, the wait panel, HidePopup, sound and music, on the Login scene.</summary>
+/// <summary>Dialogs, tips, the wait panel, HidePopup, sound and music, on the Login scene.</summary>
 [Collection("Engine")]
 public class DialogTests
 {

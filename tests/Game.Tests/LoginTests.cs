@@ -84,7 +84,7 @@ public class LoginTests : IDisposable
 		return list.gridServerInfo.GetComponentsInChildren<OneServerInfo>().Select(r => int.Parse(r.labelId.text.Replace(T("MSG_LOGIN_SERVER_AREA"), ""))).OrderBy(i => i).ToArray();
 	}
 
-	// Job 1: the login screen.
+	// The login screen.
 	[Theory]
 	[InlineData(0, 2, "烈焰")]
 	[InlineData(12, 12, "雷霆")]
@@ -126,7 +126,7 @@ public class LoginTests : IDisposable
 		Assert.Null(Main.goWaitting);
 	}
 
-	// Job 2: the server list.
+	// The server list.
 	[Fact]
 	public void ServerListHasItsTabsAndRowsAndAClickedRowBecomesTheServer()
 	{
@@ -182,7 +182,7 @@ public class LoginTests : IDisposable
 		Assert.Equal(new[] { "number4", "number5" }, row.lvGrid.GetComponentsInChildren<UISprite>().Select(s => s.spriteName).ToArray());
 	}
 
-	// Job 3: enter the game.
+	// Enter the game.
 	[Fact]
 	public void EnterGameChecksTheStateAsksAboutTheDownloadSignsInDownloadsAndLogsIn()
 	{
@@ -334,7 +334,7 @@ public class LoginTests : IDisposable
 		Assert.Contains("login dev_alice: Success", serverLog);
 	}
 
-	// Job 4: the SDK's answer.
+	// The SDK's answer.
 	[Fact]
 	public void SignInWithFourFieldsSetsTheAccountAndItsServerHistory()
 	{
@@ -365,7 +365,7 @@ public class LoginTests : IDisposable
 		Assert.Equal(string.Empty, (string)typeof(BratavanSDK).GetField("loginName", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null));
 	}
 
-	// Job 5: the account panel.
+	// The account panel.
 	[Theory]
 	[InlineData("abc", "secret1", "secret1", "MSG_USER_LOGIN_ACCOUNT_LENGTH")]
 	[InlineData("player1", "12345", "12345", "MSG_USER_LOGIN_PASSWORD_LENGTH")]
@@ -457,7 +457,7 @@ public class LoginTests : IDisposable
 		Assert.Equal(mark, field.GetComponent<UIInputValidator>().spriteXorV.spriteName);
 	}
 
-	// Job 6: the language choice and the loading overlay.
+	// The language choice and the loading overlay.
 	[Theory]
 	[InlineData("ButtonHK", "hk")]
 	[InlineData("ButtonTW", "tw")]

@@ -78,7 +78,7 @@ public class NetworkTests
 	[Fact]
 	public void CrcDetectsAChangedByte()
 	{
-		PacketBuff r = Received(Packet(2902, b => b.Write((ushort)0)));
+		PacketBuff r = Received(Packet((ushort)RPC_MessageService_Enum.RPC_MessageService_CB_LoginResult, b => b.Write((ushort)0)));
 		Assert.True(RPCNetMgr.Open(r, 0));
 		r.GetData()[r.GetSize() - 1] ^= 0x10;
 		Assert.False(RPCNetMgr.Open(r, 0));
@@ -90,10 +90,10 @@ public class NetworkTests
 	[InlineData(0x12345678u)]
 	public void EncryptAndDecryptRoundTrip(uint key)
 	{
-		PacketBuff pb = Packet(2566, b => b.Write("account name and password"));
+		PacketBuff pb = Packet((ushort)RPC_MessageService_Enum.RPC_MessageService_SC_Login, b => b.Write("account name and password"));
 		byte[] plain = (byte[])pb.GetData().Clone();
 		PacketBuff r = Received(pb, key);
-		Assert.Equal(key == 0, plain.AsSpan(8, pb.GetSize() - 8).SequenceEqual(r.GetData().AsSpan(8, pb.GetSize() - 8)));
+		Assert.Equal(key == 0, plain.AsSpan(MiddleFilter.PREFIX_SIZE, pb.GetSize() - MiddleFilter.PREFIX_SIZE).SequenceEqual(r.GetData().AsSpan(MiddleFilter.PREFIX_SIZE, pb.GetSize() - MiddleFilter.PREFIX_SIZE)));
 		Assert.True(RPCNetMgr.Open(r, key));
 		string s = null;
 		r.Read(ref s);
@@ -108,7 +108,7 @@ public class NetworkTests
 		try
 		{
 			string text = new string('a', 300) + "bcd" + new string('e', 200);
-			PacketBuff pb = Packet(2328, b => b.Write(text));
+			PacketBuff pb = Packet((ushort)RPC_MessageService_Enum.RPC_MessageService_CB_SendChatMessage, b => b.Write(text));
 			ushort size = pb.GetSize();
 			MiddleFilter.Compress(ref pb);
 			Assert.True(pb.GetSize() < size);
@@ -152,7 +152,7 @@ public class NetworkTests
 	[Fact]
 	public void NetGroupReadsItsChildren()
 	{
-		PacketBuff pb = Packet(2328, b =>
+		PacketBuff pb = Packet((ushort)RPC_MessageService_Enum.RPC_MessageService_CB_SendChatMessage, b =>
 		{
 			b.Write((ushort)40900); b.Write<RPCNetID>(new RPCNetID(3, 1)); b.Write<RPCMask>(new RPCMask()); b.Write((ushort)2);
 			foreach (uint n in new uint[] { 71, 72 })

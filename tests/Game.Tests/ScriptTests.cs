@@ -119,7 +119,7 @@ class ProcessNetwork
         return DynScirptBehaviour._6bpG("ScriptTestPanel", Main.instance.transform.parent);
     }
 
-    // Job 1: one environment per core, each with every registration; NewEnv swaps one.
+    // One environment per core, each with every registration; NewEnv swaps one.
     [Fact]
     public void EnvironmentsArePerCoreAndNewEnvSwapsOne()
     {
@@ -135,7 +135,7 @@ class ProcessNetwork
         Assert.Equal(typeof(DynScirptBehaviour.OnEvenDynObject), (Type)made.GetTypeByKeywordQuiet("DynScirptBehaviour.OnEvenDynObject").type);
     }
 
-    // Job 1: a script names each registered type by its keyword and gets that type.
+    // A script names each registered type by its keyword and gets that type.
     [Fact]
     public void ScriptsNameEveryRegisteredType()
     {
@@ -149,7 +149,7 @@ class ProcessNetwork
         Assert.Equal(keywords.Select(k => (Type)env.GetTypeByKeywordQuiet(k).type), (Type[])all.function.MemberCall(null, null, "All", null).value);
     }
 
-    // Job 2: testClass compiles into envs[0] and sets compileDone, also after a compile error, which is logged.
+    // testClass compiles into envs[0] and sets compileDone, also after a compile error, which is logged.
     [Fact]
     public void TestClassCompilesAndSetsCompileDone()
     {
@@ -165,7 +165,7 @@ class ProcessNetwork
         Assert.Contains(log, l => l.Contains("CS0029"));
     }
 
-    // Job 2: Main._uTxc marks the registered type names and compiles each file into the env passed in.
+    // Main._uTxc marks the registered type names and compiles each file into the env passed in.
     [Fact]
     public void UTxcMarksTypeNamesAndCompilesEachFile()
     {
@@ -185,7 +185,7 @@ class ProcessNetwork
         Assert.Equal(42, type.function.MemberCall(env.CreateContent(), made.value, "Run", null).value);
     }
 
-    // Job 2: testExpression evaluates; a failing expression is logged with the content dump.
+    // testExpression evaluates; a failing expression is logged with the content dump.
     [Theory]
     [InlineData("Debug.Log(\"note \" + (6 * 7))", "42", false)]
     [InlineData("Debug.Log(\"note \" + nothing)", null, true)]
@@ -197,7 +197,7 @@ class ProcessNetwork
         Assert.Equal(fails, log.Any(l => l.Contains("DumpValue") && l.Contains("DumpStack")));
     }
 
-    // Job 3: the panel's script gets gameObject, itself and its lists, and every forwarded message.
+    // The panel's script gets gameObject, itself and its lists, and every forwarded message.
     [Fact]
     public void PanelScriptReceivesMembersAndMessages()
     {
@@ -218,7 +218,7 @@ class ProcessNetwork
             "lists IconTitle002", "disable", "enable", "disable", "destroy" }, Notes());
     }
 
-    // Job 3: Update reaches the script at scriptUpdateFPS (never when not positive, every frame from 100).
+    // Update reaches the script at scriptUpdateFPS (never when not positive, every frame from 100).
     [Theory]
     [InlineData(-1f, 0, 0)]
     [InlineData(10f, 8, 10)]
@@ -233,7 +233,7 @@ class ProcessNetwork
         Assert.InRange(updates, least, most);
     }
 
-    // Job 3: named calls with 0-9 arguments (_NLSW), and with up to 8 as Main._mxel (script last) and
+    // Named calls with 0-9 arguments (_NLSW), and with up to 8 as Main._mxel (script last) and
     // MemberCallEx ("f+a+b") pass them.
     [Theory]
     [InlineData(0)]
@@ -263,7 +263,7 @@ class ProcessNetwork
         Assert.Equal(Enumerable.Repeat(expected, count < 9 ? 3 : 1), Notes());
     }
 
-    // Job 3: the script is found by name, else through ST_SpecialPrefabAndCS; an unknown name is
+    // The script is found by name, else through ST_SpecialPrefabAndCS; an unknown name is
     // logged only once the network script exists.
     [Theory]
     [InlineData("ScriptTestAlias", false, true, false)]
@@ -287,7 +287,7 @@ class ProcessNetwork
         Assert.Equal(logged, log.Any(l => l.StartsWith("Type:" + name)));
     }
 
-    // Job 3: _intF makes the one ProcessNetwork instance, and its script gets replies and typed calls.
+    // _intF makes the one ProcessNetwork instance, and its script gets replies and typed calls.
     [Fact]
     public void NetworkScriptIsOneProcessNetworkInstance()
     {
@@ -303,7 +303,7 @@ class ProcessNetwork
         Assert.Equal(new[] { "reply 7", "rate 1.5" }, Notes());
     }
 
-    // Job 4: _6bpG opens once and shows again; queries; immediate destroy; a missing prefab; Init clears all.
+    // _6bpG opens once and shows again; queries; immediate destroy; a missing prefab; Init clears all.
     [Fact]
     public void RegistryOpensQueriesAndClears()
     {
@@ -333,7 +333,7 @@ class ProcessNetwork
             NetDataObject.GetOrCreate(new Hashtable { { "RPCNetID", "1,2" }, { "ClassID", 4 } }));
     }
 
-    // Job 4: _W_27 plays the open tweens backwards, waits for them, then hides (keepInMemory) or
+    // _W_27 plays the open tweens backwards, waits for them, then hides (keepInMemory) or
     // destroys; a hidden panel shows again with its tweens forward.
     [Theory]
     [InlineData(false)]
@@ -367,7 +367,7 @@ class ProcessNetwork
         }
     }
 
-    // Job 5: _2HR6 waits on scaled time, Main._KqXj on real time; both call with the arguments.
+    // _2HR6 waits on scaled time, Main._KqXj on real time; both call with the arguments.
     [Fact]
     public void DelayedCallsRunAfterTheirDelay()
     {
@@ -386,7 +386,7 @@ class ProcessNetwork
         Assert.Equal(new[] { "call b1", "call a" }, Notes());
     }
 
-    // Job 5: a delayed call on an inactive panel (Main._M7Ww, Main._KqXj) runs only if the panel is
+    // A delayed call on an inactive panel (Main._M7Ww, Main._KqXj) runs only if the panel is
     // active when it is due; otherwise it is dropped.
     [Theory]
     [InlineData(false)]
@@ -409,7 +409,7 @@ class ProcessNetwork
         Assert.Equal(activate ? new[] { "call", "call k" } : new string[0], Notes().Where(n => n.StartsWith("call")).OrderBy(n => n));
     }
 
-    // Job 6: each panel has its own store; a set overwrites, a get falls back to its default.
+    // Each panel has its own store; a set overwrites, a get falls back to its default.
     [Fact]
     public void PanelStoreKeepsValuesPerPanel()
     {
@@ -424,7 +424,7 @@ class ProcessNetwork
         Assert.Equal(new[] { "store True2x1.5True 7d0FalseTrue", "store False00False 7d0FalseTrue" }, Notes());
     }
 
-    // Job 6: DynScriptThread retries a failing callback (after the "sleep" half-seconds of its
+    // DynScriptThread retries a failing callback (after the "sleep" half-seconds of its
     // object), then isDone; after the last failed try it logs and isDone stays false.
     [Theory]
     [InlineData(2, 5, 0, true)]
@@ -444,7 +444,7 @@ class ProcessNetwork
         Assert.True(DateTime.Now - start >= TimeSpan.FromMilliseconds(200 * (Math.Min(fails, count) - 1) + 500 * sleep));
     }
 
-    // Job 6: the NetDataObject (script keyword _QM4u): cached by net id (merged, rebuilt on a new class id),
+    // The NetDataObject (script keyword _QM4u): cached by net id (merged, rebuilt on a new class id),
     // 63-bit large flags, tables with time left, the mask compared as text, a clone sharing tables.
     [Fact]
     public void NetObjectCachesFlagsTablesMasksAndClones()
@@ -474,7 +474,7 @@ class ProcessNetwork
         Assert.Equal(("clone", 9), (copy.NetId, rebuilt.GetTableInt("t", "x")));
     }
 
-    // Job 6: the DynamicObject (script keyword _hx4i) keeps one store per type; getMask tests bits; a clone copies every store.
+    // The DynamicObject (script keyword _hx4i) keeps one store per type; getMask tests bits; a clone copies every store.
     [Fact]
     public void DynamicObjectKeepsTypedStoresAndClones()
     {
@@ -491,7 +491,7 @@ class ProcessNetwork
         Assert.True(copy.getMask("k", 2) && !copy.getMask("k", 9) && !copy.getMask("none", 1));
     }
 
-    // Job 7: with no Login/MainScene.jpg the boot goes on without compiling, past the script load.
+    // With no Login/MainScene.jpg the boot goes on without compiling, past the script load.
     [Fact]
     public void BootWithoutScriptFileGoesOn()
     {
