@@ -285,7 +285,7 @@ public class NetworkTests
 		}
 	}
 
-	// ---- the jobs, through the game's own classes against the in-process server ----
+	// ---- the game's own classes against the in-process server ----
 
 	internal static TcpGameServer StartGame(string name = "dev_test", string password = "test123")
 	{
